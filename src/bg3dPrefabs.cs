@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class bg3dPrefabs : MonoBehaviour {
+
+	// Use this for initialization
+
+
+    void Awake() 
+    {
+        GameObject prefabs = Resources.Load("shops") as GameObject;
+        GameObject time = (GameObject)Instantiate(prefabs, transform.position, Quaternion.identity);
+        time.transform.parent = transform;
+    }
+
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,13 @@
+public class literalDataSet {
+    /// <summary>
+    /// Values start at 1, so 0 is not a valid difficulty.
+    /// </summary>
+    public enum DifficultyType
+    {
+        Easy = 1,
+        Normal = 2,
+        Hard = 3,
+        VeryHard = 4,
+        Crazy = 5,
+    }
+}
