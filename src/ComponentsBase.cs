@@ -358,6 +358,20 @@ public abstract class ComponentsBase : MonoBehaviour
         }
         return obj;
     }
+    protected T CheckComponents<T>(T obj, string s)
+    {
+        if(obj == null)
+        {
+            // s is a child path; for a GameObject field the child object itself is the answer.
+            Transform root = transform.Find(s);
+            if(root == null)
+                return default(T);
+            if(typeof(T) == typeof(GameObject))
+                return (T)(object)root.gameObject;
+            return root.GetComponent<T>();
+        }
+        return obj;
+    }
 
 
     /// <summary>

@@ -9,6 +9,7 @@ using RootManagers;
 
 public class ExtraControl : ComponentsBase, IControlBase
 {
+    public enum EM_CG { CG }
     public static int modes;
     public static int pages;
 

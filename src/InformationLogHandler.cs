@@ -20,7 +20,7 @@ public class InformationLogHandler : ComponentsBase {
 	}
 	
 	public override void SetControlComponents() {
-		m_Text = SetCheckComponents(m_Text, "Text");
+		m_Text = CheckComponents(m_Text, "Text");
 	}
 	
 	

@@ -152,7 +152,7 @@ public class AvgXmlDecoder
 			}
 			if (s.IndexOf ("LINE") != -1 && tl.Count == 0) {
 
-				tt = new string[2];
+				tt = GetXmlTags(s,new Regex(@"LINE\s*(.*?)\s*(\?>|$)"));
 				tt[1] = tt[1].Trim();
 				tl.Add(tt[1]);
 

@@ -117,6 +117,25 @@ public partial class coreDrugExpanderBase<T, X> : UIBehaviour, IBeginDragHandler
     }
 
     /// <summary>
+    /// Starts a drag under the same gates as OnDrag: records the start position, the pointer offset
+    /// and the parent to return to, lifts the object onto DrugPlane when one is named and lets
+    /// raycasts pass through it to the drop target.
+    /// </summary>
+    public void OnBeginDrag(PointerEventData eventData) {
+        if (eventData.button != PointerEventData.InputButton.Left) return;
+        if (!m_ButtonTarget.IsActive() || !m_ButtonTarget.ButtonTarget.IsInteractable() || !enableDrag) return;
+        coreExpanderEventBase.selectTarget = gameObject;
+        m_startPos = m_dragTarget.GetComponent<RectTransform>().anchoredPosition;
+        m_pointer = eventData.position - (Vector2)m_dragTarget.transform.position;
+        m_DrugPlaneBack = m_dragTarget.transform.parent;
+        if (!string.IsNullOrEmpty(DrugPlane)) {
+            m_dragTarget.transform.SetParent(GameObject.Find(DrugPlane).transform);
+        }
+        GetComponent<CanvasGroup>().blocksRaycasts = false;
+        m_OnBeginDrag.Invoke(new coreButtonEventData(gameObject, null, eventData));
+    }
+
+    /// <summary>
     /// Only a left-button drop with an active, interactable, drag-enabled expander is handled;
     /// others return before raycasts are unblocked.
     /// </summary>

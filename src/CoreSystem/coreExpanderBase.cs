@@ -213,6 +213,38 @@ public partial class coreExpanderBase<T> : coreExpanderEventBase, IPointerClickH
     {
         SetButtonDisable(SelectionState.Normal);
     }
+    /// <summary>
+    /// Makes the button non-interactive while it shows the sprite of st.
+    /// </summary>
+    public void SetButtonDisable(coreExpanderEventBase.SelectionState st)
+    {
+        m_ButtonTarget.interactable = false;
+        SetButtonState(st);
+    }
+
+    //=============================================================================
+    // Pointer: each event needs its enable flag, ClickLock off and an active, interactable target;
+    // it plays its own sound or the shared default and passes this object with the pointer data.
+    //=============================================================================
+    void PointerEvent(bool en, coreButtonEvent ev, AudioClip clip, AudioClip defClip, PointerEventData eventData)
+    {
+        if (!en || ClickLock || !IsActive() || !m_ButtonTarget.IsInteractable()) return;
+        clip = clip ? clip : defClip;
+        if (clip && (m_SoundTarget)) m_SoundTarget.PlaySystem("bExp", clip, 0.0f);
+        ev.Invoke(new coreButtonEventData(gameObject, null, eventData));
+    }
+    public void OnPointerClick(PointerEventData eventData)
+    {
+        PointerEvent(m_enableClick, m_OnClick, m_OnClickSound, m_OnDefClickSound, eventData);
+    }
+    public void OnPointerEnter(PointerEventData eventData)
+    {
+        PointerEvent(m_enableEnter, m_OnEnter, m_OnEnterSound, m_OnDefEnterSound, eventData);
+    }
+    public void OnPointerExit(PointerEventData eventData)
+    {
+        PointerEvent(m_enableExit, m_OnExit, m_OnExitSound, m_OnDefExitSound, eventData);
+    }
 
     /// <summary>
     /// Shows the sprite for a state by override; Normal removes the override so the base sprite

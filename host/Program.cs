@@ -1,0 +1,109 @@
+// The start: plays Unity's part (scenes, frames, input) for the project on the stand-ins, driven by a command script.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+
+public static class Host
+{
+	/// <summary>Writes the sample data under dataDir, registers the scenes, loads the boot scene and runs until the title takes input.</summary>
+	public static void Setup(string dataDir)
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Engine.Reset();
+		dataDir = Path.GetFullPath(dataDir);
+		Application.dataPath = dataDir;
+		Application.streamingAssetsPath = dataDir + "/StreamingAssets";
+		Application.persistentDataPath = dataDir + "/Persistent";
+		Directory.CreateDirectory(Application.persistentDataPath);
+		Resources.Root = dataDir + "/Resources";
+		SampleData.Write(dataDir);
+		SceneTitle.Register();
+		ScenePanels.Register();
+		SceneAvg.Register();
+		SceneExtra.Register();
+		SceneManager.LoadScene(SceneTitle.Boot);
+		for (float t = 0; t < 20 && !Ready(); t += Time.deltaTime) Engine.Frame();
+	}
+
+	/// <summary>True when a CoreModalControl has an open panel and takes input.</summary>
+	public static bool Ready()
+	{
+		var m = CoreModalControl.Instance;
+		return m && m.isLockInput && m.ModalState == CoreModalControl.State.Standby && m.modalStack.Length > 0;
+	}
+
+	/// <summary>Runs one command line; returns what it prints ("" for most).</summary>
+	public static string Exec(string line)
+	{
+		line = line.Trim();
+		if (line == string.Empty || line.StartsWith("#")) return string.Empty;
+		int sp = line.IndexOf(' ');
+		string cmd = sp < 0 ? line : line.Substring(0, sp), arg = sp < 0 ? string.Empty : line.Substring(sp + 1).Trim();
+		string result = string.Empty;
+		switch (cmd)
+		{
+			case "click": if (!Click(arg)) result = "click: " + arg + " is not there or takes no click\n"; break;
+			case "key": Input.Down(arg); break;
+			case "hold": Input.Hold(arg); break;
+			case "release": Input.Release(arg); break;
+			case "wait": Engine.Run(float.Parse(arg)); return result;
+			case "show": return Show();
+			case "quit": return result;
+			default: return "unknown command: " + line + "\n";
+		}
+		Engine.Run(0.25f);
+		return result;
+	}
+
+	/// <summary>A pointer click on the active object at path, as the input module delivers it (with the mouse button down that frame).</summary>
+	public static bool Click(string path)
+	{
+		bool hit = false;
+		Action click = null;
+		click = () =>
+		{
+			Engine.OnFrame -= click;
+			var go = GameObject.Find(path);
+			hit = go != null && EventSystem.current != null && EventSystem.current.Click(go);
+		};
+		Input.Down("Mouse0");
+		Engine.OnFrame += click;
+		Engine.Frame();
+		return hit;
+	}
+
+	/// <summary>Each active, non-empty Text with its path, then the open modal stack (top first).</summary>
+	public static string Show()
+	{
+		var sb = new StringBuilder();
+		foreach (var t in UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.isActiveAndEnabled && t.text != string.Empty).Select(t => PathOf(t.transform) + ": " + t.text.Replace("\n", "\\n")).OrderBy(s => s, StringComparer.Ordinal))
+			sb.AppendLine(t);
+		var m = CoreModalControl.Instance;
+		sb.AppendLine("modals: " + (m ? string.Join(" > ", m.modalStack.Select(g => g.name)) : "-"));
+		return sb.ToString();
+	}
+
+	static string PathOf(Transform t)
+	{
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+	}
+
+	static void Main(string[] args)
+	{
+		Setup(Environment.GetEnvironmentVariable("HOST_DATA") ?? Path.Combine(Directory.GetCurrentDirectory(), "hostdata"));
+		var input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+		string line;
+		while (!Engine.Quitting && (line = input.ReadLine()) != null)
+		{
+			Console.Write(Exec(line));
+			if (line.Trim() == "quit") break;
+		}
+	}
+}

@@ -1,0 +1,147 @@
+// "ExtraScene": the gallery — CG list with the image viewer, BGM player, scene list, help overlay and the return button.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using CoreSystem;
+using static ScenePanels;
+
+public static class SceneExtra
+{
+	public const string Name = "ExtraScene";
+	/// <summary>CG buttons: the name is the key of the image log (the images shown), and how many images the set has.</summary>
+	public static (string key, int count)[] Cgs = { (SampleData.Cg, 1), ("ev02", 1) };
+	/// <summary>BGM tracks: file under bgm/ and the title shown.</summary>
+	public static (string track, string name)[] Tracks = { ("bgm01", "Track 1"), ("bgm02", "Track 2") };
+	/// <summary>Scene list buttons: scene log keys.</summary>
+	public static string[] Scenes = { SampleData.SceneTag, "scene02" };
+	public static string[] HelpImages = { "help01", "help02" };
+
+	public static void Register()
+	{
+		Build.Scene(Name, BuildScene);
+	}
+
+	static void BuildScene()
+	{
+		var es = Build.Add<EventSystem>("EventSystem");
+		var cmc = Build.Add<CoreModalControl>("CoreModalControl");
+		Build.Set(cmc, "m_EventSystemTarget", es);
+		cmc.addSceneList = new string[0];
+
+		const string m = "ExtraControl/Panel/Main/";
+		var root = Canvas("ExtraControl", typeof(ExtraControl));
+		var ex = root.GetComponent<ExtraControl>();
+		var fade = Img("ExtraControl/Panel/Fade");
+		fade.color = Color.clear;
+		fade.raycastTarget = false;
+		Btn(m + "ButtonRet", ex.OnClose);
+		Txt(m + "ButtonRet/Text", "戻る");
+
+		// the three modes (ExtraControl.modes picks the one shown); a tab sets the mode and loads the gallery again
+		var modes = new GameObject[] { Build.Obj(m + "Cg", typeof(ExtraCgControl)), Build.Obj(m + "Bgm", typeof(ExtraBgmControl)), Build.Obj(m + "Scene", typeof(ExtraSceneControl)) };
+		int mode = ExtraControl.modes >= 0 && ExtraControl.modes < modes.Length ? ExtraControl.modes : 0;	// sceneMode of each = its index
+		var tabs = Build.Add<ToggleGroup>(m + "Pages");
+		for (int i = 0; i < modes.Length; i++)
+		{
+			int n = i;
+			TogExp(m + "Pages/Toggle" + (i + 1), tabs, ev => { ex.SetMode(n); SceneManager.LoadScene(Name); }).isOn = i == mode;
+			Txt(m + "Pages/Toggle" + (i + 1) + "/Label", new[] { "CG", "BGM", "SCENE" }[i]);
+		}
+
+		// CG gallery: one page of CG buttons, each opening the image viewer on its images
+		var viewer = Canvas("ImageViewer", typeof(Image), typeof(ImageViewerControl));
+		Img("ImageViewer/Image");
+		var cg = modes[0].GetComponent<ExtraCgControl>();
+		cg.sceneMode = 0;
+		Pages(m + "Cg", cg.SetPages);
+		var cgPage = Build.Obj(m + "Cg/Page1");
+		foreach (var c in Cgs)
+		{
+			string p = m + "Cg/Page1/" + c.key;
+			Exp(p, ev => { ex.OnViewScene(ev); viewer.SetActive(true); });
+			var v = Build.Add<valueSetControl>(p);
+			v.TextTarget = Txt(p + "/Count");
+			v.fix = "{0}/{1}";
+			Build.Set(v, "m_max1", (double)c.count);
+		}
+		Build.Set(cg, "m_Pages", new[] { cgPage });
+
+		// BGM player
+		var bgm = modes[1].GetComponent<ExtraBgmControl>();
+		bgm.sceneMode = 1;
+		string b = m + "Bgm/";
+		Txt(b + "TrackText");
+		var slider = Build.Obj(b + "TrackSlider", typeof(Image), typeof(Slider)).GetComponent<Slider>();
+		slider.onValueChanged.AddPersistentListener(bgm.OnSlider);
+		Build.Add<RawImage>(b + "Images/Image");
+		var track = Build.Add<ToggleGroup>(b + "Track");
+		bgm.trakData = new List<ExtraBgmControl.TrackDatas>();
+		for (int i = 0; i < Tracks.Length; i++)
+		{
+			int n = i;
+			bgm.trakData.Add(new ExtraBgmControl.TrackDatas(Tracks[i].track, Tracks[i].name));
+			TogExp(b + "Track/Toggle" + (i + 1), track, ev => bgm.SelectTrack(n));
+			Txt(b + "Track/Toggle" + (i + 1) + "/Label", Tracks[i].name);
+		}
+		var play = Build.Add<ToggleGroup>(b + "Pages");
+		TogExp(b + "Pages/TogglePlay", play, ev => bgm.BgmPlay());
+		TogExp(b + "Pages/TogglePause", play, ev => bgm.BgmPause());
+		TogExp(b + "Pages/ToggleStop", play, ev => bgm.BgmStop());
+		Btn(b + "Prev", () => bgm.BgmTrack(false));
+		Btn(b + "Next", () => bgm.BgmTrack(true));
+
+		// scene list: the pointer over a scene shows its name
+		var sc = modes[2].GetComponent<ExtraSceneControl>();
+		sc.sceneMode = 2;
+		Pages(m + "Scene", null);
+		Txt(m + "Scene/TitleText");
+		var scPage = Build.Obj(m + "Scene/Page1");
+		foreach (var s in Scenes)
+		{
+			string key = s;
+			var e = Exp(m + "Scene/Page1/" + s, null);
+			Ev(e, "m_OnEnter").AddPersistentListener(ev => sc.OnPointerEnter(key));
+			Txt(m + "Scene/Page1/" + s + "/Text", s);
+		}
+		Build.Set(sc, "m_Pages", new[] { scPage });
+
+		// help overlay and the button that opens it
+		var help = Build.Add<HelpControl>("ExtraControl/Help");
+		Img("ExtraControl/Help");
+		Build.Add<RawImage>("ExtraControl/Help/RawImage");
+		var po = Build.Add<PageObject2Handler>("ExtraControl/Help/PageObject2");
+		var pt = Build.Add<valueSetControl>("ExtraControl/Help/PageObject2/Image/Page");
+		pt.TextTarget = Txt("ExtraControl/Help/PageObject2/Image/Page/Text");
+		pt.fix = "{0}/{1}";
+		pt.plusOne = true;
+		Btn("ExtraControl/Help/PageObject2/Prev", () => po.pageMove(-1));
+		Btn("ExtraControl/Help/PageObject2/Next", () => po.pageMove(1));
+		po.m_OnClick.AddPersistentListener((n, max) => help.DataDraw());
+		Btn("ExtraControl/Help/HideButton", help.Hide);
+		var trig = Btn(m + "HelpButton", null).gameObject.AddComponent<HelpTorigger>();
+		trig.GetComponent<Button>().onClick.AddPersistentListener(trig.onShowHelp);
+		Build.Set(trig, "m_HelpControl", help);
+		trig.imageList = HelpImages;
+
+		Build.Fill(root);
+		Build.Fill(viewer);
+		Build.Set(ex, "m_PagesFade", fade);
+		Build.Set(ex, "m_Mode", modes[mode]);
+		foreach (var g in modes) g.SetActive(false);
+		viewer.SetActive(false);
+	}
+
+	// a mode's page tabs ("Pages/Toggle1"), its share text ("ParText")
+	static void Pages(string p, Action<int> setPage)
+	{
+		var g = Build.Add<ToggleGroup>(p + "/Pages");
+		TogExp(p + "/Pages/Toggle1", g, setPage == null ? null : (UnityEngine.Events.UnityAction<coreButtonEventData>)(ev => setPage(0)));
+		var v = Build.Add<valueSetControl>(p + "/ParText");
+		v.TextTarget = Txt(p + "/ParText/Text");
+		v.fix = "{0}%";
+		Build.Set(v, "m_max1", 100.0);
+	}
+}

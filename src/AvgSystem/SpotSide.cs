@@ -1,0 +1,7 @@
+namespace AvgSystem{
+	//スポットライトの左右
+	public enum SpotSide {
+		Left,
+		Right
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine.UI;
+namespace AvgSystem{
+	//名前欄のテキスト
+	public class TextFit : Text {
+	}
+}

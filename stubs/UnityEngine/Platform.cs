@@ -1,0 +1,100 @@
+// Stand-in for UnityEngine.Debug, Application, Screen, QualitySettings and Resources (files under Resources.Root, prefabs the host registers).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message) => Console.Error.WriteLine(message);
+		public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
+		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
+		public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
+	}
+
+	public static class Application
+	{
+		static string data, persistent, streaming;
+		static bool quitting, cancelled;
+		public static string dataPath { get => data ?? Path.Combine(Directory.GetCurrentDirectory(), "Data"); set => data = value; }
+		public static string persistentDataPath { get => persistent ?? Path.Combine(Directory.GetCurrentDirectory(), "PersistentData"); set => persistent = value; }
+		public static string streamingAssetsPath { get => streaming ?? dataPath + "/StreamingAssets"; set => streaming = value; }
+
+		/// <summary>Sends OnApplicationQuit to every MonoBehaviour; unless one calls CancelQuit, Engine.Quitting becomes true.</summary>
+		public static void Quit()
+		{
+			if (quitting) return;
+			quitting = true; cancelled = false;
+			try { foreach (var o in Engine.FindAll(typeof(MonoBehaviour))) { var b = (Behaviour)o; if (b.awoken && !b.destroyed) Engine.Send(b, "OnApplicationQuit"); } }
+			finally { quitting = false; }
+			if (!cancelled) Engine.Quitting = true;
+		}
+		public static void CancelQuit() => cancelled = true;
+		public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
+		internal static void ResetQuit() { quitting = cancelled = false; }
+	}
+
+	public static class Screen
+	{
+		public static int width { get; private set; } = 1280;
+		public static int height { get; private set; } = 720;
+		public static bool fullScreen { get; set; }
+		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; fullScreen = fullscreen; }
+	}
+
+	public static class QualitySettings
+	{
+		static int level = 3;
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = index;
+		public static int GetQualityLevel() => level;
+	}
+
+	/// <summary>Resources.Prefabs: the host's prefab registry; an object put here leaves the scenes (an asset: no messages, not found).</summary>
+	public class PrefabTable : Dictionary<string, GameObject>
+	{
+		public new GameObject this[string key] { get => base[key]; set { Engine.MakeAsset(value); base[key] = value; } }
+		public new void Add(string key, GameObject value) { Engine.MakeAsset(value); base.Add(key, value); }
+	}
+
+	public static class Resources
+	{
+		static string root;
+		/// <summary>Folder searched by Load (default Application.dataPath + "/Resources").</summary>
+		public static string Root { get => root ?? Application.dataPath + "/Resources"; set => root = value; }
+		public static readonly PrefabTable Prefabs = new PrefabTable();
+
+		public static Object Load(string path) => Load(path, typeof(Object));
+		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+		public static Object Load(string path, Type type)
+		{
+			if (type.IsAssignableFrom(typeof(GameObject)) && Prefabs.TryGetValue(path, out var g)) return g;
+			var full = Path.Combine(Root, path);
+			var dir = Path.GetDirectoryName(full);
+			if (!Directory.Exists(dir)) return null;
+			var files = Directory.GetFiles(dir, Path.GetFileName(full) + ".*");
+			Array.Sort(files, StringComparer.Ordinal);
+			foreach (var f in files)
+			{
+				var o = FromFile(f, type);
+				if (o != null && type.IsInstanceOfType(o)) { o.name = Path.GetFileName(path); return o; }
+			}
+			return null;
+		}
+		static Object FromFile(string file, Type type)
+		{
+			switch (Path.GetExtension(file).ToLowerInvariant())
+			{
+				case ".txt": case ".bytes": case ".csv": case ".xml": case ".json":
+					return new TextAsset(File.ReadAllBytes(file));
+				case ".png": case ".jpg":
+					var tex = new Texture2D(2, 2);
+					tex.LoadImage(File.ReadAllBytes(file));
+					return type == typeof(Sprite) ? Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(.5f, .5f)) : (Object)tex;
+				case ".wav": case ".ogg": case ".mp3":
+					return AudioClip.FromFile(file);
+			}
+			return null;
+		}
+	}
+}
