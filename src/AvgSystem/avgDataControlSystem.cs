@@ -72,13 +72,14 @@ namespace AvgSystem
         }
 
         /// <summary>
-        /// Records the scene tags of fileTag (';'-separated, without "saveTagControl").
+        /// Records the scene tags of fileTag: ';'-separated, less the "saveTagControl;" mark that
+        /// SaveFileTag appends.
         /// </summary>
         public void sceneSkipSave(string fileTag, AvgOptionDataSet options)
         {
-            foreach (string s in fileTag.Split(';'))
+            foreach (string s in fileTag.Replace("saveTagControl;", string.Empty).Split(';'))
             {
-                if (s != string.Empty && s != "saveTagControl" && !sceneLog.Contains(s)) sceneLog.Add(s);
+                if (s != string.Empty && !sceneLog.Contains(s)) sceneLog.Add(s);
             }
         }
 
@@ -89,9 +90,9 @@ namespace AvgSystem
         {
             if (options.sceneSkipS == 0 && options.sceneSkipH == 0) return false;
 
-            foreach (string s in fileTag.Split(';'))
+            foreach (string s in fileTag.Replace("saveTagControl;", string.Empty).Split(';'))
             {
-                if (s != string.Empty && s != "saveTagControl" && sceneLog.Contains(s)) return true;
+                if (s != string.Empty && sceneLog.Contains(s)) return true;
             }
             return false;
         }

@@ -15,36 +15,25 @@ namespace UnityEngine.UI
 		protected void SetSize(float w, float h) { var rt = rectTransform; if (rt != null) rt.sizeDelta = new Vector2(w, h); }
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-		[SerializeField] bool m_Maskable = true;
-		public bool maskable { get { return m_Maskable; } set { m_Maskable = value; } }
-	}
+	public abstract class MaskableGraphic : Graphic { }
 
 	public class Text : MaskableGraphic
 	{
 		[SerializeField] protected string m_Text = "";
 		[SerializeField] int m_FontSize = 14;
-		[SerializeField] bool m_RichText = true;
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 		public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
-		public bool supportRichText { get { return m_RichText; } set { m_RichText = value; } }
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		[SerializeField] Sprite m_Sprite;
-		[SerializeField] Type m_Type = Type.Simple;
 		[SerializeField] float m_FillAmount = 1f;
-		[SerializeField] bool m_PreserveAspect;
 		Sprite m_OverrideSprite;
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
 		// The sprite shown: the override when set, else sprite.
 		public Sprite overrideSprite { get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; } set { m_OverrideSprite = value; } }
-		public Type type { get { return m_Type; } set { m_Type = value; } }
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = System.Math.Max(0f, System.Math.Min(1f, value)); } }
-		public bool preserveAspect { get { return m_PreserveAspect; } set { m_PreserveAspect = value; } }
 		public override void SetNativeSize() { var s = overrideSprite; if (s != null) SetSize(s.rect.width, s.rect.height); }
 	}
 

@@ -41,7 +41,6 @@ namespace UnityEngine.UI
 		protected enum SelectionState { Normal, Highlighted, Pressed, Disabled }
 		static readonly List<Selectable> s_List = new List<Selectable>();
 		static Selectable() { Engine.OnReset += s_List.Clear; }
-		public static List<Selectable> allSelectables { get { return s_List; } }
 
 		[SerializeField] Navigation m_Navigation = Navigation.defaultNavigation;
 		[SerializeField] Transition m_Transition = Transition.ColorTint;

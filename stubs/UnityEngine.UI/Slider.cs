@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI.Slider and Scrollbar: a value kept within its range (whole numbers / steps when set), onValueChanged
+// Stand-in for UnityEngine.UI.Slider and Scrollbar: a value kept within its range (whole numbers when set), onValueChanged
 // on change, and keyboard moves along the slider's axis.
 using System;
 using UnityEngine.Events;
@@ -20,12 +20,6 @@ namespace UnityEngine.UI
 		public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value, true); } }
 		public bool wholeNumbers { get { return m_WholeNumbers; } set { m_WholeNumbers = value; Set(m_Value, true); } }
 		public virtual float value { get { return m_WholeNumbers ? (float)Math.Round(m_Value) : m_Value; } set { Set(value, true); } }
-		public float normalizedValue
-		{
-			get { return m_MaxValue == m_MinValue ? 0f : Math.Max(0f, Math.Min(1f, (value - m_MinValue) / (m_MaxValue - m_MinValue))); }
-			set { this.value = m_MinValue + (m_MaxValue - m_MinValue) * value; }
-		}
-		public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
 
 		protected virtual void Set(float input, bool sendCallback)
 		{
@@ -59,28 +53,14 @@ namespace UnityEngine.UI
 
 	public class Scrollbar : Selectable
 	{
-		public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
 		[Serializable] public class ScrollEvent : UnityEvent<float> { }
-		[SerializeField] Direction m_Direction = Direction.LeftToRight;
-		[SerializeField] float m_Value, m_Size = 0.2f;
-		[SerializeField] int m_NumberOfSteps;
+		[SerializeField] float m_Value;
 		public ScrollEvent onValueChanged = new ScrollEvent();
-
-		public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
-		public float size { get { return m_Size; } set { m_Size = Math.Max(0f, Math.Min(1f, value)); } }
-		public int numberOfSteps { get { return m_NumberOfSteps; } set { m_NumberOfSteps = value; Set(m_Value, true); } }
-		// 0..1, snapped to the steps when numberOfSteps > 1.
+		// Kept within 0..1.
 		public float value
 		{
-			get { float v = m_Value; if (m_NumberOfSteps > 1) v = (float)Math.Round(v * (m_NumberOfSteps - 1)) / (m_NumberOfSteps - 1); return v; }
-			set { Set(value, true); }
-		}
-		public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
-		void Set(float input, bool sendCallback)
-		{
-			float old = m_Value;
-			m_Value = Math.Max(0f, Math.Min(1f, input));
-			if (old != m_Value && sendCallback) onValueChanged.Invoke(value);
+			get { return m_Value; }
+			set { float v = Math.Max(0f, Math.Min(1f, value)); if (v == m_Value) return; m_Value = v; onValueChanged.Invoke(v); }
 		}
 	}
 }

@@ -11,9 +11,7 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length { get; set; }
-		public float frameRate { get; set; } = 60f;
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; } = true;
 	}
 
 	// Serializable so that Instantiate gives a copy its own states (clip, name, speed, wrap mode; not playing).
@@ -33,7 +31,6 @@ namespace UnityEngine
 		public float speed { get { return m_Speed; } set { m_Speed = value; } }
 		public WrapMode wrapMode { get { return m_WrapMode; } set { m_WrapMode = value; } }
 		public float length { get { return m_Clip.length; } }
-		public float normalizedTime { get { return length > 0 ? time / length : 0f; } set { time = value * length; } }
 	}
 
 	public sealed class Animation : Behaviour
@@ -46,21 +43,16 @@ namespace UnityEngine
 		}
 
 		readonly List<AnimationState> states = new List<AnimationState>();
-		public AnimationClip clip;
 		public WrapMode wrapMode;
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			RemoveClip(newName);
+			states.RemoveAll(s => s.name == newName);
 			states.Add(new AnimationState { clip = clip, name = newName, wrapMode = clip.wrapMode != WrapMode.Default ? clip.wrapMode : wrapMode });
 		}
-		public void RemoveClip(string clipName) { states.RemoveAll(s => s.name == clipName); }
-		public int GetClipCount() { return states.Count; }
 		public AnimationState this[string name] { get { return states.FirstOrDefault(s => s.name == name); } }
 		public bool isPlaying { get { return states.Any(s => s.enabled); } }
-		public bool IsPlaying(string name) { var s = this[name]; return s != null && s.enabled; }
 
-		public bool Play() { return clip != null && Play(clip.name); }
 		// Starts the named state (from its current time; a stopped state is at 0) and stops the others.
 		public bool Play(string animation)
 		{

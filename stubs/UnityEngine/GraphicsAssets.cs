@@ -100,7 +100,6 @@ namespace UnityEngine
 	{
 		readonly byte[] m_Bytes;
 		public TextAsset(byte[] bytes) { m_Bytes = bytes ?? new byte[0]; }
-		public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text ?? "")) { }
 		public byte[] bytes { get { return m_Bytes; } }
 		public string text { get { using (var r = new StreamReader(new MemoryStream(m_Bytes), Encoding.UTF8, true)) return r.ReadToEnd(); } }
 		public override string ToString() { return text; }

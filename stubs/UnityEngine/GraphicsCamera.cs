@@ -6,10 +6,8 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, orthographicSize = 5f;
+		public float fieldOfView = 60f, orthographicSize = 5f;
 		public bool orthographic;
-		public float depth;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public float aspect { get { return Screen.height > 0 ? (float)Screen.width / Screen.height : 1f; } }
 
 		// The first enabled camera on an active object tagged "MainCamera".
@@ -32,11 +30,8 @@ namespace UnityEngine
 		}
 	}
 
-	public enum LightType { Spot, Directional, Point, Area }
-
 	public class Light : Behaviour
 	{
-		public LightType type = LightType.Point;
 		public Color color = Color.white;
 		public float intensity = 1f, range = 10f, spotAngle = 30f;
 	}
@@ -44,14 +39,12 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
 	}
 
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
+		public bool flipX;
 	}
 }

@@ -2,14 +2,9 @@
 // Selectable.IsInteractable and the host pointer (EventSystems.EventSystem.IsPointerTarget). No rendering.
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
-
 	public sealed class Canvas : Behaviour
 	{
-		public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
 		public bool pixelPerfect;
-		public int sortingOrder;
-		public Camera worldCamera;
 	}
 
 	public sealed class CanvasGroup : Behaviour
