@@ -18,16 +18,11 @@ namespace UnityEngine.SceneManagement
 {
 	public enum LoadSceneMode { Single, Additive }
 
-	public struct Scene : IEquatable<Scene>
+	public struct Scene
 	{
 		internal Scene(int handle) { this.handle = handle; }
 		public int handle { get; }
 		public string name => SceneManager.NameOf(handle);
-		public static bool operator ==(Scene a, Scene b) => a.handle == b.handle;
-		public static bool operator !=(Scene a, Scene b) => a.handle != b.handle;
-		public bool Equals(Scene o) => handle == o.handle;
-		public override bool Equals(object o) => o is Scene s && Equals(s);
-		public override int GetHashCode() => handle;
 	}
 
 	public static class SceneManager
