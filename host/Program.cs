@@ -1,9 +1,9 @@
 // The start: plays Unity's part (scenes, frames, input) for the project on the stand-ins, driven by a command script.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,6 +17,13 @@ public static class Host
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Reset();
+		// a fresh start as a new process has: the project's statics back to their first values
+		foreach (var t in typeof(gameDatas).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+		{
+			foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
+			t.TypeInitializer?.Invoke(null, null);
+		}
 		dataDir = Path.GetFullPath(dataDir);
 		Application.dataPath = dataDir;
 		Application.streamingAssetsPath = dataDir + "/StreamingAssets";

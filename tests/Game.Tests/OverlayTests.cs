@@ -1,0 +1,88 @@
+// Job 10: the info log (lines appear in order and time out in order) and the text-view box paging through a CSV block.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("engine")]
+public class OverlayTests : EngineTest
+{
+	[Fact]
+	public void InfoLogLinesAppearAndTimeOutInOrder()
+	{
+		InformationLogControl log = null;
+		GameObject lines = null;
+		Scene(() =>
+		{
+			var root = new GameObject("InfoLog", typeof(RectTransform));
+			log = root.AddComponent<InformationLogControl>();
+			var line = Obj(root, "LogLine", typeof(CanvasGroup), typeof(InformationLogHandler));
+			Obj(line, "Text", typeof(Text));
+			line.GetComponent<InformationLogHandler>().ResetControlComponents();
+			lines = Obj(root, "LogLines");
+			Field(log, "m_LogLine", line);
+			Field(log, "m_LogLines", lines);
+			log.TimeOut = 1f;
+		});
+		log.QueueDialog("first");
+		log.QueueDialog("second");
+		Engine.Run(1f);
+		Assert.Equal(new[] { "first", "second" }, Shown(lines));
+		Assert.Equal(new[] { -24f, -48f }, Ys(lines));
+		Engine.Run(0.85f);								// the oldest goes first, the other moves up a row
+		Assert.Equal(new[] { "second" }, Shown(lines));
+		Assert.Equal(new[] { -24f }, Ys(lines));
+		Engine.Run(0.7f);
+		Assert.Empty(Shown(lines));
+	}
+
+	static string[] Shown(GameObject lines)
+	{
+		return lines.GetComponentsInChildren<InformationLogHandler>().Select(h => h.transform.Find("Text").GetComponent<Text>().text).ToArray();
+	}
+
+	static float[] Ys(GameObject lines)
+	{
+		return lines.GetComponentsInChildren<InformationLogHandler>().Select(h => h.GetComponent<RectTransform>().anchoredPosition.y).ToArray();
+	}
+
+	[Fact]
+	public void TextViewPagesThroughCsvBlock()
+	{
+		Directory.CreateDirectory(Dir + "/Resources/text");
+		File.WriteAllBytes(Dir + "/Resources/face.png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
+		File.WriteAllText(Dir + "/Resources/text/talk.csv",
+			"// id,img,pos,img,pos,img,pos,sound,name,text\r\nskip,,,,,,,,A,not this\r\nintro,face,140x0x1x1x0,,,,,,Mia,Hello;world\r\n,,,,,,,,Mia,Second\r\noutro,,,,,,,,Ken,Other\r\n");
+		textViewControl tv = null;
+		Scene(() =>
+		{
+			var root = new GameObject("TextView", typeof(RectTransform));
+			tv = root.AddComponent<textViewControl>();
+			Obj(root, "textView_backPanel/textView_backText", typeof(Text));
+			foreach (var n in new[] { "textView_Image1", "textView_Image2", "textView_Image3" }) Obj(root, n, typeof(Image));
+			tv.ResetControlComponents();
+		});
+		var text = tv.transform.Find("textView_backPanel/textView_backText").GetComponent<Text>();
+		var face = tv.transform.Find("textView_Image1").GetComponent<Image>();
+		Assert.False(tv.gameObject.activeSelf);
+		int closed = 0;
+		tv.setViewDataFile("text/talk", "intro");
+		tv.showTextData(() => closed++);
+		Assert.True(tv.gameObject.activeSelf);
+		Assert.Equal("Hello\nworld\n", text.text);
+		Assert.True(face.enabled);
+		Assert.Equal(new Vector2(140, 0), face.GetComponent<RectTransform>().anchoredPosition);
+		Input.Down("Return");
+		Engine.Run(0.1f);
+		Assert.Equal("Second\n", text.text);
+		Assert.False(face.enabled);						// a row without an image hides the last one
+		Input.Down("Space");
+		Engine.Run(0.1f);
+		Assert.False(tv.gameObject.activeSelf);			// the block ends before the next id
+		Assert.Equal(1, closed);
+		tv.hideTextData();
+		Assert.Equal(1, closed);						// the callback runs once
+	}
+}

@@ -1,0 +1,88 @@
+// Shared test set-up: the engine collection, a temporary data folder per test, and the reset of the code's static state.
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[CollectionDefinition("engine", DisableParallelization = true)]
+public class EngineCollection { }
+
+/// <summary>Base of every engine-driven test: fresh engine, fresh statics, persistent data in a temporary folder.</summary>
+public abstract class EngineTest : IDisposable
+{
+	protected readonly string Dir = Path.Combine(Path.GetTempPath(), "gametests-" + Guid.NewGuid().ToString("N"));
+
+	protected EngineTest()
+	{
+		Directory.CreateDirectory(Dir);
+		ResetStatics();
+		Engine.Reset();
+		Application.dataPath = Dir;
+		Application.streamingAssetsPath = Dir + "/StreamingAssets";
+		Application.persistentDataPath = Dir + "/Persistent";
+		Resources.Root = Dir + "/Resources";
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		ResetStatics();
+		try { Directory.Delete(Dir, true); } catch (IOException) { }
+	}
+
+	/// <summary>Clears every static field of the game's own classes (singletons, graph caches, modes), then reruns their initializers.</summary>
+	public static void ResetStatics()
+	{
+		foreach (var t in typeof(gameDatas).Assembly.GetTypes())
+		{
+			if (t.IsGenericTypeDefinition) continue;
+			foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			t.TypeInitializer?.Invoke(null, null);
+		}
+	}
+
+	/// <summary>Builds a scene from code (objects get Awake after build returns, as on a scene load) and loads it.</summary>
+	protected static void Scene(Action build)
+	{
+		UnityEngine.SceneManagement.SceneManager.AddBuilder("test", build);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("test");
+		Engine.Frame();
+	}
+
+	/// <summary>The '/'-separated chain of objects under root (made where missing), with components added to the last.</summary>
+	protected static GameObject Obj(GameObject root, string path, params Type[] components)
+	{
+		var go = root;
+		foreach (var n in path.Split('/'))
+		{
+			var t = go.transform.Find(n);
+			if (t == null) { t = new GameObject(n, typeof(RectTransform)).transform; t.SetParent(go.transform, false); }
+			go = t.gameObject;
+		}
+		foreach (var c in components) go.AddComponent(c);
+		return go;
+	}
+
+	/// <summary>A scene's serialized field, as the inspector holds it.</summary>
+	public static object Field(object o, string name)
+	{
+		for (var t = o.GetType(); t != null; t = t.BaseType)
+		{
+			var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) return f.GetValue(o);
+		}
+		throw new MissingFieldException(o.GetType().Name, name);
+	}
+
+	public static void Field(object o, string name, object value)
+	{
+		for (var t = o.GetType(); t != null; t = t.BaseType)
+		{
+			var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (f != null) { f.SetValue(o, value); return; }
+		}
+		throw new MissingFieldException(o.GetType().Name, name);
+	}
+}
