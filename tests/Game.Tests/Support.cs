@@ -86,3 +86,30 @@ public abstract class EngineTest : IDisposable
 		throw new MissingFieldException(o.GetType().Name, name);
 	}
 }
+
+/// <summary>Base of the tests that run the sample game through host/ (its scenes, data and input).</summary>
+public abstract class HostTest : EngineTest
+{
+	protected HostTest() { Host.Setup(Dir); }
+
+	/// <summary>Runs host commands; a click that reaches nothing fails the test.</summary>
+	protected static void Exec(params string[] lines)
+	{
+		foreach (var l in lines) Assert.Equal("", Host.Exec(l));
+	}
+
+	/// <summary>The text of the active Text at path ("" when it is not shown).</summary>
+	protected static string Text(string path)
+	{
+		var go = GameObject.Find(path);
+		var t = go ? go.GetComponent<UnityEngine.UI.Text>() : null;
+		return t && t.isActiveAndEnabled ? t.text : "";
+	}
+
+	/// <summary>Runs frames until the condition holds (at most the given game time); returns whether it held.</summary>
+	protected static bool Until(Func<bool> done, float seconds = 10)
+	{
+		for (float t = 0; t < seconds; t += Time.deltaTime) { if (done()) return true; Engine.Frame(); }
+		return done();
+	}
+}
