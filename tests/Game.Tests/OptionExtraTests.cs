@@ -1,0 +1,93 @@
+// Job 8 (options), job 9 (extras) and the help overlay of job 10, through the host's title, panels and gallery.
+using CoreSystem;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("engine")]
+public class OptionExtraTests : HostTest
+{
+	const string Sys = "OptionSystem/Panel/", M = "ExtraControl/Panel/Main/", Yes = "Dialog/Panel/ButtonPanel/YesButton";
+
+	static bool QuitAsks() { return gameDatas.Instance.optoinData.defaultOption.quitDialog; }
+
+	[Fact]
+	public void OptionIsKeptAfterRestartResetRestoresAndVolumesReachMixer()
+	{
+		Assert.True(QuitAsks());
+		Exec("click Title/Title_Panel/Panel/Options", "wait 1", "click " + Sys + "Confirmation/Toggle2", "click " + Sys + "ButtonPanels/ReturnButton", "wait 1");
+		Host.Setup(Dir);												// restart
+		Assert.False(QuitAsks());
+		Exec("click Title/Title_Panel/Panel/Options", "wait 1");
+		Assert.False(GameObject.Find(Sys + "Confirmation/Toggle2").GetComponent<Toggle>().isOn);
+		Exec("click " + Sys + "ButtonPanels/ResetButton", "wait 1", "click " + Yes, "wait 1");
+		Assert.True(QuitAsks());
+		Assert.True(GameObject.Find(Sys + "Confirmation/Toggle2").GetComponent<Toggle>().isOn);
+
+		Exec("click " + Sys + "ButtonPanels/AudioButton", "wait 1");
+		GameObject.Find("OptionAudio/Panel/MasterVolume/Slider").GetComponent<Slider>().value = 0.5f;
+		var mixer = (UnityEngine.Audio.AudioMixer)Field(Object.FindObjectsOfType<OptionVolumeControl>()[0], "m_AudioMaster");
+		mixer.GetFloat("MasterVolume", out float db);
+		Assert.Equal(40 * Mathf.Log10(0.5f), db, 3);
+		Assert.Equal(0.5f, gameDatas.Instance.optoinData.audioOption.MasterVolume);
+	}
+
+	static void Gallery()
+	{
+		Exec("click Title/Title_Panel/Panel/Recollection");
+		Assert.True(Until(() => Text(M + "ButtonRet/Text") != ""));
+	}
+
+	[Fact]
+	public void GalleryCompletionFollowsImageLogAndLockedCgStaysLocked()
+	{
+		Gallery();
+		Assert.Equal("0%", Text(M + "Cg/ParText/Text"));
+		Exec("click " + M + "ButtonRet");
+		Assert.True(Until(Host.Ready));
+		Exec("click Title/Title_Panel/Panel/Start");						// the first line shows the CG ev01
+		Assert.True(Until(() => Text("AvgUiControl/WindowHandler/windowImage/Text") != "" && Host.Ready()));
+		Exec("click AvgUiControl/CanvasUIHandler/SystemButton/OptionButton", "wait 1", "click " + Sys + "ButtonPanels/TitleButton", "wait 1", "click " + Yes);
+		Assert.True(Until(() => Text("Title/UiPanel/GameText") != "" && Host.Ready()));
+		Gallery();
+		Assert.Equal("50%", Text(M + "Cg/ParText/Text"));
+		Assert.Equal("1/1", Text(M + "Cg/Page1/ev01/Count"));
+		Host.Exec("click " + M + "Cg/Page1/ev02");
+		Assert.False(GameObject.Find("ImageViewer"));					// locked
+		Exec("click " + M + "Cg/Page1/ev01", "wait 1");
+		Assert.True(GameObject.Find("ImageViewer").activeInHierarchy);
+	}
+
+	[Fact]
+	public void BgmPlayerPlaysPausesAndChangesTrack()
+	{
+		Gallery();
+		Exec("click " + M + "Pages/Toggle2");
+		Assert.True(Until(() => Text(M + "Bgm/Track/Toggle1/Label") != ""));
+		var bgm = SoundManager5.Instance.bgm.source;
+		Exec("click " + M + "Bgm/Track/Toggle1", "click " + M + "Bgm/Pages/TogglePlay", "wait 0.5");
+		Assert.Equal("Track 1", Text(M + "Bgm/TrackText"));
+		Assert.True(bgm.isPlaying);
+		Exec("click " + M + "Bgm/Pages/TogglePause", "wait 0.5");
+		Assert.False(bgm.isPlaying);
+		Exec("click " + M + "Bgm/Next", "wait 0.5");
+		Assert.Equal("Track 1", Text(M + "Bgm/TrackText"));				// a track never heard stays locked
+		gameDatas.Instance.systemData.avgDataControl.bgmLog.Add("bgm/bgm02");
+		Exec("click " + M + "Pages/Toggle2", "wait 1", "click " + M + "Bgm/Prev", "wait 0.5");
+		Assert.Equal("Track 2", Text(M + "Bgm/TrackText"));				// wraps around to the last
+		Exec("click " + M + "Bgm/Next", "wait 0.5");
+		Assert.Equal("Track 1", Text(M + "Bgm/TrackText"));
+	}
+
+	[Fact]
+	public void HelpOverlayPagesWithinRangeAndClosesOnRightClick()
+	{
+		Gallery();
+		Exec("click " + M + "HelpButton", "wait 0.5");
+		Assert.Equal("1/2", Text("ExtraControl/Help/PageObject2/Image/Page/Text"));
+		Exec("click ExtraControl/Help/PageObject2/Next", "click ExtraControl/Help/PageObject2/Next", "wait 0.5");
+		Assert.Equal("2/2", Text("ExtraControl/Help/PageObject2/Image/Page/Text"));
+		Exec("key Mouse1", "wait 0.5");
+		Assert.False(GameObject.Find("ExtraControl/Help"));
+	}
+}

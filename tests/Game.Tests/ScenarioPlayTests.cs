@@ -1,0 +1,76 @@
+// Job 4 (scenario play) and job 5 (backlog), through the host's sample game.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[Collection("engine")]
+public class ScenarioPlayTests : HostTest
+{
+	const string W = "AvgUiControl/WindowHandler/windowImage/";
+	const string First = "Mia: Welcome to the sample story.";
+
+	static string Line() { return Text(W + "NameSize/NameImage/Name") + ": " + Text(W + "Text"); }
+	static Color Colour() { return GameObject.Find(W + "Text").GetComponent<Text>().color; }
+	static void Next() { Exec("click AvgUiControl/ClickPanel", "wait 1"); }
+	static void NewGame()
+	{
+		Exec("click Title/Title_Panel/Panel/Start");
+		Assert.True(Until(() => Line() == First && Host.Ready()));
+	}
+	static bool AtTitle() { return Text("Title/UiPanel/GameText") != "" && Host.Ready(); }
+
+	[Fact]
+	public void LinesFollowClicksChoiceAndCallThenTheEndGoesToTitle()
+	{
+		NewGame();
+		var seen = new List<string> { Line() };
+		for (int i = 0; i < 3; i++) { Next(); seen.Add(Line()); }
+		Assert.Equal(new[] { "Go left", "Go right" }, new[] { Text("avgPrefab/SelectHandler/Select0/Text"), Text("avgPrefab/SelectHandler/Select1/Text") });
+		Exec("click avgPrefab/SelectHandler/Select0", "wait 1");
+		seen.Add(Line());
+		for (int i = 0; i < 3; i++) { Next(); seen.Add(Line()); }
+		Assert.Equal(new[] { First, "Mia: This line plays a sound.", "Mia: This text was changed by a hook.", "Mia: Which way?",
+			"Mia: You went left.", "Mia: A short side path.", "Mia: Back from the side path.", "Mia: The end." }, seen);
+		Next();
+		Assert.True(Until(AtTitle));
+	}
+
+	[Fact]
+	public void AutoAndSkipAdvanceAndReadLinesAreColoured()
+	{
+		NewGame();
+		Assert.Equal(Color.white, Colour());
+		Exec("click AvgUiControl/CanvasUIHandler/ControlButton/AutoToggle");
+		Assert.True(Until(() => Line() == "Mia: Which way?", 30));		// auto runs up to the choice
+		Exec("click avgPrefab/SelectHandler/Select1");
+		Assert.True(Until(() => Line() == "Mia: You went right."));
+		Next();															// a choice ends auto
+		Assert.Equal("Mia: The end.", Line());
+		Next();
+		Assert.True(Until(AtTitle));
+		NewGame();
+		Assert.Equal(new Color(0.7f, 0.85f, 1f, 1f), Colour());				// read before
+		Exec("click AvgUiControl/CanvasUIHandler/ControlButton/SkipButton");
+		Assert.True(Until(() => Line() == "Mia: Which way?"));
+		Exec("click avgPrefab/SelectHandler/Select0", "wait 2");
+		Assert.Equal("Mia: You went left.", Line());							// skip stops at an unread line
+		Assert.Equal(Color.white, Colour());
+	}
+
+	[Fact]
+	public void BacklogListsShownLinesNewestLast()
+	{
+		NewGame();
+		Next();
+		Next();
+		Exec("click AvgUiControl/CanvasUIHandler/SystemButton/LogButton", "wait 1");
+		var rows = GameObject.Find("avgPrefab/CanvasLogControl/LogLines").transform;
+		var texts = rows.Cast<Transform>().Where(r => r.gameObject.activeSelf)
+			.Select(r => r.Find("NameText").GetComponent<Text>().text + ": " + r.Find("Text").GetComponent<Text>().text);
+		Assert.Equal(new[] { First, "Mia: This line plays a sound.", "Mia: This text was changed by a hook." }, texts);
+		Exec("click avgPrefab/CanvasLogControl/CloseButton", "wait 1");
+		Assert.Empty(rows.Cast<Transform>());
+	}
+}
