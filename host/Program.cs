@@ -17,13 +17,7 @@ public static class Host
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Reset();
-		// a fresh start as a new process has: the project's statics back to their first values
-		foreach (var t in typeof(gameDatas).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-		{
-			foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
-			t.TypeInitializer?.Invoke(null, null);
-		}
+		ResetStatics();
 		dataDir = Path.GetFullPath(dataDir);
 		Application.dataPath = dataDir;
 		Application.streamingAssetsPath = dataDir + "/StreamingAssets";
@@ -37,6 +31,17 @@ public static class Host
 		SceneExtra.Register();
 		SceneManager.LoadScene(SceneTitle.Boot);
 		for (float t = 0; t < 20 && !Ready(); t += Time.deltaTime) Engine.Frame();
+	}
+
+	/// <summary>A fresh start as a new process has: the project's statics back to their first values.</summary>
+	public static void ResetStatics()
+	{
+		foreach (var t in typeof(gameDatas).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+		{
+			foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
+			t.TypeInitializer?.Invoke(null, null);
+		}
 	}
 
 	/// <summary>True when a CoreModalControl has an open panel and takes input.</summary>

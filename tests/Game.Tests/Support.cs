@@ -12,11 +12,15 @@ public class EngineCollection { }
 public abstract class EngineTest : IDisposable
 {
 	protected readonly string Dir = Path.Combine(Path.GetTempPath(), "gametests-" + Guid.NewGuid().ToString("N"));
+	// what the engine logs (Debug goes to standard error); an exception logged there fails the test
+	readonly StringWriter log = new StringWriter();
+	readonly TextWriter stderr = Console.Error;
 
 	protected EngineTest()
 	{
+		Console.SetError(log);
 		Directory.CreateDirectory(Dir);
-		ResetStatics();
+		Host.ResetStatics();
 		Engine.Reset();
 		Application.dataPath = Dir;
 		Application.streamingAssetsPath = Dir + "/StreamingAssets";
@@ -27,20 +31,10 @@ public abstract class EngineTest : IDisposable
 	public void Dispose()
 	{
 		Engine.Reset();
-		ResetStatics();
+		Host.ResetStatics();
+		Console.SetError(stderr);
 		try { Directory.Delete(Dir, true); } catch (IOException) { }
-	}
-
-	/// <summary>Clears every static field of the game's own classes (singletons, graph caches, modes), then reruns their initializers.</summary>
-	public static void ResetStatics()
-	{
-		foreach (var t in typeof(gameDatas).Assembly.GetTypes())
-		{
-			if (t.IsGenericTypeDefinition) continue;
-			foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			t.TypeInitializer?.Invoke(null, null);
-		}
+		Assert.DoesNotContain("Exception: ", log.ToString());
 	}
 
 	/// <summary>Builds a scene from code (objects get Awake after build returns, as on a scene load) and loads it.</summary>
