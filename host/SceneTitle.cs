@@ -14,7 +14,7 @@ public static class SceneTitle
 
 	public static void Register()
 	{
-		Build.Scene(Boot, () => { Manager(0); Build.Add<SoundManager5>("SoundManager5"); });
+		Build.Scene(Boot, () => { Manager(0); Sound(Build.Add<SoundManager5>("SoundManager5")); });
 		Build.Scene("RootManagerStart", () => Manager(1));
 		Build.Scene("RootManagerEnd", () => Manager(2));
 		Build.Scene("DebugScene", () => { });
@@ -24,6 +24,15 @@ public static class SceneTitle
 	static void Manager(int mode)
 	{
 		Build.Add<RootManager>("RootManager").mode = mode;
+	}
+
+	// SoundManager5's channels go to the groups of the project's one mixer, whose volumes the option pages set.
+	static void Sound(SoundManager5 sm)
+	{
+		var mixer = new UnityEngine.Audio.AudioMixer("Master", "Master/Bgm", "Master/System", "Master/Fx", "Master/Voice", "Master/Test", "Master/Test/TestChild");
+		foreach (var g in new[] { "Bgm", "System", "Fx", "Voice" })
+			Build.Set(sm, "m_" + g + "Group", mixer.FindMatchingGroups("Master/" + g)[0]);
+		Build.Set(sm, "m_TestGroup", mixer.FindMatchingGroups("TestChild")[0]);
 	}
 
 	static void Title()

@@ -65,7 +65,7 @@ public class ExtraCgControl : ComponentsBase, IExtraHandler
         foreach( var n in m_Pages ) n.SetActive( false );
         m_Pages[ pages ].SetActive( true );
 
-        coreToggleExpander.SetToggleGroup( this.m_PagesButton, "Toggle" + ( ExtraControl.pages + 1 ) );
+        coreToggleExpander.SetToggleGroup( this.m_PagesButton, "Toggle" + ( pages + 1 ) );
     }
 
     public void checkScene()

@@ -7,12 +7,6 @@ public class Vector2Serializer
     public float x;
     public float y;
 
-    public Vector2Serializer()
-    {
-        this.x = 0.0f;
-        this.y = 0.0f;
-    }
-
     public Vector2Serializer( float x, float y )
     {
         this.x = x;

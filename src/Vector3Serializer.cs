@@ -35,9 +35,4 @@ public class Vector3Serializer
         this.y = d.y;
         this.z = d.z;
     }
-
-    public Vector3 toVector3()
-    {
-        return new Vector3( x, y, z );
-    }
 }

@@ -50,7 +50,6 @@ public class avgViewControlDataLoad : avgViewControlData
 
     public void clearMove()
     {
-        this.bg3dimage.moveData.Clear();
         this.bgimage.ForEach( a => a.moveData.Clear() );
         this.mainimage.ForEach( a => a.moveData.Clear() );
         this.subimage.ForEach( a => a.moveData.Clear() );

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// <summary>
 /// Loaders: images through Resources, data files as zip-compressed (gzip) BinaryFormatter streams.
 /// </summary>
-public class binaryLoad
+public static class binaryLoad
 {
 	public enum LoadType
 	{

@@ -116,7 +116,8 @@ public class SoundManager5 : MonoBehaviour {
 	/// </summary>
 	public void PlayVoice(string file, bool next, bool scenario) {
 		string dr = Path.GetDirectoryName(file);
-		var group = dr.Length == 5 ? m_VoiceGroup : m_SubVoiceGroups[int.Parse(dr.Substring(5)) - 1];
+		int n;
+		var group = int.TryParse(dr.Substring(System.Math.Min(5, dr.Length)), out n) ? m_SubVoiceGroups[n - 1] : m_VoiceGroup;
 		Play("voice:" + (scenario ? (next ? "next" : "main") : "log"), group, LoadClip(file, binaryLoad.LoadType.Auto), 0f, false);
 	}
 	public bool IsVoicePlay() {

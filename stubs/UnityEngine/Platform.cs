@@ -16,7 +16,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		static string data, persistent, streaming;
-		static bool quitting, cancelled;
+		static bool quitting, cancelled, again;
 		public static string dataPath { get => data ?? Path.Combine(Directory.GetCurrentDirectory(), "Data"); set => data = value; }
 		public static string persistentDataPath { get => persistent ?? Path.Combine(Directory.GetCurrentDirectory(), "PersistentData"); set => persistent = value; }
 		public static string streamingAssetsPath { get => streaming ?? dataPath + "/StreamingAssets"; set => streaming = value; }
@@ -24,15 +24,19 @@ namespace UnityEngine
 		/// <summary>Sends OnApplicationQuit to every MonoBehaviour; unless one calls CancelQuit, Engine.Quitting becomes true.</summary>
 		public static void Quit()
 		{
-			if (quitting) return;
-			quitting = true; cancelled = false;
-			try { foreach (var o in Engine.FindAll(typeof(MonoBehaviour))) { var b = (Behaviour)o; if (b.awoken && !b.destroyed) Engine.Send(b, "OnApplicationQuit"); } }
-			finally { quitting = false; }
-			if (!cancelled) Engine.Quitting = true;
+			// a Quit asked for during OnApplicationQuit is a new request, taken when this one is cancelled
+			if (quitting) { again = true; return; }
+			do
+			{
+				quitting = true; cancelled = again = false;
+				try { foreach (var o in Engine.FindAll(typeof(MonoBehaviour))) { var b = (Behaviour)o; if (b.awoken && !b.destroyed) Engine.Send(b, "OnApplicationQuit"); } }
+				finally { quitting = false; }
+				if (!cancelled) { Engine.Quitting = true; return; }
+			} while (again);
 		}
 		public static void CancelQuit() => cancelled = true;
 		public static void LoadLevel(string name) => SceneManagement.SceneManager.LoadScene(name);
-		internal static void ResetQuit() { quitting = cancelled = false; }
+		internal static void ResetQuit() { quitting = cancelled = again = false; }
 	}
 
 	public static class Screen
