@@ -21,13 +21,15 @@ public class SaveLoadTests : HostTest
 	{
 		NewGame();
 		Next();
+		gameDatas.Instance.startPlayTimes = System.DateTime.Now;
+		gameDatas.Instance.gamePlayTimes = new System.TimeSpan(25, 2, 3).Ticks;	// played before this session
 		Exec("click " + Sys + "SaveButton", "wait 1", "click SaveLoad/Panel/ListPanel/saveload_0");
 		Assert.NotEqual("", Host.Exec("click " + B + "ButtonExec"));	// the quick slot takes no save from here
 		Exec("click " + Slot1.TrimEnd('/'), "click " + B + "ButtonExec", "wait 1");
 		Assert.Equal("保存しますか?", Text("Dialog/Panel/Text"));
 		Exec("click " + Yes, "wait 2");
 		Assert.Equal("Sample story", Text(Slot1 + "TextTitle").Trim());
-		Assert.Equal("プレイ時間 0:00:00", Text(Slot1 + "TextTime"));
+		Assert.StartsWith("プレイ時間 25:02:0", Text(Slot1 + "TextTime"));
 		Exec("click " + B + "ButtonExec", "wait 1");
 		Assert.Equal("上書きしますか?", Text("Dialog/Panel/Text"));
 
@@ -36,6 +38,7 @@ public class SaveLoadTests : HostTest
 		Assert.Equal("Sample story", Text(Slot1 + "TextTitle").Trim());
 		Exec("click " + Slot1.TrimEnd('/'), "click " + B + "ButtonExec", "wait 1", "click " + Yes);
 		Assert.True(Until(() => Text(W) == Sound && Host.Ready()));
+		Assert.True(gameDatas.Instance.gamePlayTimes >= new System.TimeSpan(25, 2, 3).Ticks);	// play time goes on
 		Next();
 		Assert.Equal(Hook, Text(W));
 

@@ -55,8 +55,10 @@ public class ScenarioPlayTests : HostTest
 		Exec("click AvgUiControl/CanvasUIHandler/ControlButton/SkipButton");
 		Assert.True(Until(() => Line() == "Mia: Which way?"));
 		Exec("click avgPrefab/SelectHandler/Select0", "wait 2");
-		Assert.Equal("Mia: You went left.", Line());							// skip stops at an unread line
+		Assert.Equal("Mia: You went left.", Line());							// a choice ends skip
 		Assert.Equal(Color.white, Colour());
+		Exec("click AvgUiControl/CanvasUIHandler/ControlButton/SkipButton", "wait 2");
+		Assert.Equal("Mia: A short side path.", Line());						// skip stops at an unread line
 	}
 
 	[Fact]
@@ -70,6 +72,8 @@ public class ScenarioPlayTests : HostTest
 		var texts = rows.Cast<Transform>().Where(r => r.gameObject.activeSelf)
 			.Select(r => r.Find("NameText").GetComponent<Text>().text + ": " + r.Find("Text").GetComponent<Text>().text);
 		Assert.Equal(new[] { First, "Mia: This line plays a sound.", "Mia: This text was changed by a hook." }, texts);
+		// only the voiced line offers its voice again
+		Assert.Equal(new[] { true, false, false }, rows.Cast<Transform>().Select(r => r.Find("VoiceImage").gameObject.activeSelf));
 		Exec("click avgPrefab/CanvasLogControl/CloseButton", "wait 1");
 		Assert.Empty(rows.Cast<Transform>());
 	}

@@ -37,7 +37,10 @@ public class TitleDialogTests : HostTest
 		Assert.Equal("Second", Text("Dialog/Panel/Text"));
 		Exec("key Mouse1", "wait 1");							// a right click answers no
 		Assert.Equal(new[] { "1True", "2False" }, answers);
-		d.QueueDialog("Saving", b => answers.Add("3" + b));		// a message closes by itself
+		d.QueueDialog("Saving", b => answers.Add("3" + b));		// a message has no buttons and closes by itself
+		Exec("wait 0.2");
+		Assert.Equal("Saving", Text("Dialog/Panel/Text"));
+		Assert.False(GameObject.Find("Dialog/Panel/ButtonPanel"));
 		Exec("wait 2");
 		Assert.Equal("3True", answers[2]);
 		Assert.Equal("", Text("Dialog/Panel/Text"));
