@@ -2,7 +2,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using UnityStandardAssets.ImageEffects;
 using AvgSystem;
 using CoreSystem;
@@ -20,10 +19,7 @@ public static class SceneAvg
 
 	static void BuildScene()
 	{
-		var es = Build.Add<EventSystem>("EventSystem");
-		var cmc = Build.Add<CoreModalControl>("CoreModalControl");
-		Build.Set(cmc, "m_EventSystemTarget", es);
-		cmc.addSceneList = new[] { ScenePanels.Name };
+		Modal(ScenePanels.Name);
 
 		// the player: data control, model, backlog and choices
 		var prefab = Build.Obj("avgPrefab", typeof(AvgDataControl));
@@ -35,7 +31,7 @@ public static class SceneAvg
 		Img("avgPrefab/CanvasLogControl/Back");
 		Build.Obj("avgPrefab/CanvasLogControl/LogLines");
 		const string lp = "avgPrefab/CanvasLogControl/LogPanel";
-		Build.Button(lp, null).gameObject.AddComponent<AvgLogPanelHandler>();
+		Btn(lp, null).gameObject.AddComponent<AvgLogPanelHandler>();
 		Txt(lp + "/NameText");
 		Txt(lp + "/Text");
 		Img(lp + "/VoiceImage");

@@ -3,8 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
+using UnityEngine.Events;
 using CoreSystem;
 using static ScenePanels;
 
@@ -26,10 +25,7 @@ public static class SceneExtra
 
 	static void BuildScene()
 	{
-		var es = Build.Add<EventSystem>("EventSystem");
-		var cmc = Build.Add<CoreModalControl>("CoreModalControl");
-		Build.Set(cmc, "m_EventSystemTarget", es);
-		cmc.addSceneList = new string[0];
+		Modal();
 
 		const string m = "ExtraControl/Panel/Main/";
 		var root = Canvas("ExtraControl", typeof(ExtraControl));
@@ -40,21 +36,26 @@ public static class SceneExtra
 		Btn(m + "ButtonRet", ex.OnClose);
 		Txt(m + "ButtonRet/Text", "戻る");
 
-		// the three modes (ExtraControl.modes picks the one shown); a tab sets the mode and loads the gallery again
-		var modes = new GameObject[] { Build.Obj(m + "Cg", typeof(ExtraCgControl)), Build.Obj(m + "Bgm", typeof(ExtraBgmControl)), Build.Obj(m + "Scene", typeof(ExtraSceneControl)) };
-		int mode = ExtraControl.modes >= 0 && ExtraControl.modes < modes.Length ? ExtraControl.modes : 0;	// sceneMode of each = its index
+		// the three mode panels (hidden; the gallery opens on m_Mode, the CG one). A tab shows its panel while it is on, and
+		// its click sets the mode and starts the panel.
+		var cg = Build.Add<ExtraCgControl>(m + "Cg");
+		var bgm = Build.Add<ExtraBgmControl>(m + "Bgm");
+		var sc = Build.Add<ExtraSceneControl>(m + "Scene");
+		var modes = new GameObject[] { cg.gameObject, bgm.gameObject, sc.gameObject };
+		var init = new UnityAction[] { cg.InitEvent, bgm.InitEvent, sc.InitEvent };
 		var tabs = Build.Add<ToggleGroup>(m + "Pages");
 		for (int i = 0; i < modes.Length; i++)
 		{
 			int n = i;
-			TogExp(m + "Pages/Toggle" + (i + 1), tabs, ev => { ex.SetMode(n); SceneManager.LoadScene(Name); }).isOn = i == mode;
+			var tab = TogExp(m + "Pages/Toggle" + (i + 1), tabs, ev => { ex.SetMode(n); init[n](); });
+			tab.isOn = i == 0;
+			tab.onValueChanged.AddPersistentListener(modes[i].SetActive);
 			Txt(m + "Pages/Toggle" + (i + 1) + "/Label", new[] { "CG", "BGM", "SCENE" }[i]);
 		}
 
 		// CG gallery: one page of CG buttons, each opening the image viewer on its images
 		var viewer = Canvas("ImageViewer", typeof(Image), typeof(ImageViewerControl));
 		Img("ImageViewer/Image");
-		var cg = modes[0].GetComponent<ExtraCgControl>();
 		cg.sceneMode = 0;
 		Pages(m + "Cg", cg.SetPages);
 		var cgPage = Build.Obj(m + "Cg/Page1");
@@ -70,7 +71,6 @@ public static class SceneExtra
 		Build.Set(cg, "m_Pages", new[] { cgPage });
 
 		// BGM player
-		var bgm = modes[1].GetComponent<ExtraBgmControl>();
 		bgm.sceneMode = 1;
 		string b = m + "Bgm/";
 		Txt(b + "TrackText");
@@ -94,7 +94,6 @@ public static class SceneExtra
 		Btn(b + "Next", () => bgm.BgmTrack(true));
 
 		// scene list: the pointer over a scene shows its name
-		var sc = modes[2].GetComponent<ExtraSceneControl>();
 		sc.sceneMode = 2;
 		Pages(m + "Scene", null);
 		Txt(m + "Scene/TitleText");
@@ -129,7 +128,7 @@ public static class SceneExtra
 		Build.Fill(root);
 		Build.Fill(viewer);
 		Build.Set(ex, "m_PagesFade", fade);
-		Build.Set(ex, "m_Mode", modes[mode]);
+		Build.Set(ex, "m_Mode", modes[0]);
 		foreach (var g in modes) g.SetActive(false);
 		viewer.SetActive(false);
 	}
@@ -138,7 +137,7 @@ public static class SceneExtra
 	static void Pages(string p, Action<int> setPage)
 	{
 		var g = Build.Add<ToggleGroup>(p + "/Pages");
-		TogExp(p + "/Pages/Toggle1", g, setPage == null ? null : (UnityEngine.Events.UnityAction<coreButtonEventData>)(ev => setPage(0)));
+		TogExp(p + "/Pages/Toggle1", g, setPage == null ? null : (UnityAction<coreButtonEventData>)(ev => setPage(0)));
 		var v = Build.Add<valueSetControl>(p + "/ParText");
 		v.TextTarget = Txt(p + "/ParText/Text");
 		v.fix = "{0}%";

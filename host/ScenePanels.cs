@@ -4,6 +4,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using CoreSystem;
 
 public static class ScenePanels
@@ -17,6 +18,14 @@ public static class ScenePanels
 	}
 
 	// ---- helpers shared by the scene builders ------------------------------------------------------------
+	/// <summary>The scene's EventSystem and the CoreModalControl that drives it, loading the additive scenes named.</summary>
+	internal static void Modal(params string[] addScenes)
+	{
+		var es = Build.Add<EventSystem>("EventSystem");
+		var cmc = Build.Add<CoreModalControl>("CoreModalControl");
+		Build.Set(cmc, "m_EventSystemTarget", es);
+		cmc.addSceneList = addScenes;
+	}
 	/// <summary>A canvas root (Canvas, CanvasGroup, GraphicRaycaster) with the given components.</summary>
 	internal static GameObject Canvas(string path, params Type[] c)
 	{
@@ -33,14 +42,14 @@ public static class ScenePanels
 	/// <summary>A Button whose inspector onClick calls click.</summary>
 	internal static Button Btn(string path, UnityAction click)
 	{
-		var b = Build.Button(path, null);
+		var b = Build.Obj(path, typeof(Image), typeof(Button)).GetComponent<Button>();
 		if (click != null) b.onClick.AddPersistentListener(click);
 		return b;
 	}
 	/// <summary>A Button with a coreButtonExpander whose inspector click event calls click.</summary>
 	internal static coreButtonExpander Exp(string path, UnityAction<coreButtonEventData> click)
 	{
-		Build.Button(path, null);
+		Btn(path, null);
 		var e = Build.Add<coreButtonExpander>(path);
 		if (click != null) Ev(e, "m_OnClick").AddPersistentListener(click);
 		return e;
@@ -53,7 +62,6 @@ public static class ScenePanels
 	internal static Toggle Tog(string path, ToggleGroup group, UnityAction<bool> changed)
 	{
 		var t = Build.Obj(path, typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
-		t.targetGraphic = t.GetComponent<Image>();
 		t.group = group;
 		if (changed != null) t.onValueChanged.AddPersistentListener(changed);
 		return t;
@@ -244,11 +252,10 @@ public static class ScenePanels
 		}
 	}
 
-	/// <summary>The project's audio mixer (the one SoundManager5 routes to).</summary>
+	/// <summary>The project's audio mixer: the one the boot scene routes SoundManager5's channels to.</summary>
 	static UnityEngine.Audio.AudioMixer Mixer()
 	{
-		var g = SoundManager5.Instance ? Build.Get(SoundManager5.Instance, "m_BgmGroup") as UnityEngine.Audio.AudioMixerGroup : null;
-		return g ? g.audioMixer : new UnityEngine.Audio.AudioMixer("Master", "Master/Bgm", "Master/System", "Master/Fx", "Master/Voice", "Master/Test");
+		return ((UnityEngine.Audio.AudioMixerGroup)Build.Get(SoundManager5.Instance, "m_BgmGroup")).audioMixer;
 	}
 
 	// "Dialog": DialogControl, its message and yes/no buttons.

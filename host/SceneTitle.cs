@@ -1,7 +1,6 @@
 // The boot scene, "TitleScene", the RootManager step scenes and the empty "DebugScene".
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.EventSystems;
 using UnityStandardAssets.ImageEffects;
 using RootManagers;
 using CoreSystem;
@@ -37,10 +36,7 @@ public static class SceneTitle
 
 	static void Title()
 	{
-		var es = Build.Add<EventSystem>("EventSystem");
-		var cmc = Build.Add<CoreModalControl>("CoreModalControl");
-		Build.Set(cmc, "m_EventSystemTarget", es);
-		cmc.addSceneList = new[] { ScenePanels.Name };
+		Modal(ScenePanels.Name);
 		var cam = Build.Obj("MainCamera", typeof(Camera), typeof(BloomOptimized));
 		cam.tag = "MainCamera";
 

@@ -13,10 +13,11 @@ public class coreToggleExpander : coreExpanderBase<Toggle> {
 	// ToggleGroup
 	//=============================================================================
 	/// <summary>
-	/// The toggle named toggleName under the group's object; null when none matches.
+	/// The toggle named toggleName under the group's object, hidden ones included (a panel's OnDisable
+	/// sets its toggles after they are hidden); null when none matches.
 	/// </summary>
 	public static Toggle GetToggle(ToggleGroup group, string toggleName) {
-		return coreExpanderEventBase.GetChildComponent<Toggle>(group.gameObject, toggleName);
+		return System.Array.Find(group.GetComponentsInChildren<Toggle>(true), t => t.name == toggleName);
 	}
 	/// <summary>
 	/// Turns that toggle on; the group turns the others off.

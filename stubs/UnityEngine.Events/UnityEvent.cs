@@ -19,7 +19,9 @@ namespace UnityEngine.Events
 		protected void Remove(Delegate call) { runtime.RemoveAll(d => d.Equals(call)); }
 		// Persistent calls first, then runtime ones, on a snapshot so listeners may change the lists.
 		protected List<Delegate> Calls() { var all = new List<Delegate>(persistent); all.AddRange(runtime); return all; }
-		/// <summary>Stand-in only, for Instantiate: persistent calls are serialized and so copied; runtime listeners are not.</summary>
+		/// <summary>Stand-in only, for Instantiate: persistent calls are serialized and so copied; runtime listeners are not.
+		/// The copied calls are the same delegates, so they still call the original objects, not the copies (Unity would remap
+		/// targets inside the copied hierarchy).</summary>
 		public UnityEventBase CloneForInstantiate()
 		{
 			var c = (UnityEventBase)MemberwiseClone();

@@ -10,7 +10,6 @@ namespace UnityEngine.UI
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 		public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
 		public RectTransform rectTransform { get { return GetComponent<RectTransform>(); } }
-		public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
 		public virtual void SetNativeSize() { }
 		protected void SetSize(float w, float h) { var rt = rectTransform; if (rt != null) rt.sizeDelta = new Vector2(w, h); }
 	}

@@ -12,7 +12,6 @@ namespace UnityEngine.UI
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		[SerializeField] ToggleGroup m_Group;
 		[SerializeField] bool m_IsOn;
-		public Graphic graphic;
 		public ToggleEvent onValueChanged = new ToggleEvent();
 
 		public ToggleGroup group { get { return m_Group; } set { SetToggleGroup(value, true); } }
@@ -35,7 +34,7 @@ namespace UnityEngine.UI
 			if (m_IsOn == value) return;
 			m_IsOn = value;
 			// In an active group, turning on switches the others off; turning the last one off is refused unless allowSwitchOff.
-			if (m_Group != null && m_Group.isActiveAndEnabled && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff)))
+			if (m_Group != null && m_Group.isActiveAndEnabled && IsActive() && (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.m_AllowSwitchOff)))
 			{
 				m_IsOn = true;
 				m_Group.NotifyToggleOn(this, sendCallback);
@@ -58,9 +57,8 @@ namespace UnityEngine.UI
 
 	public class ToggleGroup : UIBehaviour
 	{
-		[SerializeField] bool m_AllowSwitchOff;
+		[SerializeField] internal bool m_AllowSwitchOff;
 		readonly List<Toggle> m_Toggles = new List<Toggle>();
-		public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
 
 		public void RegisterToggle(Toggle toggle) { if (!m_Toggles.Contains(toggle)) m_Toggles.Add(toggle); }
 		public void UnregisterToggle(Toggle toggle) { m_Toggles.Remove(toggle); }
@@ -74,7 +72,6 @@ namespace UnityEngine.UI
 			}
 		}
 		public bool AnyTogglesOn() { return m_Toggles.Any(t => t.isOn); }
-		public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.Where(t => t.isOn); }
 		public void SetAllTogglesOff(bool sendCallback = true)
 		{
 			bool old = m_AllowSwitchOff;

@@ -9,7 +9,6 @@ namespace UnityEngine.Audio
 	{
 		readonly Dictionary<string, float> m_Values = new Dictionary<string, float>();
 		readonly List<AudioMixerGroup> m_Groups = new List<AudioMixerGroup>();
-		public AudioMixerGroup outputAudioMixerGroup;
 
 		/// <summary>Stand-in only: a mixer with groups given by path, e.g. ("Master", "Master/Bgm").</summary>
 		public AudioMixer(params string[] groupPaths)
@@ -21,7 +20,6 @@ namespace UnityEngine.Audio
 		public bool SetFloat(string name, float value) { m_Values[name] = value; return true; }
 		// An exposed parameter that was never set reads as 0.
 		public bool GetFloat(string name, out float value) { m_Values.TryGetValue(name, out value); return true; }
-		public bool ClearFloat(string name) { return m_Values.Remove(name); }
 		public AudioMixerGroup[] FindMatchingGroups(string subPath) { return m_Groups.Where(g => g.path.Contains(subPath ?? "")).ToArray(); }
 	}
 

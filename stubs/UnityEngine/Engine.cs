@@ -1,4 +1,5 @@
-// Stand-in for Unity's player loop (stand-in only: UnityEngine.Engine, driven by the host) and for UnityEngine.Time.
+// Stand-in for Unity's player loop (stand-in only: UnityEngine.Engine, driven by the host) and for UnityEngine.Time, YieldInstruction,
+// WaitForSeconds, WaitForEndOfFrame and Coroutine.
 // Messages (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit) are found by reflection.
 using System;
 using System.Collections;
@@ -211,7 +212,6 @@ namespace UnityEngine
 		internal static double timeD;
 		public static float deltaTime => step;
 		public static float time => (float)timeD;
-		public static float unscaledTime => (float)timeD;
 		public static int frameCount { get; private set; }
 		internal static void Advance() { frameCount++; timeD += step; }
 		internal static void ResetTime() { frameCount = 0; timeD = 0; }

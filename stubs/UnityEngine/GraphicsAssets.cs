@@ -7,7 +7,7 @@ using BigGustave;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, BGRA32 = 14 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture : Object
 	{
@@ -22,7 +22,7 @@ namespace UnityEngine
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { format = textureFormat; Reinitialize(width, height); }
 
-		bool HasAlpha { get { return format != TextureFormat.RGB24 && format != TextureFormat.RGB565; } }
+		bool HasAlpha { get { return format != TextureFormat.RGB24; } }
 		Color Store(Color c) { if (!HasAlpha) c.a = 1f; return c; }
 		public bool Reinitialize(int width, int height)
 		{
@@ -33,7 +33,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public Color GetPixel(int x, int y) { return pixels[Math.Clamp(y, 0, height - 1) * width + Math.Clamp(x, 0, width - 1)]; }
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = Store(color); }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public void SetPixels(Color[] colors)
@@ -53,9 +52,10 @@ namespace UnityEngine
 		}
 
 		static byte B(float f) { return (byte)Math.Round(Math.Clamp(f, 0f, 1f) * 255f); }
+		// Always RGBA: BigGustave writes small few-colour RGB images as palette PNGs that do not decode.
 		public byte[] EncodeToPNG()
 		{
-			var png = PngBuilder.Create(width, height, HasAlpha);
+			var png = PngBuilder.Create(width, height, true);
 			for (int y = 0; y < height; y++)
 				for (int x = 0; x < width; x++)
 				{
@@ -88,11 +88,10 @@ namespace UnityEngine
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; }
 		// pivot is given normalised (0..1 of rect) and kept in pixels, as Unity does.
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
+			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height) };
 		}
 	}
 

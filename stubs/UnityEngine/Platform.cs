@@ -91,9 +91,9 @@ namespace UnityEngine
 			{
 				case ".txt": case ".bytes": case ".csv": case ".xml": case ".json":
 					return new TextAsset(File.ReadAllBytes(file));
-				case ".png": case ".jpg":
+				case ".png":
 					var tex = new Texture2D(2, 2);
-					tex.LoadImage(File.ReadAllBytes(file));
+					if (!tex.LoadImage(File.ReadAllBytes(file))) return null;
 					return type == typeof(Sprite) ? Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(.5f, .5f)) : (Object)tex;
 				case ".wav": case ".ogg": case ".mp3":
 					return AudioClip.FromFile(file);

@@ -21,7 +21,7 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		internal Scene(int handle) { this.handle = handle; }
-		public int handle { get; }
+		readonly int handle;
 		public string name => SceneManager.NameOf(handle);
 	}
 

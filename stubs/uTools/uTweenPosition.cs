@@ -12,7 +12,7 @@ namespace uTools
 
 		protected virtual void OnUpdate(float factor) { }
 
-		public void ResetToBeginning() { elapsed = 0f; }
+		protected void ResetToBeginning() { elapsed = 0f; }
 
 		protected void Update()
 		{
