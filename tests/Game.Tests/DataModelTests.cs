@@ -17,6 +17,7 @@ public class DataModelTests
 		var a = ed.nodeCreate(10, 20, "a", sys);
 		var b = ed.nodeCreate(0, 0, "b", sys);
 		var c = ed.nodeCreate(0, 0, "c", sys);
+		a.group = 2;
 		a.ConnectTo(b, 0);
 		a.ConnectTo(c, 5);				// past the end: a new output
 		a.ConnectTo(b, 1);				// already linked: ignored
@@ -36,7 +37,7 @@ public class DataModelTests
 			binaryLoad.LoadFromBinaryFileZip<NodeEditDataSave>(file).set(back, sys);
 			Assert.Equal(4, back.idcounter);
 			var a2 = back.findNodes(0);
-			Assert.Equal(("a", 10f, 20f), (a2.data.Name, a2.position.x, a2.position.y));
+			Assert.Equal(("a", 10f, 20f, 2), (a2.data.Name, a2.position.x, a2.position.y, a2.group));
 			Assert.Equal(new[] { -1, 2 }, a2.data.outNode.Select(o => o.id));
 			Assert.Equal("d", back.findNodes(3).data.Name);
 		}
@@ -48,8 +49,8 @@ public class DataModelTests
 	{
 		var p = new BoxingPacker();
 		// small ints come back as int, larger positive ones as the unsigned width written
-		object[] v = { 5, -200, 300, 1.5f, 2.25, true, null, 5000000000L, new object[0] };
-		Assert.Equal(new object[] { 5, -200, 300u, 1.5f, 2.25, true, null, 5000000000ul, new object[0] }, (object[])p.Unpack(p.Pack(v)));
+		object[] v = { 5, -200, 300, 1.5f, 2.25, true, null, 5000000000L, -5000000000L, (short)-2, new object[0] };
+		Assert.Equal(new object[] { 5, -200, 300u, 1.5f, 2.25, true, null, 5000000000ul, -5000000000L, -2, new object[0] }, (object[])p.Unpack(p.Pack(v)));
 		var map = (IDictionary<object, object>)p.Unpack(p.Pack(new Dictionary<object, object> { { 1, new object[] { 2, false } }, { -1, null } }));
 		Assert.Equal(new object[] { 2, false }, (object[])map[1]);
 		Assert.Null(map[-1]);

@@ -29,6 +29,9 @@ public class OptionExtraTests : HostTest
 		var mixer = (UnityEngine.Audio.AudioMixer)Field(Object.FindObjectsOfType<OptionVolumeControl>()[0], "m_AudioMaster");
 		mixer.GetFloat("MasterVolume", out float db);
 		Assert.Equal(40 * Mathf.Log10(0.5f), db, 3);
+		GameObject.Find("OptionAudio/Panel/BgmVolume/Slider").GetComponent<Slider>().value = 0.25f;	// each channel to its own
+		mixer.GetFloat("BgmVolume", out db);
+		Assert.Equal(40 * Mathf.Log10(0.25f), db, 3);
 		Assert.Equal(0.5f, gameDatas.Instance.optoinData.audioOption.MasterVolume);
 	}
 
@@ -73,6 +76,9 @@ public class OptionExtraTests : HostTest
 		Exec("click " + M + "Bgm/Next", "wait 0.5");
 		Assert.Equal("Track 1", Text(M + "Bgm/TrackText"));				// a track never heard stays locked
 		gameDatas.Instance.systemData.avgDataControl.bgmLog.Add("bgm/bgm02");
+		Exec("click " + M + "ButtonRet");								// the player lists its tracks when the gallery opens
+		Assert.True(Until(Host.Ready));
+		Gallery();
 		Exec("click " + M + "Pages/Toggle2", "wait 1", "click " + M + "Bgm/Prev", "wait 0.5");
 		Assert.Equal("Track 2", Text(M + "Bgm/TrackText"));				// wraps around to the last
 		Exec("click " + M + "Bgm/Next", "wait 0.5");
@@ -82,12 +88,18 @@ public class OptionExtraTests : HostTest
 	[Fact]
 	public void HelpOverlayPagesWithinRangeAndClosesOnRightClick()
 	{
+		System.IO.Directory.CreateDirectory(Dir + "/Resources/helpimage");
+		foreach (var n in new[] { "help01", "help02" }) System.IO.File.WriteAllBytes(Dir + "/Resources/helpimage/" + n + ".png", Png);
 		Gallery();
 		Exec("click " + M + "HelpButton", "wait 0.5");
 		Assert.Equal("1/2", Text("ExtraControl/Help/PageObject2/Image/Page/Text"));
+		Assert.Equal("help01", Image());
 		Exec("click ExtraControl/Help/PageObject2/Next", "click ExtraControl/Help/PageObject2/Next", "wait 0.5");
 		Assert.Equal("2/2", Text("ExtraControl/Help/PageObject2/Image/Page/Text"));
+		Assert.Equal("help02", Image());								// the page's image
 		Exec("key Mouse1", "wait 0.5");
 		Assert.False(GameObject.Find("ExtraControl/Help"));
 	}
+
+	static string Image() { return GameObject.Find("ExtraControl/Help/RawImage").GetComponent<RawImage>().texture.name; }
 }

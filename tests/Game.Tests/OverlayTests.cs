@@ -16,12 +16,11 @@ public class OverlayTests : EngineTest
 		GameObject lines = null;
 		Scene(() =>
 		{
-			var root = new GameObject("InfoLog", typeof(RectTransform));
-			log = root.AddComponent<InformationLogControl>();
-			var line = Obj(root, "LogLine", typeof(CanvasGroup), typeof(InformationLogHandler));
-			Obj(line, "Text", typeof(Text));
+			log = Build.Add<InformationLogControl>("InfoLog");
+			var line = Build.Obj("InfoLog/LogLine", typeof(CanvasGroup), typeof(InformationLogHandler));
+			Build.Obj("InfoLog/LogLine/Text", typeof(Text));
 			line.GetComponent<InformationLogHandler>().ResetControlComponents();
-			lines = Obj(root, "LogLines");
+			lines = Build.Obj("InfoLog/LogLines");
 			Field(log, "m_LogLine", line);
 			Field(log, "m_LogLines", lines);
 			log.TimeOut = 1f;
@@ -52,16 +51,15 @@ public class OverlayTests : EngineTest
 	public void TextViewPagesThroughCsvBlock()
 	{
 		Directory.CreateDirectory(Dir + "/Resources/text");
-		File.WriteAllBytes(Dir + "/Resources/face.png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC"));
+		File.WriteAllBytes(Dir + "/Resources/face.png", Png);
 		File.WriteAllText(Dir + "/Resources/text/talk.csv",
 			"// id,img,pos,img,pos,img,pos,sound,name,text\r\nskip,,,,,,,,A,not this\r\nintro,face,140x0x1x1x0,,,,,,Mia,Hello;world\r\n,,,,,,,,Mia,Second\r\noutro,,,,,,,,Ken,Other\r\n");
 		textViewControl tv = null;
 		Scene(() =>
 		{
-			var root = new GameObject("TextView", typeof(RectTransform));
-			tv = root.AddComponent<textViewControl>();
-			Obj(root, "textView_backPanel/textView_backText", typeof(Text));
-			foreach (var n in new[] { "textView_Image1", "textView_Image2", "textView_Image3" }) Obj(root, n, typeof(Image));
+			tv = Build.Add<textViewControl>("TextView");
+			Build.Obj("TextView/textView_backPanel/textView_backText", typeof(Text));
+			foreach (var n in new[] { "textView_Image1", "textView_Image2", "textView_Image3" }) Build.Obj("TextView/" + n, typeof(Image));
 			tv.ResetControlComponents();
 		});
 		var text = tv.transform.Find("textView_backPanel/textView_backText").GetComponent<Text>();

@@ -57,8 +57,11 @@ public class ScenarioPlayTests : HostTest
 		Exec("click avgPrefab/SelectHandler/Select0", "wait 2");
 		Assert.Equal("Mia: You went left.", Line());							// a choice ends skip
 		Assert.Equal(Color.white, Colour());
+		Host.Setup(Dir);												// restart
+		NewGame();
+		gameDatas.Instance.systemData.avgDataControl.readLog[SampleData.Scenario].Remove(2);	// the third line is unread again
 		Exec("click AvgUiControl/CanvasUIHandler/ControlButton/SkipButton", "wait 2");
-		Assert.Equal("Mia: A short side path.", Line());						// skip stops at an unread line
+		Assert.Equal("Mia: This text was changed by a hook.", Line());		// skip stops at an unread line
 	}
 
 	[Fact]

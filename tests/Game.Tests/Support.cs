@@ -1,7 +1,6 @@
 // Shared test set-up: the engine collection, a temporary data folder per test, and the reset of the code's static state.
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,6 +11,8 @@ public class EngineCollection { }
 public abstract class EngineTest : IDisposable
 {
 	protected readonly string Dir = Path.Combine(Path.GetTempPath(), "gametests-" + Guid.NewGuid().ToString("N"));
+	// a 1x1 PNG image
+	protected static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC");
 	// what the engine logs (Debug goes to standard error); an exception logged there fails the test
 	readonly StringWriter log = new StringWriter();
 	readonly TextWriter stderr = Console.Error;
@@ -40,45 +41,14 @@ public abstract class EngineTest : IDisposable
 	/// <summary>Builds a scene from code (objects get Awake after build returns, as on a scene load) and loads it.</summary>
 	protected static void Scene(Action build)
 	{
-		UnityEngine.SceneManagement.SceneManager.AddBuilder("test", build);
+		Build.Scene("test", build);
 		UnityEngine.SceneManagement.SceneManager.LoadScene("test");
 		Engine.Frame();
 	}
 
-	/// <summary>The '/'-separated chain of objects under root (made where missing), with components added to the last.</summary>
-	protected static GameObject Obj(GameObject root, string path, params Type[] components)
-	{
-		var go = root;
-		foreach (var n in path.Split('/'))
-		{
-			var t = go.transform.Find(n);
-			if (t == null) { t = new GameObject(n, typeof(RectTransform)).transform; t.SetParent(go.transform, false); }
-			go = t.gameObject;
-		}
-		foreach (var c in components) go.AddComponent(c);
-		return go;
-	}
-
 	/// <summary>A scene's serialized field, as the inspector holds it.</summary>
-	public static object Field(object o, string name)
-	{
-		for (var t = o.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return f.GetValue(o);
-		}
-		throw new MissingFieldException(o.GetType().Name, name);
-	}
-
-	public static void Field(object o, string name, object value)
-	{
-		for (var t = o.GetType(); t != null; t = t.BaseType)
-		{
-			var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(o, value); return; }
-		}
-		throw new MissingFieldException(o.GetType().Name, name);
-	}
+	public static object Field(object o, string name) => Build.Get(o, name);
+	public static void Field(object o, string name, object value) => Build.Set(o, name, value);
 }
 
 /// <summary>Base of the tests that run the sample game through host/ (its scenes, data and input).</summary>

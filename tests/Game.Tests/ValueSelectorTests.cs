@@ -32,6 +32,8 @@ public class ValueSelectorTests : EngineTest
 		v.max1 = 0;
 		v.zeroNone = true;
 		Assert.Equal("/", v.TextTarget.text);			// both zero: placeholders blanked
+		v.Set2(0, 5, 3, 10);
+		Assert.Equal("0/5", v.TextTarget.text);			// the second value is not zero: kept
 		v.zeroNone = false;
 		v.Set(40, 100);
 		v.SetAnimeted(100, 0.5f);
