@@ -240,9 +240,6 @@ public static class ScenePanels
 		Build.Set(opt[1].GetComponent<OptionSystemControl>(), "m_OptionControl", oc);
 		var vc = opt[2].GetComponent<OptionVolumeControl>();
 		Build.Set(vc, "m_OptionControl", oc);
-		var subs = new SliderSelector[19];
-		for (int i = 0; i < 19; i++) subs[i] = opt[2].transform.Find(string.Format("Panel/Voice{0:00}", i + 1)).GetComponent<SliderSelector>();
-		Build.Set(vc, "m_SubVoiceSlider", subs);
 		var mixer = Mixer();
 		Build.Set(vc, "m_AudioMaster", mixer);
 		foreach (var tp in opt[2].GetComponentsInChildren<OptionTestPlay>(true))

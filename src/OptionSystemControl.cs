@@ -99,9 +99,8 @@ public class OptionSystemControl : ControlBase, IOptionHandler {
 		m_Toggle.SetSelect(0, defaultOption.quickLoadDialog);
 		m_Toggle.SetSelect(1, defaultOption.quickSaveDialog);
 		m_Toggle.SetSelect(2, defaultOption.quitDialog);
-		// Toggle 4 (battle start prompt) is not refreshed here, so it keeps whatever it showed
-		// before.
 		m_Toggle.SetSelect(3, defaultOption.sleepDialog);
+		m_Toggle.SetSelect(4, defaultOption.battleStartDialog);
 	}
 	public void SetOptionValueSet(){
 	}

@@ -19,7 +19,7 @@ public class OptionVolumeControl : ControlBase, IOptionHandler {
     [SerializeField] AudioMixer m_AudioMaster;
 
 	/// <summary>
-	/// Slider i is looked up as "Panel/Voice(i+1)" and shows subVoiceVolume[i].
+	/// Slider i is looked up as "Panel/Voice01".."Panel/Voice19" and shows subVoiceVolume[i].
 	/// </summary>
 	[SerializeField] SliderSelector[] m_SubVoiceSlider = new SliderSelector[19];
 
@@ -66,7 +66,7 @@ public class OptionVolumeControl : ControlBase, IOptionHandler {
 	{
 	    m_AudioMaster = CheckAttachAudio(m_AudioMaster,"coreAudioMixer");
 		for(int i=0;i<m_SubVoiceSlider.Length;i++){
-		m_SubVoiceSlider[i] = this.CheckComponents<SliderSelector>(m_SubVoiceSlider[i], "Panel/Voice" + (i+1).ToString());
+		m_SubVoiceSlider[i] = this.CheckComponents<SliderSelector>(m_SubVoiceSlider[i], "Panel/Voice" + (i+1).ToString("00"));
 		}
 	}
 	void Start(){
