@@ -79,7 +79,7 @@ public static class SceneAvg
 		}
 		Btn(sys + "WindowOffButton", ctl.OnWindowHide);
 		Txt(sys + "WindowOffButton/Text", "Hide");
-		var winOn = Btn(ui + "WindowOnButton", ctl.OnWindowShow).gameObject;
+		Btn(ui + "WindowOnButton", ctl.OnWindowShow);
 		Img(ui + "AutoBar").fillAmount = 0;
 		Img(ui + "SkipImage");
 		Txt(ui + "SkipImage/TextInfo");
@@ -109,9 +109,8 @@ public static class SceneAvg
 
 		foreach (var r in new[] { "avgPrefab", "AvgUiControl", "BackStage", "CharsStage", "MainCamera" }) Build.Fill(Build.Obj(r));
 		// what the attribute paths do not reach
-		Build.Set(ctl, "m_WindowOnButton", winOn);
 		ctl.firstSelected = root.transform.Find("CanvasUIHandler/SystemButton/PageButton").gameObject;
-		winOn.SetActive(false);
+		root.transform.Find("WindowOnButton").gameObject.SetActive(false);
 		root.transform.Find("SkipImage").gameObject.SetActive(false);
 	}
 }

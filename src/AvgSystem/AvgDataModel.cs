@@ -424,10 +424,6 @@ namespace AvgSystem
                 avgUiBase.CanvasSelect.selectShow(false);
                 controlData.jumplabel = enableSelectors[n].jumplabel;
 
-                // indexNum is advanced here and again in onCutsEnd, so a selection moves past the
-                // choice cut twice before the jump label resets the index in cutsNext.
-                controlData.indexNum++;
-
                 //ユーザー選択イベントの登録
                 if (stage.preEvent != null)
                 {

@@ -20,7 +20,7 @@ namespace AvgSystem{
 		[SetComponent("./avgPrefab/avgPlayer")] public AvgDataModel avgDataModel; 
 		[SetComponent("./avgPrefab")] public AvgDataControl avgDataControl; 
 		[SerializeField][SetComponent("CanvasUIHandler/SystemButton/PageButton")]private GameObject m_PageButton;//メインメニュー(移設)
-		[SerializeField][SetComponent("CanvasUIHandler/SystemButton/WindowOnButton")]private GameObject m_WindowOnButton;//メインメニュー(移設)
+		[SerializeField][SetComponent("WindowOnButton")]private GameObject m_WindowOnButton;//メインメニュー(移設)
 		[SetComponent("SkipImage")]public GameObject sceneSkipPanel;
 		[SetComponent("SkipImage/TextInfo")]public Text sceneSkipInfo;
 		private bool openSystem;

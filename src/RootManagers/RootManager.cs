@@ -424,7 +424,8 @@ namespace RootManagers
 
         public static int GetNodeNo(string s)
         {
-            return m_nodedatas.findNodes(s);
+            int i = m_nodedatas.findNodes(s);
+            return i == -1 ? -1 : m_nodedatas.nodes[i].data.id;
 
         }
 

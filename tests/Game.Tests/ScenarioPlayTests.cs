@@ -1,6 +1,7 @@
 // Job 4 (scenario play) and job 5 (backlog), through the host's sample game.
 using System.Collections.Generic;
 using System.Linq;
+using AvgSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -25,6 +26,9 @@ public class ScenarioPlayTests : HostTest
 	public void LinesFollowClicksChoiceAndCallThenTheEndGoesToTitle()
 	{
 		NewGame();
+		Exec("click AvgUiControl/CanvasUIHandler/SystemButton/WindowOffButton", "wait 0.5");	// hide the window and bring it back
+		Assert.Equal("", Text(W + "Text"));
+		Exec("click AvgUiControl/WindowOnButton", "wait 0.5");
 		var seen = new List<string> { Line() };
 		for (int i = 0; i < 3; i++) { Next(); seen.Add(Line()); }
 		Assert.Equal(new[] { "Go left", "Go right" }, new[] { Text("avgPrefab/SelectHandler/Select0/Text"), Text("avgPrefab/SelectHandler/Select1/Text") });
@@ -35,6 +39,21 @@ public class ScenarioPlayTests : HostTest
 			"Mia: You went left.", "Mia: A short side path.", "Mia: Back from the side path.", "Mia: The end." }, seen);
 		Next();
 		Assert.True(Until(AtTitle));
+	}
+
+	[Fact]
+	public void AChoiceWithoutLabelGoesOnToTheNextCut()
+	{
+		string src = Dir + "/scenario/nolabel.txt";
+		System.IO.File.WriteAllText(src, "<Scenario>\n<Cut type=\"new\"><Name>Mia</Name><Text>Pick one.</Text></Cut>\n"
+			+ "<Cut type=\"select\"><Text>Which?</Text><Select_0>A</Select_0><Select_1>B</Select_1></Cut>\n"
+			+ "<Cut type=\"over\"><Name>Mia</Name><Text>Right after.</Text></Cut>\n<Cut type=\"over\"><Name>Mia</Name><Text>Later.</Text></Cut>\n</Scenario>");
+		binaryLoad.SaveToBinaryFileZip(new AvgXmlDecoder().getDecodeExec(src), Application.streamingAssetsPath + "/" + new AvgOptionDataSet().loadDataDir + "/" + SampleData.Scenario + ".bytes");
+		Exec("click Title/Title_Panel/Panel/Start");
+		Assert.True(Until(() => Line() == "Mia: Pick one." && Host.Ready()));
+		Next();
+		Exec("click avgPrefab/SelectHandler/Select0", "wait 1");
+		Assert.Equal("Mia: Right after.", Line());
 	}
 
 	[Fact]

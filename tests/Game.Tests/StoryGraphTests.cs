@@ -21,6 +21,8 @@ public class StoryGraphTests : HostTest
 	[Fact]
 	public void GraphSkipsEndsCallsSubGraphAndReturnsToTitle()
 	{
+		Assert.Equal(1500, RootManager.GetNodeNo("tutorial"));			// a node named in the sample graph: its id, not its place
+		Assert.Equal(-1, RootManager.GetNodeNo("none"));
 		var sys = RootManager.nodesystemdatas;
 		var main = new NodeEditData(sys);
 		var title = Add(main, sys, "title", 0);
