@@ -15,7 +15,7 @@ public class OptionExtraTests : HostTest
 	public void OptionIsKeptAfterRestartResetRestoresAndVolumesReachMixer()
 	{
 		Assert.True(QuitAsks());
-		Exec("click Title/Title_Panel/Panel/Options", "wait 1", "click " + Sys + "Confirmation/Toggle2", "click " + Sys + "ButtonPanels/ReturnButton", "wait 1");
+		Exec("click Title/Title_Panel/Panel/Options", "wait 1", "click " + Sys + "Confirmation/Toggle2", "click " + Sys + "Confirmation/Toggle4", "click " + Sys + "ButtonPanels/ReturnButton", "wait 1");
 		Host.Setup(Dir);												// restart
 		Assert.False(QuitAsks());
 		Exec("click Title/Title_Panel/Panel/Options", "wait 1");
@@ -23,6 +23,7 @@ public class OptionExtraTests : HostTest
 		Exec("click " + Sys + "ButtonPanels/ResetButton", "wait 1", "click " + Yes, "wait 1");
 		Assert.True(QuitAsks());
 		Assert.True(GameObject.Find(Sys + "Confirmation/Toggle2").GetComponent<Toggle>().isOn);
+		Assert.True(GameObject.Find(Sys + "Confirmation/Toggle4").GetComponent<Toggle>().isOn);	// every toggle shows the reset
 
 		Exec("click " + Sys + "ButtonPanels/AudioButton", "wait 1");
 		GameObject.Find("OptionAudio/Panel/MasterVolume/Slider").GetComponent<Slider>().value = 0.5f;
