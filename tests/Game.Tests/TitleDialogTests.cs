@@ -50,4 +50,12 @@ public class TitleDialogTests : HostTest
 		Exec("click " + Panel + "Quit", "wait 1", "click Dialog/Panel/ButtonPanel/YesButton", "wait 1");
 		Assert.True(Engine.Quitting);
 	}
+
+	[Fact]
+	public void QuitWithTheDialogOptionOffQuitsAtOnce()
+	{
+		gameDatas.Instance.optoinData.defaultOption.quitDialog = false;
+		Exec("click " + Panel + "Quit", "wait 1");
+		Assert.True(Engine.Quitting);
+	}
 }
