@@ -41,6 +41,7 @@ public class SaveLoadTests : HostTest
 		Assert.True(gameDatas.Instance.gamePlayTimes >= new System.TimeSpan(25, 2, 3).Ticks);	// play time goes on
 		Next();
 		Assert.Equal(Hook, Text(W));
+		Assert.Equal(new[] { "Welcome to the sample story.", Sound, Hook }, gameDatas.Instance.avgDataUser.scenarioLog.ConvertAll(l => l.text));	// the backlog has the saved line once
 
 		Exec("click " + Sys + "LoadButton", "wait 1", "click " + Slot1.TrimEnd('/'), "click " + B + "ButtonDel", "wait 1", "click " + Yes, "wait 2");
 		Assert.Equal("セーブデータがありません", Text(Slot1 + "TextTitle"));
