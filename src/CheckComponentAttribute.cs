@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// Object path for a field, read by ComponentsBase.AttributeCheckComponents: "this", "./X/Y" (scene-wide)
-/// or a child path. CheckComponent fills the field only while it is null; SetComponent always overwrites.
+/// or a child path. CheckComponent fills a null field (any field when called with true); SetComponent overwrites when its path resolves.
 /// </summary>
 [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
 public class CheckComponentAttribute : Attribute

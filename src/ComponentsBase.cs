@@ -363,12 +363,10 @@ public abstract class ComponentsBase : MonoBehaviour
         if(obj == null)
         {
             // s is a child path; for a GameObject field the child object itself is the answer.
-            Transform root = transform.Find(s);
-            if(root == null)
-                return default(T);
-            if(typeof(T) == typeof(GameObject))
-                return (T)(object)root.gameObject;
-            return root.GetComponent<T>();
+            GameObject go = CheckGameObjects(null, s);
+            if(go == null || typeof(T) == typeof(GameObject))
+                return (T)(object)go;
+            return go.GetComponent<T>();
         }
         return obj;
     }

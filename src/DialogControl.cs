@@ -16,7 +16,7 @@ public class DialogControl : ControlBase {
 	}
 
 	/// <summary>
-	/// Set once the player agreed to quit; CoreModalControl.OnApplicationQuit then lets the quit through.
+	/// Set once the quit goes ahead; CoreModalControl.OnApplicationQuit then lets the quit through.
 	/// </summary>
 	public static bool Quiting = false;
 

@@ -17,7 +17,7 @@ public class avgViewControlDataLoad : avgViewControlData
     }
 
     /// <summary>
-    /// A deep copy, so the new cut can change without touching d; a null d gives a fresh cut.
+    /// A deep copy (the select entries are shared), so the new cut can change without touching d; a null d gives a fresh cut.
     /// </summary>
     public avgViewControlDataLoad( avgViewControlDataLoad d ) : base( d ?? new avgViewControlDataLoad() )
     {

@@ -18,10 +18,6 @@ public class coreEventClassBase
 		End,
 	}
 
-	public coreEventClassBase()
-	{
-	}
-
 	public virtual int callFunction(string name, object[] arg, object[] option)
 	{
 		return execFunction(name, option);

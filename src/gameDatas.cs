@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using System;
 using System.IO;
 using RootManagers;
@@ -137,7 +136,7 @@ public class gameDatas
 		if(nd != null && nd.outNode.Count > 0){
 			rootManagerSave.currentNode.id = nd.outNode[0].id;
 		}
-		SceneManager.LoadScene("RootManagerStart");
+		RootManager.startRootNode();
 	}
 
 	/// <summary>
@@ -154,7 +153,7 @@ public class gameDatas
 		gamePlayTimes	= d.attach.datas.playTime;
 		startPlayTimes	= DateTime.Now;
 		onLoaded		= true;
-		SceneManager.LoadScene("RootManagerStart");
+		RootManager.startRootNode();
 	}
 
 	public void saveUserDatas(int n, Texture2D shot)

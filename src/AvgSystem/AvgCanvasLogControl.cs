@@ -27,7 +27,7 @@ namespace AvgSystem{
 			gameObject.SetActive(false);
 		}
 		public void SetLog(string name,string text,string voiceFile){
-			// a loaded save shows its line again, and that line is in the saved log already
+			// a line equal to the last one logged is not logged again: a loaded save shows its saved line again
 			var last = scenarioLog.Count > 0 ? scenarioLog[scenarioLog.Count - 1] : null;
 			if(last != null && last.name == name && last.text == text) return;
 			scenarioLog.Add(new avgDataControlUser.SCENARIOLOG(name,text,voiceFile));

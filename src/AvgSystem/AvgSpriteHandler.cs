@@ -32,12 +32,11 @@ namespace AvgSystem{
 			spriteRenderer.flipX = d.flip;
 			spriteRenderer.enabled = true;
 			if(skip){
-				stopTweenNext();
+				setData2Transform(d);
 			}else{
-				stopTween();
+				updateCam2Transform(d);
 			}
 			if(m_move == null){
-				SetTransform(d.transform);
 				SetColor(d.color);
 			}
 		}

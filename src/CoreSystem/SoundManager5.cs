@@ -82,10 +82,6 @@ public class SoundManager5 : MonoBehaviour {
 		bgm.source.outputAudioMixerGroup = m_BgmGroup;
 	}
 
-	AudioClip LoadClip(string file, binaryLoad.LoadType md) {
-		return binaryLoad.Load<AudioClip>(file, md);
-	}
-
 	AudioSource Play(string key, AudioMixerGroup group, AudioClip clip, float delay, bool loop) {
 		AudioSource src;
 		if (!m_sources.TryGetValue(key, out src)) {
@@ -118,7 +114,7 @@ public class SoundManager5 : MonoBehaviour {
 		string dr = Path.GetDirectoryName(file);
 		int n;
 		var group = int.TryParse(dr.Substring(System.Math.Min(5, dr.Length)), out n) ? m_SubVoiceGroups[n - 1] : m_VoiceGroup;
-		Play("voice:" + (scenario ? (next ? "next" : "main") : "log"), group, LoadClip(file, binaryLoad.LoadType.Auto), 0f, false);
+		Play("voice:" + (scenario ? (next ? "next" : "main") : "log"), group, binaryLoad.Load<AudioClip>(file), 0f, false);
 	}
 	public bool IsVoicePlay() {
 		AudioSource src;
@@ -138,7 +134,7 @@ public class SoundManager5 : MonoBehaviour {
 	// Sound / Atoms / System / Test
 	//=============================================================================
 	public void PlaySound(string key, string file, float delay, binaryLoad.LoadType md = binaryLoad.LoadType.Auto) {
-		Play("se:" + key, m_FxGroup, LoadClip(file, md), delay, false);
+		Play("se:" + key, m_FxGroup, binaryLoad.Load<AudioClip>(file, md), delay, false);
 	}
 	public void StopSound() {
 		Stop("se:");
@@ -148,7 +144,7 @@ public class SoundManager5 : MonoBehaviour {
 		Stop("sys:");
 	}
 	public void PlayAtoms(string file) {
-		Play("atoms:", m_FxGroup, LoadClip(file, binaryLoad.LoadType.Auto), 0f, true);
+		Play("atoms:", m_FxGroup, binaryLoad.Load<AudioClip>(file), 0f, true);
 	}
 	public void StopAtoms() {
 		Stop("atoms:");
@@ -204,7 +200,7 @@ public class SoundManager5 : MonoBehaviour {
 	/// </summary>
 	public void PlayBgm(string file, float startPar) {
 		bgm.file = file;
-		BgmSet(LoadClip(file, binaryLoad.LoadType.Auto), false, startPar);
+		BgmSet(binaryLoad.Load<AudioClip>(file), false, startPar);
 	}
 	/// <summary>
 	/// Resumes the paused track from par (0..1) of its length.
@@ -240,7 +236,7 @@ public class SoundManager5 : MonoBehaviour {
 	void StopPlayBgm(string file, float fade) {
 		if (file == string.Empty || file == bgm.file) return;
 		bgm.file = (file == "Stop" || file == "stop") ? string.Empty : file;
-		var clip = bgm.file == string.Empty ? null : LoadClip(bgm.file, binaryLoad.LoadType.Auto);
+		var clip = bgm.file == string.Empty ? null : binaryLoad.Load<AudioClip>(bgm.file);
 		if (fade > 0f) {
 			BgmFadeTo(clip, fade);
 		} else {

@@ -13,10 +13,6 @@ namespace RootManagers
 		protected EventType m_type;
 		protected string[] m_option;
 
-		public RootManagerEvent()
-		{
-		}
-
 		public int callFunction(string name, object[] arg)
 		{
 			return callFunction(name, arg, null);
@@ -27,7 +23,7 @@ namespace RootManagers
 			m_savenode = (RootManagerSaveSet)arg[0];
 			m_node = (RootManagerDataNode)arg[1];
 			m_type = (EventType)arg[2];
-			m_option = ((string)arg[3] ?? string.Empty).Split(';');
+			m_option = ((string)arg[3]).Split(';');
 
 			return execFunction(name, option);
 		}
