@@ -12,8 +12,25 @@ using UnityEngine.SceneManagement;
 
 public static class Host
 {
+	// set by the "quit" command; ends Main's loop
+	static bool quit;
+
 	/// <summary>Writes the sample data under dataDir, registers the scenes, loads the boot scene and runs until the title takes input.</summary>
 	public static void Setup(string dataDir)
+	{
+		Prepare(dataDir);
+		Directory.CreateDirectory(Application.persistentDataPath);
+		SampleData.Write(Application.dataPath);
+		SceneTitle.Register();
+		ScenePanels.Register();
+		SceneAvg.Register();
+		SceneExtra.Register();
+		SceneManager.LoadScene(SceneTitle.Boot);
+		Until(Ready, 20);
+	}
+
+	/// <summary>A fresh engine and statics, invariant culture, and the data paths under dataDir.</summary>
+	public static void Prepare(string dataDir)
 	{
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Reset();
@@ -22,15 +39,14 @@ public static class Host
 		Application.dataPath = dataDir;
 		Application.streamingAssetsPath = dataDir + "/StreamingAssets";
 		Application.persistentDataPath = dataDir + "/Persistent";
-		Directory.CreateDirectory(Application.persistentDataPath);
 		Resources.Root = dataDir + "/Resources";
-		SampleData.Write(dataDir);
-		SceneTitle.Register();
-		ScenePanels.Register();
-		SceneAvg.Register();
-		SceneExtra.Register();
-		SceneManager.LoadScene(SceneTitle.Boot);
-		for (float t = 0; t < 20 && !Ready(); t += Time.deltaTime) Engine.Frame();
+	}
+
+	/// <summary>Runs frames until the condition holds (at most the given game time); returns whether it held.</summary>
+	public static bool Until(Func<bool> done, float seconds = 10)
+	{
+		for (float t = 0; t < seconds; t += Time.deltaTime) { if (done()) return true; Engine.Frame(); }
+		return done();
 	}
 
 	/// <summary>A fresh start as a new process has: the project's statics back to their first values.</summary>
@@ -67,7 +83,7 @@ public static class Host
 			case "release": Input.Release(arg); break;
 			case "wait": Engine.Run(float.Parse(arg)); return result;
 			case "show": return Show();
-			case "quit": return result;
+			case "quit": quit = true; return result;
 			default: return "unknown command: " + line + "\n";
 		}
 		Engine.Run(0.25f);
@@ -112,10 +128,7 @@ public static class Host
 		Setup(Environment.GetEnvironmentVariable("HOST_DATA") ?? Path.Combine(Directory.GetCurrentDirectory(), "hostdata"));
 		var input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
 		string line;
-		while (!Engine.Quitting && (line = input.ReadLine()) != null)
-		{
+		while (!Engine.Quitting && !quit && (line = input.ReadLine()) != null)
 			Console.Write(Exec(line));
-			if (line.Trim() == "quit") break;
-		}
 	}
 }

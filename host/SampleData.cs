@@ -87,9 +87,7 @@ public static class SampleData
 		// scenario: source text -> AvgXmlDecoder -> binaryLoad under StreamingAssets/<loadDataDir>
 		string src = dir + "/scenario/" + Scenario + ".txt";
 		Save(src, Encoding.UTF8.GetBytes(Script.Replace("{TAG}", SceneTag).Replace("{CGDIR}", cgdir).Replace("{CG}", Cg)));
-		var root = new AvgXmlDecoder().getDecodeExec(src);
-		if (root.cuts.Count == 0) Debug.LogError("sample scenario did not compile");
-		binaryLoad.SaveToBinaryFileZip(root, Application.streamingAssetsPath + "/" + opt.loadDataDir + "/" + Scenario + ".bytes");
+		WriteScenario(src);
 
 		// node graph
 		var sys = new NodeEditSystemData();
@@ -114,6 +112,14 @@ public static class SampleData
 		binaryLoad.SaveToBinaryFileZip(new NodeEditDataSave(ed), data + sys.startNode + ".dat");
 	}
 
+	/// <summary>Compiles the scenario source src and saves it as StreamingAssets/&lt;loadDataDir&gt;/sample.bytes.</summary>
+	public static void WriteScenario(string src)
+	{
+		var root = new AvgXmlDecoder().getDecodeExec(src);
+		if (root.cuts.Count == 0) Debug.LogError("sample scenario did not compile");
+		binaryLoad.SaveToBinaryFileZip(root, Application.streamingAssetsPath + "/" + new AvgOptionDataSet().loadDataDir + "/" + Scenario + ".bytes");
+	}
+
 	static Node Story(NodeEditData ed, NodeEditSystemData sys, string name)
 	{
 		var n = ed.nodeCreate(0, 50, name, sys);
@@ -130,7 +136,7 @@ public static class SampleData
 	}
 
 	// a 1x1 white PNG
-	static byte[] Png()
+	public static byte[] Png()
 	{
 		return Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC");
 	}

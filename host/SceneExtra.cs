@@ -11,12 +11,13 @@ public static class SceneExtra
 {
 	public const string Name = "ExtraScene";
 	/// <summary>CG buttons: the name is the key of the image log (the images shown), and how many images the set has.</summary>
-	public static (string key, int count)[] Cgs = { (SampleData.Cg, 1), ("ev02", 1) };
+	static readonly (string key, int count)[] Cgs = { (SampleData.Cg, 1), ("ev02", 1) };
 	/// <summary>BGM tracks: file under bgm/ and the title shown.</summary>
-	public static (string track, string name)[] Tracks = { ("bgm01", "Track 1"), ("bgm02", "Track 2") };
+	static readonly (string track, string name)[] Tracks = { ("bgm01", "Track 1"), ("bgm02", "Track 2") };
 	/// <summary>Scene list buttons: scene log keys.</summary>
-	public static string[] Scenes = { SampleData.SceneTag, "scene02" };
-	public static string[] HelpImages = { "help01", "help02" };
+	static readonly string[] Scenes = { SampleData.SceneTag, "scene02" };
+	/// <summary>Help overlay pages: image names under helpimage/.</summary>
+	public static readonly string[] HelpImages = { "help01", "help02" };
 
 	public static void Register()
 	{

@@ -98,7 +98,6 @@ namespace DG.Tweening
 			case Ease.InBounce: return 1f - Bounce(1 - x);
 			case Ease.OutBounce: return Bounce(x);
 			case Ease.InOutBounce: return x < 0.5 ? (1f - Bounce(1 - 2 * x)) / 2 : (1f + Bounce(2 * x - 1)) / 2;
-			case Ease.Unset: return Out(x, 2);
 			default: return t; // Linear; the Flash family is run as Linear here
 			}
 		}
@@ -137,11 +136,10 @@ namespace DG.Tweening
 	public static class DOTween
 	{
 		internal static readonly List<Tween> tweens = new List<Tween>();
+		static DOTween() { Engine.OnFrame += Step; Engine.OnReset += Clear; }
 
 		internal static Tweener Add<T>(object target, DOGetter<T> getter, DOSetter<T> setter, T end, float duration, Func<T, T, float, T> lerp)
 		{
-			Engine.OnFrame -= Step; Engine.OnFrame += Step;
-			Engine.OnReset -= Clear; Engine.OnReset += Clear;
 			TweenerCore<T> t = new TweenerCore<T>(target, getter, setter, end, duration, lerp);
 			tweens.Add(t);
 			return t;

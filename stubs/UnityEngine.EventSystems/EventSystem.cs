@@ -70,11 +70,11 @@ namespace UnityEngine.EventSystems
 		{
 			if (go == null || !go.activeInHierarchy) return false;
 			foreach (var g in go.GetComponents<Graphic>()) if (!g.enabled || !g.raycastTarget) return false;
-			bool groups = true, canvas = true;
+			bool canvas = true;
 			for (var t = go.transform; t != null; t = t.parent)
 			{
 				var cg = t.GetComponent<CanvasGroup>();
-				if (groups && cg != null && cg.enabled) { if (!cg.blocksRaycasts) return false; if (cg.ignoreParentGroups) groups = false; }
+				if (cg != null && cg.enabled && !cg.blocksRaycasts) return false;
 				if (canvas && t.GetComponent<Canvas>() != null)
 				{
 					canvas = false;

@@ -35,7 +35,6 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { Add(call, false); }
-		public void RemoveListener(UnityAction call) { Remove(call); }
 		/// <summary>Stand-in only: a call as the inspector stores it (counted by GetPersistentEventCount, kept by RemoveAllListeners).</summary>
 		public void AddPersistentListener(UnityAction call) { Add(call, true); }
 		public void Invoke() { foreach (UnityAction d in Calls()) d(); }
@@ -54,7 +53,6 @@ namespace UnityEngine.Events
 	public class UnityEvent<T0, T1> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0, T1> call) { Add(call, false); }
-		public void RemoveListener(UnityAction<T0, T1> call) { Remove(call); }
 		public void AddPersistentListener(UnityAction<T0, T1> call) { Add(call, true); }
 		public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> d in Calls()) d(arg0, arg1); }
 	}

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.UI.Selectable with Navigation, ColorBlock and SpriteState: interactable state (own flag and parent
-// CanvasGroups), selection on pointer down, move navigation to the nearest selectable in the direction (automatic mode).
+// Stand-in for UnityEngine.UI.Selectable with Navigation, ColorBlock and SpriteState: interactable state (own flag),
+// selection on pointer down, move navigation to the nearest selectable in the direction (automatic mode).
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -53,19 +53,7 @@ namespace UnityEngine.UI
 			}
 		}
 
-		// Own flag, and no enabled CanvasGroup above (up to one that ignores parent groups) turns interaction off.
-		public virtual bool IsInteractable()
-		{
-			if (!m_Interactable) return false;
-			for (var t = transform; t != null; t = t.parent)
-				foreach (var g in t.GetComponents<CanvasGroup>())
-				{
-					if (!g.enabled) continue;
-					if (!g.interactable) return false;
-					if (g.ignoreParentGroups) return true;
-				}
-			return true;
-		}
+		public virtual bool IsInteractable() { return m_Interactable; }
 
 		protected override void Awake() { if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>(); }
 		protected override void OnEnable() { s_List.Add(this); }

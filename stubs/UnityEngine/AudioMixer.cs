@@ -13,14 +13,14 @@ namespace UnityEngine.Audio
 		/// <summary>Stand-in only: a mixer with groups given by path, e.g. ("Master", "Master/Bgm").</summary>
 		public AudioMixer(params string[] groupPaths)
 		{
-			foreach (var p in groupPaths.Length > 0 ? groupPaths : new[] { "Master" })
+			foreach (var p in groupPaths)
 				m_Groups.Add(new AudioMixerGroup { name = p.Substring(p.LastIndexOf('/') + 1), path = p, audioMixer = this });
 		}
 
 		public bool SetFloat(string name, float value) { m_Values[name] = value; return true; }
 		// An exposed parameter that was never set reads as 0.
 		public bool GetFloat(string name, out float value) { m_Values.TryGetValue(name, out value); return true; }
-		public AudioMixerGroup[] FindMatchingGroups(string subPath) { return m_Groups.Where(g => g.path.Contains(subPath ?? "")).ToArray(); }
+		public AudioMixerGroup[] FindMatchingGroups(string subPath) { return m_Groups.Where(g => g.path.Contains(subPath)).ToArray(); }
 	}
 
 	public class AudioMixerGroup : Object

@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop (stand-in only: UnityEngine.Engine, driven by the host) and for UnityEngine.Time, YieldInstruction,
 // WaitForSeconds, WaitForEndOfFrame and Coroutine.
-// Messages (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit) are found by reflection.
+// Messages (Awake, OnEnable, Start, FixedUpdate, Update, OnDisable, OnDestroy, OnApplicationQuit) are found by reflection.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,10 +35,9 @@ namespace UnityEngine
 			foreach (var b in Live(true)) if (IsLive(b)) Send(b, "Update");
 			Coroutine.Resume(false);
 			OnFrame?.Invoke();
-			foreach (var b in Live(true)) if (IsLive(b)) Send(b, "LateUpdate");
 			Coroutine.Resume(true);
 			var due = doomed.FindAll(d => d.at <= Time.timeD + 1e-6);
-			doomed.RemoveAll(d => d.at <= Time.timeD + 1e-6);
+			doomed.RemoveAll(due.Contains);
 			foreach (var d in due) DestroyNow(d.obj);
 			Input.EndFrame();
 		}

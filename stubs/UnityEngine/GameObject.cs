@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal int sceneHandle;
 		internal Transform tr;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, null) { }
 		public GameObject(string name, params Type[] components)
 		{
@@ -46,7 +45,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (var rt in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
+				foreach (var rt in new[] { rc.m_Type0, rc.m_Type1 })
 					if (rt != null && GetComponent(rt) == null) AddComponent(rt);
 			if (typeof(Transform).IsAssignableFrom(type))
 			{

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Canvas and CanvasGroup: settings kept; CanvasGroup's interactable/blocksRaycasts are honoured by
-// Selectable.IsInteractable and the host pointer (EventSystems.EventSystem.IsPointerTarget). No rendering.
+// Stand-in for UnityEngine.Canvas and CanvasGroup: settings kept; CanvasGroup's blocksRaycasts is honoured by the host pointer
+// (EventSystems.EventSystem.IsPointerTarget). No rendering.
 namespace UnityEngine
 {
 	public sealed class Canvas : Behaviour
@@ -11,8 +11,6 @@ namespace UnityEngine
 	{
 		[SerializeField] float m_Alpha = 1f;
 		public float alpha { get { return m_Alpha; } set { m_Alpha = value; } }
-		public bool interactable = true;
 		public bool blocksRaycasts = true;
-		public bool ignoreParentGroups;
 	}
 }

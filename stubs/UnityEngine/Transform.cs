@@ -13,7 +13,6 @@ namespace UnityEngine
 		Quaternion _localRotation = Quaternion.identity;
 
 		public Vector3 localPosition { get => _localPosition; set => _localPosition = value; }
-		public Quaternion localRotation { get => _localRotation; set => _localRotation = value; }
 		public Vector3 localScale { get => _localScale; set => _localScale = value; }
 		public Vector3 localEulerAngles { get => _localRotation.eulerAngles; set => _localRotation = Quaternion.Euler(value); }
 		public Vector3 position
@@ -101,32 +100,24 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 anchorMin = new Vector2(.5f, .5f), anchorMax = new Vector2(.5f, .5f), pivot = new Vector2(.5f, .5f), sizeDelta = new Vector2(100, 100);
+		public Vector2 pivot = new Vector2(.5f, .5f), sizeDelta = new Vector2(100, 100);
 
 		Vector2 AnchorRef()
 		{
 			if (!(parentField is RectTransform p)) return Vector2.zero;
-			var r = p.rect; var a = anchorMin + Vector2.Scale(anchorMax - anchorMin, pivot);
-			return new Vector2(r.x + r.width * a.x, r.y + r.height * a.y);
+			var r = p.rect;
+			return new Vector2(r.x + r.width * .5f, r.y + r.height * .5f);
 		}
-		Vector2 ParentSize => parentField is RectTransform p ? p.rect.size : Vector2.zero;
 		public Vector2 anchoredPosition
 		{
 			get => (Vector2)localPosition - AnchorRef();
 			set { var r = AnchorRef(); localPosition = new Vector3(value.x + r.x, value.y + r.y, localPosition.z); }
 		}
-		public Rect rect
-		{
-			get
-			{
-				var s = sizeDelta + Vector2.Scale(ParentSize, anchorMax - anchorMin);
-				return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y);
-			}
-		}
+		public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 		internal override void CopyFrom(Transform o)
 		{
 			base.CopyFrom(o);
-			if (o is RectTransform r) { anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot; sizeDelta = r.sizeDelta; }
+			if (o is RectTransform r) { pivot = r.pivot; sizeDelta = r.sizeDelta; }
 		}
 	}
 }

@@ -27,7 +27,7 @@ public class OptionExtraTests : HostTest
 
 		Exec("click " + Sys + "ButtonPanels/AudioButton", "wait 1");
 		GameObject.Find("OptionAudio/Panel/MasterVolume/Slider").GetComponent<Slider>().value = 0.5f;
-		var mixer = (UnityEngine.Audio.AudioMixer)Field(Object.FindObjectsOfType<OptionVolumeControl>()[0], "m_AudioMaster");
+		var mixer = (UnityEngine.Audio.AudioMixer)Build.Get(Object.FindObjectsOfType<OptionVolumeControl>()[0], "m_AudioMaster");
 		mixer.GetFloat("MasterVolume", out float db);
 		Assert.Equal(40 * Mathf.Log10(0.5f), db, 3);
 		GameObject.Find("OptionAudio/Panel/BgmVolume/Slider").GetComponent<Slider>().value = 0.25f;	// each channel to its own
@@ -39,7 +39,7 @@ public class OptionExtraTests : HostTest
 	static void Gallery()
 	{
 		Exec("click Title/Title_Panel/Panel/Recollection");
-		Assert.True(Until(() => Text(M + "ButtonRet/Text") != ""));
+		Assert.True(Host.Until(() => Text(M + "ButtonRet/Text") != ""));
 	}
 
 	[Fact]
@@ -48,11 +48,10 @@ public class OptionExtraTests : HostTest
 		Gallery();
 		Assert.Equal("0%", Text(M + "Cg/ParText/Text"));
 		Exec("click " + M + "ButtonRet");
-		Assert.True(Until(Host.Ready));
-		Exec("click Title/Title_Panel/Panel/Start");						// the first line shows the CG ev01
-		Assert.True(Until(() => Text("AvgUiControl/WindowHandler/windowImage/Text") != "" && Host.Ready()));
+		Assert.True(Host.Until(Host.Ready));
+		NewGame();														// the first line shows the CG ev01
 		Exec("click AvgUiControl/CanvasUIHandler/SystemButton/OptionButton", "wait 1", "click " + Sys + "ButtonPanels/TitleButton", "wait 1", "click " + Yes);
-		Assert.True(Until(() => Text("Title/UiPanel/GameText") != "" && Host.Ready()));
+		Assert.True(Host.Until(AtTitle));
 		Gallery();
 		Assert.Equal("50%", Text(M + "Cg/ParText/Text"));
 		Assert.Equal("1/1", Text(M + "Cg/Page1/ev01/Count"));
@@ -67,7 +66,7 @@ public class OptionExtraTests : HostTest
 	{
 		Gallery();
 		Exec("click " + M + "Pages/Toggle2");
-		Assert.True(Until(() => Text(M + "Bgm/Track/Toggle1/Label") != ""));
+		Assert.True(Host.Until(() => Text(M + "Bgm/Track/Toggle1/Label") != ""));
 		var bgm = SoundManager5.Instance.bgm.source;
 		Exec("click " + M + "Bgm/Track/Toggle1", "click " + M + "Bgm/Pages/TogglePlay", "wait 0.5");
 		Assert.Equal("Track 1", Text(M + "Bgm/TrackText"));
@@ -78,7 +77,7 @@ public class OptionExtraTests : HostTest
 		Assert.Equal("Track 1", Text(M + "Bgm/TrackText"));				// a track never heard stays locked
 		gameDatas.Instance.systemData.avgDataControl.bgmLog.Add("bgm/bgm02");
 		Exec("click " + M + "ButtonRet");								// the player lists its tracks when the gallery opens
-		Assert.True(Until(Host.Ready));
+		Assert.True(Host.Until(Host.Ready));
 		Gallery();
 		Exec("click " + M + "Pages/Toggle2", "wait 1", "click " + M + "Bgm/Prev", "wait 0.5");
 		Assert.Equal("Track 2", Text(M + "Bgm/TrackText"));				// wraps around to the last
@@ -90,7 +89,7 @@ public class OptionExtraTests : HostTest
 	public void HelpOverlayPagesWithinRangeAndClosesOnRightClick()
 	{
 		System.IO.Directory.CreateDirectory(Dir + "/Resources/helpimage");
-		foreach (var n in new[] { "help01", "help02" }) System.IO.File.WriteAllBytes(Dir + "/Resources/helpimage/" + n + ".png", Png);
+		foreach (var n in SceneExtra.HelpImages) System.IO.File.WriteAllBytes(Dir + "/Resources/helpimage/" + n + ".png", SampleData.Png());
 		Gallery();
 		Exec("click " + M + "HelpButton", "wait 0.5");
 		Assert.Equal("1/2", Text("ExtraControl/Help/PageObject2/Image/Page/Text"));

@@ -21,8 +21,8 @@ public class OverlayTests : EngineTest
 			Build.Obj("InfoLog/LogLine/Text", typeof(Text));
 			line.GetComponent<InformationLogHandler>().ResetControlComponents();
 			lines = Build.Obj("InfoLog/LogLines");
-			Field(log, "m_LogLine", line);
-			Field(log, "m_LogLines", lines);
+			Build.Set(log, "m_LogLine", line);
+			Build.Set(log, "m_LogLines", lines);
 			log.TimeOut = 1f;
 		});
 		log.QueueDialog("first");
@@ -51,7 +51,7 @@ public class OverlayTests : EngineTest
 	public void TextViewPagesThroughCsvBlock()
 	{
 		Directory.CreateDirectory(Dir + "/Resources/text");
-		File.WriteAllBytes(Dir + "/Resources/face.png", Png);
+		File.WriteAllBytes(Dir + "/Resources/face.png", SampleData.Png());
 		File.WriteAllText(Dir + "/Resources/text/talk.csv",
 			"// id,img,pos,img,pos,img,pos,sound,name,text\r\nskip,,,,,,,,A,not this\r\nintro,face,140x0x1x1x0,,,,,,Mia,Hello;world\r\n,,,,,,,,Mia,Second\r\noutro,,,,,,,,Ken,Other\r\n");
 		textViewControl tv = null;

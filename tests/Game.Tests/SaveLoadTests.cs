@@ -9,13 +9,6 @@ public class SaveLoadTests : HostTest
 	const string B = "SaveLoad/Panel/ButtonPanel/", Slot1 = "SaveLoad/Panel/ListPanel/saveload_1/", Yes = "Dialog/Panel/ButtonPanel/YesButton";
 	const string Sound = "This line plays a sound.", Hook = "This text was changed by a hook.";
 
-	static void NewGame()
-	{
-		Exec("click Title/Title_Panel/Panel/Start");
-		Assert.True(Until(() => Text(W) != "" && Host.Ready()));
-	}
-	static void Next() { Exec("click AvgUiControl/ClickPanel", "wait 1"); }
-
 	[Fact]
 	public void SaveListsSlotAndLoadsAfterRestartThenDeletes()
 	{
@@ -37,7 +30,7 @@ public class SaveLoadTests : HostTest
 		Exec("click Title/Title_Panel/Panel/Load", "wait 1");
 		Assert.Equal("Sample story", Text(Slot1 + "TextTitle").Trim());
 		Exec("click " + Slot1.TrimEnd('/'), "click " + B + "ButtonExec", "wait 1", "click " + Yes);
-		Assert.True(Until(() => Text(W) == Sound && Host.Ready()));
+		Assert.True(Host.Until(() => Text(W) == Sound && Host.Ready()));
 		Assert.True(gameDatas.Instance.gamePlayTimes >= new System.TimeSpan(25, 2, 3).Ticks);	// play time goes on
 		Next();
 		Assert.Equal(Hook, Text(W));
@@ -61,6 +54,6 @@ public class SaveLoadTests : HostTest
 		Next();
 		Assert.Equal(Hook, Text(W));
 		Exec("click " + Sys + "QLoadButton", "wait 1", "click " + Yes);
-		Assert.True(Until(() => Text(W) == Sound && Host.Ready()));
+		Assert.True(Host.Until(() => Text(W) == Sound && Host.Ready()));
 	}
 }

@@ -92,7 +92,7 @@ public class ScenarioCompileTests : IDisposable
 	}
 
 	[Fact]
-	public void BrokenScriptGivesNoCuts()
+	public void BrokenScriptStopsAtTheBrokenCut()
 	{
 		var r = Compile("<Scenario>\n<Cut type=\"new\">\n<Text>never closed</Text>\n</Scenario>");
 		Assert.Empty(r.cuts);

@@ -1,7 +1,6 @@
 // Job 4 (scenario play) and job 5 (backlog), through the host's sample game.
 using System.Collections.Generic;
 using System.Linq;
-using AvgSystem;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -14,13 +13,11 @@ public class ScenarioPlayTests : HostTest
 
 	static string Line() { return Text(W + "NameSize/NameImage/Name") + ": " + Text(W + "Text"); }
 	static Color Colour() { return GameObject.Find(W + "Text").GetComponent<Text>().color; }
-	static void Next() { Exec("click AvgUiControl/ClickPanel", "wait 1"); }
-	static void NewGame()
+	static new void NewGame()
 	{
 		Exec("click Title/Title_Panel/Panel/Start");
-		Assert.True(Until(() => Line() == First && Host.Ready()));
+		Assert.True(Host.Until(() => Line() == First && Host.Ready()));
 	}
-	static bool AtTitle() { return Text("Title/UiPanel/GameText") != "" && Host.Ready(); }
 
 	[Fact]
 	public void LinesFollowClicksChoiceAndCallThenTheEndGoesToTitle()
@@ -38,7 +35,7 @@ public class ScenarioPlayTests : HostTest
 		Assert.Equal(new[] { First, "Mia: This line plays a sound.", "Mia: This text was changed by a hook.", "Mia: Which way?",
 			"Mia: You went left.", "Mia: A short side path.", "Mia: Back from the side path.", "Mia: The end." }, seen);
 		Next();
-		Assert.True(Until(AtTitle));
+		Assert.True(Host.Until(AtTitle));
 	}
 
 	[Fact]
@@ -48,9 +45,9 @@ public class ScenarioPlayTests : HostTest
 		System.IO.File.WriteAllText(src, "<Scenario>\n<Cut type=\"new\"><Name>Mia</Name><Text>Pick one.</Text></Cut>\n"
 			+ "<Cut type=\"select\"><Text>Which?</Text><Select_0>A</Select_0><Select_1>B</Select_1></Cut>\n"
 			+ "<Cut type=\"over\"><Name>Mia</Name><Text>Right after.</Text></Cut>\n<Cut type=\"over\"><Name>Mia</Name><Text>Later.</Text></Cut>\n</Scenario>");
-		binaryLoad.SaveToBinaryFileZip(new AvgXmlDecoder().getDecodeExec(src), Application.streamingAssetsPath + "/" + new AvgOptionDataSet().loadDataDir + "/" + SampleData.Scenario + ".bytes");
+		SampleData.WriteScenario(src);
 		Exec("click Title/Title_Panel/Panel/Start");
-		Assert.True(Until(() => Line() == "Mia: Pick one." && Host.Ready()));
+		Assert.True(Host.Until(() => Line() == "Mia: Pick one." && Host.Ready()));
 		Next();
 		Exec("click avgPrefab/SelectHandler/Select0", "wait 1");
 		Assert.Equal("Mia: Right after.", Line());
@@ -62,17 +59,17 @@ public class ScenarioPlayTests : HostTest
 		NewGame();
 		Assert.Equal(Color.white, Colour());
 		Exec("click AvgUiControl/CanvasUIHandler/ControlButton/AutoToggle");
-		Assert.True(Until(() => Line() == "Mia: Which way?", 30));		// auto runs up to the choice
+		Assert.True(Host.Until(() => Line() == "Mia: Which way?", 30));		// auto runs up to the choice
 		Exec("click avgPrefab/SelectHandler/Select1");
-		Assert.True(Until(() => Line() == "Mia: You went right."));
+		Assert.True(Host.Until(() => Line() == "Mia: You went right."));
 		Next();															// a choice ends auto
 		Assert.Equal("Mia: The end.", Line());
 		Next();
-		Assert.True(Until(AtTitle));
+		Assert.True(Host.Until(AtTitle));
 		NewGame();
 		Assert.Equal(new Color(0.7f, 0.85f, 1f, 1f), Colour());				// read before
 		Exec("click AvgUiControl/CanvasUIHandler/ControlButton/SkipButton");
-		Assert.True(Until(() => Line() == "Mia: Which way?"));
+		Assert.True(Host.Until(() => Line() == "Mia: Which way?"));
 		Exec("click avgPrefab/SelectHandler/Select0", "wait 2");
 		Assert.Equal("Mia: You went left.", Line());							// a choice ends skip
 		Assert.Equal(Color.white, Colour());

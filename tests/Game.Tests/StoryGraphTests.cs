@@ -49,7 +49,7 @@ public class StoryGraphTests : HostTest
 		Exec("click Title/Title_Panel/Panel/Start");
 		var nodes = new List<string>();
 		var scenes = new HashSet<string>();
-		Assert.True(Until(() =>
+		Assert.True(Host.Until(() =>
 		{
 			var name = gameDatas.Instance.rootManagerSave.NodeName;
 			if (name != "" && (nodes.Count == 0 || nodes[nodes.Count - 1] != name)) nodes.Add(name);

@@ -11,8 +11,6 @@ public class EngineCollection { }
 public abstract class EngineTest : IDisposable
 {
 	protected readonly string Dir = Path.Combine(Path.GetTempPath(), "gametests-" + Guid.NewGuid().ToString("N"));
-	// a 1x1 PNG image
-	protected static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4//8/AAX+Av4N70a4AAAAAElFTkSuQmCC");
 	// what the engine logs (Debug goes to standard error); an exception logged there fails the test
 	readonly StringWriter log = new StringWriter();
 	readonly TextWriter stderr = Console.Error;
@@ -21,12 +19,7 @@ public abstract class EngineTest : IDisposable
 	{
 		Console.SetError(log);
 		Directory.CreateDirectory(Dir);
-		Host.ResetStatics();
-		Engine.Reset();
-		Application.dataPath = Dir;
-		Application.streamingAssetsPath = Dir + "/StreamingAssets";
-		Application.persistentDataPath = Dir + "/Persistent";
-		Resources.Root = Dir + "/Resources";
+		Host.Prepare(Dir);
 	}
 
 	public void Dispose()
@@ -45,10 +38,6 @@ public abstract class EngineTest : IDisposable
 		UnityEngine.SceneManagement.SceneManager.LoadScene("test");
 		Engine.Frame();
 	}
-
-	/// <summary>A scene's serialized field, as the inspector holds it.</summary>
-	public static object Field(object o, string name) => Build.Get(o, name);
-	public static void Field(object o, string name, object value) => Build.Set(o, name, value);
 }
 
 /// <summary>Base of the tests that run the sample game through host/ (its scenes, data and input).</summary>
@@ -70,10 +59,16 @@ public abstract class HostTest : EngineTest
 		return t && t.isActiveAndEnabled ? t.text : "";
 	}
 
-	/// <summary>Runs frames until the condition holds (at most the given game time); returns whether it held.</summary>
-	protected static bool Until(Func<bool> done, float seconds = 10)
+	/// <summary>Starts a new game from the title and waits for its first line.</summary>
+	protected static void NewGame()
 	{
-		for (float t = 0; t < seconds; t += Time.deltaTime) { if (done()) return true; Engine.Frame(); }
-		return done();
+		Exec("click Title/Title_Panel/Panel/Start");
+		Assert.True(Host.Until(() => Text("AvgUiControl/WindowHandler/windowImage/Text") != "" && Host.Ready()));
 	}
+
+	/// <summary>Clicks the story on to its next line.</summary>
+	protected static void Next() { Exec("click AvgUiControl/ClickPanel", "wait 1"); }
+
+	/// <summary>The title is shown and takes input.</summary>
+	protected static bool AtTitle() { return Text("Title/UiPanel/GameText") != "" && Host.Ready(); }
 }

@@ -1,5 +1,6 @@
 // Job 1 (title) and job 7 (dialogs), through the host's title scene and shared panels.
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -17,9 +18,9 @@ public class TitleDialogTests : HostTest
 		Exec("click " + Panel + "Load", "wait 1");
 		Assert.Equal(SaveLoadControl.ModeType.Load, Object.FindObjectsOfType<SaveLoadControl>()[0].mode);
 		Assert.Equal("ロードゲーム", Text("SaveLoad/Panel/ButtonPanel/TitleTextImage/TitleText"));
-		Assert.Contains("modals: SaveLoad > Title", Host.Show());
+		Assert.Equal(new[] { "SaveLoad", "Title" }, CoreModalControl.Instance.modalStack.Select(g => g.name));
 		Exec("click SaveLoad/Panel/ButtonPanel/ButtonR", "wait 1", "click " + Panel + "Start");
-		Assert.True(Until(() => Text("AvgUiControl/WindowHandler/windowImage/Text") == "Welcome to the sample story."));
+		Assert.True(Host.Until(() => Text("AvgUiControl/WindowHandler/windowImage/Text") == "Welcome to the sample story."));
 		Assert.Equal("AvgScene", SceneManager.GetActiveScene().name);
 	}
 

@@ -12,8 +12,8 @@ public class ValueSelectorTests : EngineTest
 	{
 		var go = new GameObject("v");
 		var v = go.AddComponent<T>();
-		Field(v, "m_TextTarget", go.AddComponent<Text>());
-		Field(v, "m_fix", fix);
+		Build.Set(v, "m_TextTarget", go.AddComponent<Text>());
+		Build.Set(v, "m_fix", fix);
 		return v;
 	}
 
@@ -49,9 +49,9 @@ public class ValueSelectorTests : EngineTest
 	public void OtherDisplaysFormatTheirValues()
 	{
 		var cls = Make<valueClassControl>();
-		Field(cls, "m_ClassName", new List<string> { "low", "mid" });
-		Field(cls, "m_ClassNum", new List<int> { 10, 50 });
-		Field(cls, "m_ClassColor", new List<Color> { new Color(1, 0, 0), new Color(0, 1, 0) });
+		Build.Set(cls, "m_ClassName", new List<string> { "low", "mid" });
+		Build.Set(cls, "m_ClassNum", new List<int> { 10, 50 });
+		Build.Set(cls, "m_ClassColor", new List<Color> { new Color(1, 0, 0), new Color(0, 1, 0) });
 		cls.Set(30);
 		Assert.Equal(("mid", new Color(0, 1, 0)), (cls.TextTarget.text, cls.TextTarget.color));
 		cls.Set(5);
@@ -78,8 +78,8 @@ public class ValueSelectorTests : EngineTest
 
 		var sp = new GameObject("sp").AddComponent<valueSpControl>();
 		var gauge = new GameObject("g").AddComponent<Image>();
-		Field(sp, "m_ImageTarget2", gauge);
-		Field(sp, "m_SpMax", 10);
+		Build.Set(sp, "m_ImageTarget2", gauge);
+		Build.Set(sp, "m_SpMax", 10);
 		sp.Set(7.9, 20);
 		Assert.Equal(0.7f, gauge.fillAmount, 3);
 	}
@@ -91,31 +91,32 @@ public class ValueSelectorTests : EngineTest
 		var go = new GameObject("Skip");
 		var side = go.AddComponent<SideSelector>();
 		var marks = new[] { new GameObject("m0").AddComponent<Image>(), new GameObject("m1").AddComponent<Image>(), new GameObject("m2").AddComponent<Image>() };
-		Field(side, "_textSelect", new[] { "Off", "On", "Auto" });
-		Field(side, "_subSelect", marks);
-		Field(side, "_ButtonText", go.AddComponent<Text>());
-		((ButtonSelectorEvent)Field(side, "_OnChanged")).AddListener((n, f) => changes.Add(n + "=" + f));
+		Build.Set(side, "_textSelect", new[] { "Off", "On", "Auto" });
+		Build.Set(side, "_subSelect", marks);
+		var label = go.AddComponent<Text>();
+		Build.Set(side, "_ButtonText", label);
+		((ButtonSelectorEvent)Build.Get(side, "_OnChanged")).AddListener((n, f) => changes.Add(n + "=" + f));
 		side.OnLeft();
-		Assert.Equal((2, "Auto"), (side.GetSelect(), ((Text)Field(side, "_ButtonText")).text));
+		Assert.Equal((2, "Auto"), (side.GetSelect(), label.text));
 		Assert.Equal(new Color(1, 1, 1, 0.8f), marks[2].color);
 		Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 0.8f), marks[0].color);
 		side.OnRight();
-		Assert.Equal((0, "Off"), (side.GetSelect(), ((Text)Field(side, "_ButtonText")).text));
+		Assert.Equal((0, "Off"), (side.GetSelect(), label.text));
 
 		var tgo = new GameObject("Voice");
 		var tog = tgo.AddComponent<ToggleSelector>();
 		var t2 = new GameObject("t").AddComponent<Toggle>();
 		tog.select = new bool[3];
-		Field(tog, "_toggleButton", new[] { null, null, t2 });
-		((ButtonSelectorEvent)Field(tog, "_OnChanged")).AddListener((n, f) => changes.Add(n + "=" + f));
+		Build.Set(tog, "_toggleButton", new[] { null, null, t2 });
+		((ButtonSelectorEvent)Build.Get(tog, "_OnChanged")).AddListener((n, f) => changes.Add(n + "=" + f));
 		tog.OnChanged_2(true);
 		Assert.True(t2.isOn);
 
 		var sgo = new GameObject("Speed");
 		var sl = sgo.AddComponent<SliderSelector>();
 		var slider = sgo.AddComponent<Slider>();
-		Field(sl, "_sliderButton", slider);
-		((ButtonSelectorEvent)Field(sl, "_OnChanged")).AddListener((n, f) => changes.Add(n + "=" + f));
+		Build.Set(sl, "_sliderButton", slider);
+		((ButtonSelectorEvent)Build.Get(sl, "_OnChanged")).AddListener((n, f) => changes.Add(n + "=" + f));
 		sl.OnChanged(0.25f);
 		Assert.Equal(0.25f, slider.value);
 		Assert.Equal(new[] { "Skip=2", "Skip=0", "Voice_2=1", "Speed=0.25" }, changes);
