@@ -1,5 +1,6 @@
 // The start: plays Unity's part (scenes, frames, input) for the project on the stand-ins, driven by a command script.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -49,15 +50,20 @@ public static class Host
 		return done();
 	}
 
+	// each static field's first value (the runtime runs a type's initializer once a process, so it is kept from the first reset)
+	static Dictionary<FieldInfo, object> firstValues;
+
 	/// <summary>A fresh start as a new process has: the project's statics back to their first values.</summary>
 	public static void ResetStatics()
 	{
-		foreach (var t in typeof(gameDatas).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+		if (firstValues == null)
 		{
-			foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
-			t.TypeInitializer?.Invoke(null, null);
+			firstValues = new Dictionary<FieldInfo, object>();
+			foreach (var t in typeof(gameDatas).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+				foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (!f.IsLiteral && !f.IsInitOnly) firstValues[f] = f.GetValue(null);
 		}
+		foreach (var p in firstValues) p.Key.SetValue(null, p.Value);
 	}
 
 	/// <summary>True when a CoreModalControl has an open panel and takes input.</summary>
@@ -78,6 +84,7 @@ public static class Host
 		switch (cmd)
 		{
 			case "click": if (!Click(arg)) result = "click: " + arg + " is not there or takes no click\n"; break;
+			case "point": if (!(GameObject.Find(arg) is GameObject go && EventSystem.current != null && EventSystem.current.Point(go))) result = "point: " + arg + " is not there or takes no pointer\n"; break;
 			case "key": Input.Down(arg); break;
 			case "hold": Input.Hold(arg); break;
 			case "release": Input.Release(arg); break;

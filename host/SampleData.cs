@@ -79,7 +79,7 @@ public static class SampleData
 		var opt = new AvgOptionDataSet();
 		string cgdir = opt.savedImageDir;
 		// placeholder assets named by the data
-		foreach (var n in new[] { cgdir + "/" + Cg, "chara/ch01" })
+		foreach (var n in new[] { cgdir + "/" + Cg, "chara/ch01", "helpimage/help01", "helpimage/help02" })
 			Save(dir + "/Resources/" + n + ".png", Png());
 		foreach (var n in new[] { "bgm/bgm01", "voice/v001", "se/se01" })
 			Save(dir + "/Resources/" + n + ".wav", Wav(8000));

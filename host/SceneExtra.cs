@@ -14,8 +14,9 @@ public static class SceneExtra
 	static readonly (string key, int count)[] Cgs = { (SampleData.Cg, 1), ("ev02", 1) };
 	/// <summary>BGM tracks: file under bgm/ and the title shown.</summary>
 	static readonly (string track, string name)[] Tracks = { ("bgm01", "Track 1"), ("bgm02", "Track 2") };
-	/// <summary>Scene list buttons: scene log keys.</summary>
-	static readonly string[] Scenes = { SampleData.SceneTag, "scene02" };
+	/// <summary>Scene list buttons: scene log key and the id of the sample graph's node that plays the scene (-1: none, the
+	/// button stays locked).</summary>
+	static readonly (string key, int node)[] Scenes = { (SampleData.SceneTag, 1), ("scene02", -1) };
 	/// <summary>Help overlay pages: image names under helpimage/.</summary>
 	public static readonly string[] HelpImages = { "help01", "help02" };
 
@@ -32,7 +33,6 @@ public static class SceneExtra
 		var root = Canvas("ExtraControl", typeof(ExtraControl));
 		var ex = root.GetComponent<ExtraControl>();
 		var fade = Img("ExtraControl/Panel/Fade");
-		fade.color = Color.clear;
 		fade.raycastTarget = false;
 		Btn(m + "ButtonRet", ex.OnClose);
 		Txt(m + "ButtonRet/Text", "戻る");
@@ -94,17 +94,20 @@ public static class SceneExtra
 		Btn(b + "Prev", () => bgm.BgmTrack(false));
 		Btn(b + "Next", () => bgm.BgmTrack(true));
 
-		// scene list: the pointer over a scene shows its name
+		// scene list: a click replays the scene's node, the pointer over a scene shows its name
 		sc.sceneMode = 2;
 		Pages(m + "Scene", null);
 		Txt(m + "Scene/TitleText");
 		var scPage = Build.Obj(m + "Scene/Page1");
+		var scButtons = new List<coreButtonExpander>();
 		foreach (var s in Scenes)
 		{
-			string key = s;
-			var e = Exp(m + "Scene/Page1/" + s, null);
+			string key = s.key;
+			int node = s.node;
+			var e = Exp(m + "Scene/Page1/" + key, ev => ex.GoNodes(node));
 			Ev(e, "m_OnEnter").AddPersistentListener(ev => sc.OnPointerEnter(key));
-			Txt(m + "Scene/Page1/" + s + "/Text", s);
+			Txt(m + "Scene/Page1/" + key + "/Text", key);
+			scButtons.Add(e);
 		}
 		Build.Set(sc, "m_Pages", new[] { scPage });
 
@@ -128,6 +131,7 @@ public static class SceneExtra
 
 		Build.Fill(root);
 		Build.Fill(viewer);
+		foreach (var e in scButtons) e.enableEnter = true;
 		Build.Set(ex, "m_PagesFade", fade);
 		Build.Set(ex, "m_Mode", modes[0]);
 		foreach (var g in modes) g.SetActive(false);

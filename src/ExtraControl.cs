@@ -7,7 +7,7 @@ using CoreSystem;
 using System.Collections.Generic;
 using RootManagers;
 
-public class ExtraControl : ComponentsBase, IControlBase
+public class ExtraControl : ControlBase, IControlBase
 {
     public enum EM_CG { CG }
     public static int modes;
@@ -60,7 +60,7 @@ public class ExtraControl : ComponentsBase, IControlBase
 
     public void GoNodes( int n )
     {
-        
+        RootManager.startRootNode( n, string.Empty );
     }
 
     public void OnReturnTitle()
@@ -74,7 +74,7 @@ public class ExtraControl : ComponentsBase, IControlBase
         ImageViewerControl.Images = list.ToArray();
     }
 
-    public void OnOpen()
+    public override void OnOpen()
     {
         isShow = true;
         if ( ExtraControl.onInitStart )
@@ -84,6 +84,7 @@ public class ExtraControl : ComponentsBase, IControlBase
         else
         {
             CoreModalControl.Instance.setLock( true );
+            EndModelEvent();
         }
     }
 
@@ -102,9 +103,10 @@ public class ExtraControl : ComponentsBase, IControlBase
 
         this.GetComponent<Canvas>().pixelPerfect = true;
         CoreModalControl.Instance.setLock( true );
+        EndModelEvent();
     }
 
-    public void OnClose()
+    public override void OnClose()
     {
         SoundManager5.Instance.SetFadeOutPlayBgm( 1.0f );
         SoundManager5.Instance.StopAllwoBgm();
@@ -113,16 +115,16 @@ public class ExtraControl : ComponentsBase, IControlBase
         RootManager.OnReturnTitle();
     }
 
-    public void OnKeyUpdate()
+    public override void OnKeyUpdate()
     {
     }
 
-    public void OnRightClick()
+    public override void OnRightClick()
     {
         ExecuteEvents.Execute<IPointerClickHandler>( GameObject.Find( "Main/ButtonRet" ), new PointerEventData( EventSystem.current ), ExecuteEvents.pointerClickHandler );
     }
 
-    public void OnClick()
+    public override void OnClick()
     {
     }
 }

@@ -1,6 +1,6 @@
 
 /// <summary>
-/// Marks a screen controller that is not a ControlBase.
+/// Marks a screen controller.
 /// </summary>
 public interface IControlBase
 {

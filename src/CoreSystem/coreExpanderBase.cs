@@ -223,19 +223,20 @@ public partial class coreExpanderBase<T> : coreExpanderEventBase, IPointerClickH
     }
 
     //=============================================================================
-    // Pointer: each event needs its enable flag, ClickLock off and an active, interactable target;
-    // it plays its own sound or the shared default and passes this object with the pointer data.
+    // Pointer: each event needs its enable flag, ClickLock off and an active target (a click also an
+    // interactable one); it plays its own sound or the shared default and passes this object with the
+    // pointer data.
     //=============================================================================
     void PointerEvent(bool en, coreButtonEvent ev, AudioClip clip, AudioClip defClip, PointerEventData eventData)
     {
-        if (!en || ClickLock || !IsActive() || !m_ButtonTarget.IsInteractable()) return;
+        if (!en || ClickLock || !IsActive()) return;
         clip = clip ? clip : defClip;
         if (clip && (m_SoundTarget)) m_SoundTarget.PlaySystem("bExp", clip, 0.0f);
         ev.Invoke(new coreButtonEventData(gameObject, null, eventData));
     }
     public void OnPointerClick(PointerEventData eventData)
     {
-        PointerEvent(m_enableClick, m_OnClick, m_OnClickSound, m_OnDefClickSound, eventData);
+        PointerEvent(m_enableClick && m_ButtonTarget.IsInteractable(), m_OnClick, m_OnClickSound, m_OnDefClickSound, eventData);
     }
     public void OnPointerEnter(PointerEventData eventData)
     {

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.EventSystems.EventSystem with the work of its standalone input module: selection, keyboard
-// navigation and submit from Input each frame, and a stand-in-only pointer click (Click) for the host.
+// navigation and submit from Input each frame, and a stand-in-only pointer move (Point) and click (Click) for the host.
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
@@ -95,6 +95,15 @@ namespace UnityEngine.EventSystems
 			for (var t = m_Hovered != null ? m_Hovered.transform : null; t != null && t != common; t = t.parent) ExecuteEvents.Execute(t.gameObject, d, ExecuteEvents.pointerExitHandler);
 			m_Hovered = go;
 			for (var t = go != null ? go.transform : null; t != null && t != common; t = t.parent) ExecuteEvents.Execute(t.gameObject, d, ExecuteEvents.pointerEnterHandler);
+		}
+
+		/// <summary>Stand-in only: the pointer moves onto go (exit from the object it was on, enter on go). False when go is not
+		/// a pointer target.</summary>
+		public bool Point(GameObject go)
+		{
+			if (!IsPointerTarget(go)) return false;
+			Hover(go, new PointerEventData(this) { position = go.transform.position, pointerCurrentRaycast = new RaycastResult { gameObject = go } });
+			return true;
 		}
 
 		/// <summary>Stand-in only: press and release the left pointer button over go, as the input module does (enter, down,

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Input and KeyCode: buttons, keys and mouse buttons that the host presses for the coming frames; the
-// "Horizontal"/"Vertical" axes follow the arrow keys held.
+// "Horizontal"/"Vertical" axes follow the arrow keys held, "Mouse ScrollWheel" the wheel notches (WheelForward, WheelBack).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -50,6 +50,7 @@ namespace UnityEngine
 			{
 				case "Horizontal": return Pair("Right", "RightArrow") - Pair("Left", "LeftArrow");
 				case "Vertical": return Pair("Up", "UpArrow") - Pair("Down", "DownArrow");
+				case "Mouse ScrollWheel": return (GetButton("WheelForward") ? 0.1f : 0f) - (GetButton("WheelBack") ? 0.1f : 0f);
 			}
 			return 0f;
 		}

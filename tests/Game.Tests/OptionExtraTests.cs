@@ -39,7 +39,7 @@ public class OptionExtraTests : HostTest
 	static void Gallery()
 	{
 		Exec("click Title/Title_Panel/Panel/Recollection");
-		Assert.True(Host.Until(() => Text(M + "ButtonRet/Text") != ""));
+		Assert.True(Host.Until(() => Text(M + "ButtonRet/Text") != "" && Host.Ready()));
 	}
 
 	[Fact]
@@ -59,6 +59,32 @@ public class OptionExtraTests : HostTest
 		Assert.False(GameObject.Find("ImageViewer"));					// locked
 		Exec("click " + M + "Cg/Page1/ev01", "wait 1");
 		Assert.True(GameObject.Find("ImageViewer").activeInHierarchy);
+	}
+
+	[Fact]
+	public void GalleryFadesInAndRightClickReturnsToTitle()
+	{
+		Exec("click Title/Title_Panel/Panel/Recollection");
+		Assert.True(Host.Until(() => GameObject.Find("ExtraControl/Panel/Fade")));
+		var fade = GameObject.Find("ExtraControl/Panel/Fade").GetComponent<Image>();
+		Assert.True(Host.Until(() => fade.color.r == 0f && fade.color.a > 0.5f));	// the open draws the fade from black
+		Assert.True(Host.Until(() => fade.color.a == 0f && Host.Ready(), 2));
+		Exec("key Mouse1");
+		Assert.True(Host.Until(AtTitle));
+	}
+
+	[Fact]
+	public void SeenSceneReplaysFromTheSceneList()
+	{
+		NewGame();
+		Next();
+		Next();															// leaving the second line records the scene
+		Exec("click AvgUiControl/CanvasUIHandler/SystemButton/OptionButton", "wait 1", "click " + Sys + "ButtonPanels/TitleButton", "wait 1", "click " + Yes);
+		Assert.True(Host.Until(AtTitle));
+		Gallery();
+		Exec("click " + M + "Pages/Toggle3", "wait 1", "click " + M + "Scene/Page1/scene01");
+		Assert.True(Host.Until(() => Text("AvgUiControl/WindowHandler/windowImage/Text") == "Welcome to the sample story."));
+		Assert.True(AvgSystem.AvgDataControl.sceneRecollectionMode);
 	}
 
 	[Fact]
@@ -86,10 +112,8 @@ public class OptionExtraTests : HostTest
 	}
 
 	[Fact]
-	public void HelpOverlayPagesWithinRangeAndClosesOnRightClick()
+	public void HelpOverlayPagesWithinRangeAndHides()
 	{
-		System.IO.Directory.CreateDirectory(Dir + "/Resources/helpimage");
-		foreach (var n in SceneExtra.HelpImages) System.IO.File.WriteAllBytes(Dir + "/Resources/helpimage/" + n + ".png", SampleData.Png());
 		Gallery();
 		Exec("click " + M + "HelpButton", "wait 0.5");
 		Assert.Equal("1/2", Text("ExtraControl/Help/PageObject2/Image/Page/Text"));
@@ -97,8 +121,9 @@ public class OptionExtraTests : HostTest
 		Exec("click ExtraControl/Help/PageObject2/Next", "click ExtraControl/Help/PageObject2/Next", "wait 0.5");
 		Assert.Equal("2/2", Text("ExtraControl/Help/PageObject2/Image/Page/Text"));
 		Assert.Equal("help02", Image());								// the page's image
-		Exec("key Mouse1", "wait 0.5");
+		Exec("click ExtraControl/Help/HideButton");
 		Assert.False(GameObject.Find("ExtraControl/Help"));
+		Assert.True(Host.Ready());										// still in the gallery
 	}
 
 	static string Image() { return GameObject.Find("ExtraControl/Help/RawImage").GetComponent<RawImage>().texture.name; }
