@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using RootManagers;
 using CoreSystem;
+using System.Linq;
 using static ScenePanels;
 
 public static class SceneTitle
@@ -25,13 +26,17 @@ public static class SceneTitle
 		Build.Add<RootManager>("RootManager").mode = mode;
 	}
 
-	// SoundManager5's channels go to the groups of the project's one mixer, whose volumes the option pages set.
+	// SoundManager5's channels go to the groups of the project's one mixer, whose volumes the option pages set;
+	// the per-character voice groups v01..v19 are those of the exposed "v01Volume".."v19Volume".
 	static void Sound(SoundManager5 sm)
 	{
-		var mixer = new UnityEngine.Audio.AudioMixer("Master", "Master/Bgm", "Master/System", "Master/Fx", "Master/Voice", "Master/Test", "Master/Test/TestChild");
+		var subs = Enumerable.Range(1, 19).Select(i => "Master/v" + i.ToString("00")).ToArray();
+		var mixer = new UnityEngine.Audio.AudioMixer(new[] { "Master", "Master/Bgm", "Master/System", "Master/Fx", "Master/Voice", "Master/Test", "Master/Test/TestChild" }.Concat(subs).ToArray());
 		foreach (var g in new[] { "Bgm", "System", "Fx", "Voice" })
 			Build.Set(sm, "m_" + g + "Group", mixer.FindMatchingGroups("Master/" + g)[0]);
 		Build.Set(sm, "m_TestGroup", mixer.FindMatchingGroups("TestChild")[0]);
+		var groups = (UnityEngine.Audio.AudioMixerGroup[])Build.Get(sm, "m_SubVoiceGroups");
+		for (int i = 0; i < subs.Length; i++) groups[i] = mixer.FindMatchingGroups(subs[i])[0];
 	}
 
 	static void Title()
@@ -56,6 +61,7 @@ public static class SceneTitle
 		Button("Tutorial", "Tutorial", ctl.onSceneTutorial);
 		Button("DebugStart", "Debug start", ctl.onDebugStart);
 		Button("DebugEdit", "Debug edit", ctl.onDebugEdit);
+		Button("InitSave", "Init save", ctl.OnInitSaveSave);
 		// the options panel lives in the additive panel scene, so it is reached when clicked
 		Button("Options", "Options", () => CoreModalControl.Instance.GetModal("OptionScene").GetComponent<OptionControl>().Show());
 		Button("Quit", "Quit", ctl.onQuit);
@@ -66,6 +72,7 @@ public static class SceneTitle
 		Build.Fill(root);
 		Build.Set(ctl, "m_titleView", root.GetComponent<TitleView>());
 		Build.Set(root.GetComponent<TitleView>(), "StartMusic", Resources.Load<AudioClip>("bgm/bgm01"));
+		Build.Set(root.GetComponent<TitleView>(), "m_opneSound", Resources.Load<AudioClip>("se/se01"));
 		ctl.firstSelected = GameObject.Find(p + "Start");
 	}
 

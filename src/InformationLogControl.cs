@@ -43,11 +43,15 @@ public class InformationLogControl : ComponentsBase {
 	}
 
 	/// <summary>
-	/// Destroys every line and resets moveLogs, since destroyed lines never decrement it.
+	/// Stops a leaving line's scroll and puts the container back, destroys every line and resets
+	/// moveLogs, since destroyed lines never decrement it.
 	/// </summary>
 	public void ClearLog(){
 		if (coroutine != null) StopCoroutine(coroutine);
 		coroutine = null;
+		isMotion = false;
+		m_LogLines.GetComponent<RectTransform>().DOKill();
+		m_LogLines.GetComponent<RectTransform>().anchoredPosition = new Vector2(0,0);
 		//リストを全破棄
 		for (int i=0;i<Logs.Count;i++) {
 			UnityEngine.GameObject.Destroy(Logs[i]);
@@ -60,8 +64,6 @@ public class InformationLogControl : ComponentsBase {
 	/// Drops pending messages only; lines already shown stay.
 	/// </summary>
 	public void ClearCue() {
-		if (coroutine != null) StopCoroutine(coroutine);
-		coroutine = null;
 		DialogQueue.Clear ();
 	}
 
@@ -96,10 +98,9 @@ public class InformationLogControl : ComponentsBase {
 	/// </summary>
 	public void LogTimeOut () {
 		if (coroutine == null && Logs[0].GetComponent<InformationLogHandler>().isTimeOut ) {
-			// The stored enumerator is a different instance from the one started, so StopCoroutine
-			// on it does not stop the running motion; it serves as a busy flag.
+			// The stored enumerator is the one started, so ClearLog can stop the running motion.
 			coroutine = LogTimeOutMotion ();
-			StartCoroutine ( LogTimeOutMotion () );
+			StartCoroutine ( coroutine );
 		}
 	}
 	

@@ -25,14 +25,14 @@ namespace UnityEngine.EventSystems
 		public MoveDirection moveDir { get; set; }
 	}
 
-	// The host feeds clicks only, so no pointer is ever dragging and delta stays zero.
+	// The host feeds clicks only, so no pointer is ever dragging; delta is zero unless set.
 	public class PointerEventData : BaseEventData
 	{
 		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 		public InputButton button { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 delta { get; }
+		public Vector2 delta { get; set; }
 		public bool dragging { get; }
 		public RaycastResult pointerCurrentRaycast { get; set; }
 	}

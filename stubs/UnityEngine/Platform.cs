@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Debug, Application, Screen, QualitySettings and Resources (files under Resources.Root, prefabs the host registers).
+// Stand-in for UnityEngine.Debug, Application, Screen, QualitySettings (full screen and quality kept in a file under persistentDataPath)
+// and Resources (files under Resources.Root, prefabs the host registers).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,15 +44,26 @@ namespace UnityEngine
 	{
 		public static int width { get; private set; } = 1280;
 		public static int height { get; private set; } = 720;
-		public static bool fullScreen { get; set; }
+		public static bool fullScreen { get => QualitySettings.Kept()[0] == 1; set => QualitySettings.Keep(0, value ? 1 : 0); }
 		public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; fullScreen = fullscreen; }
 	}
 
 	public static class QualitySettings
 	{
-		static int level = 3;
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) => level = index;
-		public static int GetQualityLevel() => level;
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) => Keep(1, index);
+		public static int GetQualityLevel() => Kept()[1];
+
+		// As Unity's player does, full screen and the quality level are kept between runs: "fullScreen level" in a file
+		// under the current persistentDataPath (defaults 0 3 without one).
+		static string KeptFile => Path.Combine(Application.persistentDataPath, "screen.txt");
+		internal static int[] Kept() => File.Exists(KeptFile) ? Array.ConvertAll(File.ReadAllText(KeptFile).Split(' '), int.Parse) : new[] { 0, 3 };
+		internal static void Keep(int i, int value)
+		{
+			var kept = Kept();
+			kept[i] = value;
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllText(KeptFile, string.Join(" ", kept));
+		}
 	}
 
 	/// <summary>Resources.Prefabs: the host's prefab registry; an object put here leaves the scenes (an asset: no messages, not found).</summary>

@@ -1,4 +1,4 @@
-// Job 10: the info log (lines appear in order and time out in order) and the text-view box paging through a CSV block.
+// Job 10: the info log (lines appear in order and time out in order, also after a clear during an exit) and the text-view box paging through a CSV block.
 using System;
 using System.IO;
 using System.Linq;
@@ -11,6 +11,35 @@ public class OverlayTests : EngineTest
 {
 	[Fact]
 	public void InfoLogLinesAppearAndTimeOutInOrder()
+	{
+		var (log, lines) = InfoLog();
+		log.QueueDialog("first");
+		log.QueueDialog("second");
+		Engine.Run(1f);
+		Assert.Equal(new[] { "first", "second" }, Shown(lines));
+		Assert.Equal(new[] { -24f, -48f }, Ys(lines));
+		Engine.Run(0.85f);								// the oldest goes first, the other moves up a row
+		Assert.Equal(new[] { "second" }, Shown(lines));
+		Assert.Equal(new[] { -24f }, Ys(lines));
+		Engine.Run(0.7f);
+		Assert.Empty(Shown(lines));
+	}
+
+	[Fact]
+	public void InfoLogClearedWhileALineLeavesShowsTheNextInFull()
+	{
+		var (log, lines) = InfoLog();
+		log.QueueDialog("a");
+		Engine.Run(1.55f);								// "a" has timed out and is leaving
+		log.ClearLog();
+		log.QueueDialog("b");
+		Engine.Run(1.3f);
+		Assert.Equal(new[] { "b" }, Shown(lines));
+		Engine.Run(0.6f);
+		Assert.Empty(Shown(lines));
+	}
+
+	static (InformationLogControl, GameObject) InfoLog()
 	{
 		InformationLogControl log = null;
 		GameObject lines = null;
@@ -25,16 +54,7 @@ public class OverlayTests : EngineTest
 			Build.Set(log, "m_LogLines", lines);
 			log.TimeOut = 1f;
 		});
-		log.QueueDialog("first");
-		log.QueueDialog("second");
-		Engine.Run(1f);
-		Assert.Equal(new[] { "first", "second" }, Shown(lines));
-		Assert.Equal(new[] { -24f, -48f }, Ys(lines));
-		Engine.Run(0.85f);								// the oldest goes first, the other moves up a row
-		Assert.Equal(new[] { "second" }, Shown(lines));
-		Assert.Equal(new[] { -24f }, Ys(lines));
-		Engine.Run(0.7f);
-		Assert.Empty(Shown(lines));
+		return (log, lines);
 	}
 
 	static string[] Shown(GameObject lines)
