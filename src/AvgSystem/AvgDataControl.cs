@@ -77,13 +77,23 @@ namespace AvgSystem{
 			}
 		}
 		/// <summary>
-		/// Playback starts from standby with no mode requests and a cleared stage.
+		/// A new scenario scene starts from standby with no mode requests before its first Update,
+		/// whatever the last one ended in.
 		/// </summary>
-		public void StartAvg(){
+		void Awake(){
+			ResetModes();
+		}
+		static void ResetModes(){
 			stageStatus = StageStatus.setViewDataInitExec;
 			SetSkipModes(skipModeStatus.stndby);
 			skipModeControls = false;
 			autoModeControls = false;
+		}
+		/// <summary>
+		/// Playback starts from standby with no mode requests and a cleared stage.
+		/// </summary>
+		public void StartAvg(){
+			ResetModes();
 			m_avgUiBase.SetClear();
 			m_MainCamera.SetClear();
 			m_avgDataModel.SetControl(this);

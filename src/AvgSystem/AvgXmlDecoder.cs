@@ -137,7 +137,7 @@ public class AvgXmlDecoder
 			if(s==string.Empty)continue;
 			// The first entry of the block is its key and the remaining lines are its body. A
 			// later block or SET with the same key replaces the earlier one.
-			if(s.IndexOf("ENDLINE")!=-1)
+			if(Regex.IsMatch(s,@"<\?ENDLINE\s*\?>"))
 			{
 				string tn = tl[0];
 				tl.RemoveAt(0);
@@ -150,9 +150,9 @@ public class AvgXmlDecoder
 				tl.Add(s);
 				continue;
 			}
-			if (s.IndexOf ("LINE") != -1 && tl.Count == 0) {
+			tt = GetXmlTags(s,new Regex(@"<\?LINE\s+(.*?)\s*\?>"));
+			if (tt.Length > 0 && tl.Count == 0) {
 
-				tt = GetXmlTags(s,new Regex(@"LINE\s*(.*?)\s*(\?>|$)"));
 				tt[1] = tt[1].Trim();
 				tl.Add(tt[1]);
 

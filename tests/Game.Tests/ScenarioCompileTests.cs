@@ -92,6 +92,17 @@ public class ScenarioCompileTests : IDisposable
 	}
 
 	[Fact]
+	public void LineBlockIsStoredAndLineInATextIsPlainText()
+	{
+		File.WriteAllText(dir + "/main.txt", "<Scenario>\n<?LINE greet?>\nHello\nthere\n<?ENDLINE?>\n<Cut type=\"new\">\n<Text>We are ONLINE now.</Text>\n</Cut>\n"
+			+ "<Cut type=\"over\">\n<Text>Still here.</Text>\n</Cut>\n</Scenario>");
+		var comps = new System.Collections.Generic.Dictionary<string, string[]>();
+		new AvgXmlDecoder().setImportTxt(dir + "/main.txt", new System.Collections.Generic.List<string>(), comps);
+		Assert.Equal(new[] { "Hello", "there" }, comps["greet"]);
+		Assert.Equal(2, new AvgXmlDecoder().getDecodeExec(dir + "/main.txt").cuts.Count);
+	}
+
+	[Fact]
 	public void BrokenScriptStopsAtTheBrokenCut()
 	{
 		var r = Compile("<Scenario>\n<Cut type=\"new\">\n<Text>never closed</Text>\n</Scenario>");

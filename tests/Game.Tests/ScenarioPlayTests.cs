@@ -62,11 +62,11 @@ public class ScenarioPlayTests : HostTest
 		Assert.True(Host.Until(() => Line() == "Mia: Which way?", 30));		// auto runs up to the choice
 		Exec("click avgPrefab/SelectHandler/Select1");
 		Assert.True(Host.Until(() => Line() == "Mia: You went right."));
-		Next();															// a choice ends auto
-		Assert.Equal("Mia: The end.", Line());
-		Next();
-		Assert.True(Host.Until(AtTitle));
-		NewGame();
+		Exec("wait 3");
+		Assert.Equal("Mia: You went right.", Line());						// a choice ends auto
+		Exec("click AvgUiControl/CanvasUIHandler/ControlButton/AutoToggle");
+		Assert.True(Host.Until(AtTitle, 30));								// auto plays on to the end
+		NewGame();														// and a new game starts clean
 		Assert.Equal(new Color(0.7f, 0.85f, 1f, 1f), Colour());				// read before
 		Exec("click AvgUiControl/CanvasUIHandler/ControlButton/SkipButton");
 		Assert.True(Host.Until(() => Line() == "Mia: Which way?"));
