@@ -29,9 +29,17 @@ public static class SceneAvg
 		Build.Set(model, "tagdColor", new Color(0.7f, 0.85f, 1f, 1f));
 		var log = Canvas("avgPrefab/CanvasLogControl", typeof(AvgCanvasLogControl));
 		Img("avgPrefab/CanvasLogControl/Back");
-		Build.Obj("avgPrefab/CanvasLogControl/LogLines");
+		// the backlog's list: a visible area of five rows (LogLines) scrolling its block (ListPanel) of copies of the row LogPanel,
+		// whose Up/Down links the list writes (Explicit navigation)
+		var list = Build.Add<coreListHandler>("avgPrefab/CanvasLogControl/LogLines");
+		list.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 300);
+		Build.Obj("avgPrefab/CanvasLogControl/LogLines/ListPanel");
 		const string lp = "avgPrefab/CanvasLogControl/LogPanel";
-		Btn(lp, null).gameObject.AddComponent<AvgLogPanelHandler>();
+		var row = Btn(lp, null);
+		row.gameObject.AddComponent<AvgLogPanelHandler>();
+		row.GetComponent<RectTransform>().sizeDelta = new Vector2(1000, 60);
+		row.navigation = new Navigation { mode = Navigation.Mode.Explicit };
+		Build.Set(list, "m_listPrefab", row.gameObject);
 		Txt(lp + "/NameText");
 		Txt(lp + "/Text");
 		Img(lp + "/VoiceImage");

@@ -118,6 +118,7 @@ public static class ScenePanels
 			int n = i;
 			string s = lp + "saveload_" + i;
 			var e = Exp(s, ev => ctl.OnSelected(n));
+			e.GetComponent<Button>().navigation = new Navigation { mode = Navigation.Mode.Explicit };	// SaveLoadView links the slots
 			Ev(e, "m_OnSelect").AddPersistentListener(ev => ctl.OnSelected(n));
 			Build.Obj(s, typeof(SaveloadButtonHandler));
 			foreach (var t in new[] { "TextIndex", "TextDate", "TextTime", "TextTitle", "TextMemo" }) Txt(s + "/" + t);

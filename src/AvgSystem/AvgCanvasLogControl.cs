@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 using System.Collections.Generic;
 namespace AvgSystem{
 	//バックログ (表示した行は avgDataControlUser.scenarioLog に保存する)
@@ -10,8 +11,7 @@ namespace AvgSystem{
 			public string voice;
 		}
 		[SetComponent("LogPanel")][SerializeField]private GameObject m_LogPanel;//1行のひな形 (AvgLogPanelHandler, Button)
-		[SetComponent("LogLines")][SerializeField]private GameObject m_LogLines;//行の親
-		List<GameObject> m_Logs = new List<GameObject>();
+		[SetComponent("LogLines")][SerializeField]private coreListHandler m_LogLines;//行のリスト (ひな形は m_LogPanel)
 
 		List<avgDataControlUser.SCENARIOLOG> scenarioLog{
 			get{
@@ -33,36 +33,35 @@ namespace AvgSystem{
 			scenarioLog.Add(new avgDataControlUser.SCENARIOLOG(name,text,voiceFile));
 		}
 		/// <summary>
-		/// One row per logged line, oldest first; the newest row is selected. A row's click replays
-		/// its voice.
+		/// One row per logged line, one under another, oldest first; the newest row is selected. A
+		/// row's click replays its voice.
 		/// </summary>
 		public override void OnOpen(){
 			if(!isShow){
 				isShow = true;
 				gameObject.SetActive(true);
-				GameObject row = null;
-				foreach(avgDataControlUser.SCENARIOLOG ld in scenarioLog){
-					row = Instantiate(m_LogPanel) as GameObject;
-					row.transform.SetParent(m_LogLines.transform);
-					row.name = "log" + m_Logs.Count;
-					row.SetActive(true);
-					AvgLogPanelHandler p = row.GetComponent<AvgLogPanelHandler>();
+				m_LogLines.DrawList(scenarioLog.Count, ev => {
+					avgDataControlUser.SCENARIOLOG ld = scenarioLog[ev.index];
+					ev.obj.SetActive(true);
+					AvgLogPanelHandler p = ev.obj.GetComponent<AvgLogPanelHandler>();
 					p.SetLogView(new LogControlData{name = ld.name,text = ld.text,voice = ld.voice});
-					row.GetComponent<Button>().onClick.AddListener(p.OnPlayVoice);
-					m_Logs.Add(row);
-				}
-				OnUnlockInputFirst(row);
+					ev.obj.GetComponent<Button>().onClick.AddListener(p.OnPlayVoice);
+				});
+				StartCoroutine(SelectNewest());
 			}else{
 				OnUnlockInput();
+				EndModelEvent();
 			}
+		}
+		// a row scrolls the list to itself once it has started, so the newest is selected a frame later
+		IEnumerator SelectNewest(){
+			yield return null;
+			OnUnlockInputFirst(m_LogLines.Lists[m_LogLines.Lists.Count - 1]);
 			EndModelEvent();
 		}
 		public override void OnClose(){
 			isShow = false;
-			for(int i = 0; i < m_Logs.Count; i++){
-				Destroy(m_Logs[i]);
-			}
-			m_Logs.Clear();
+			m_LogLines.clearList();
 			gameObject.SetActive(false);
 			EndModelEvent();
 		}

@@ -1,13 +1,17 @@
 // Stand-in for UnityEngine.UI.Selectable with Navigation, ColorBlock and SpriteState: interactable state (own flag),
-// selection on pointer down, move navigation to the nearest selectable in the direction (automatic mode).
+// selection on pointer down, move navigation to the nearest selectable in the direction (automatic mode) or along the links
+// (explicit mode).
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	// The scripts write links but never switch a selectable to Explicit mode, so (as in Unity's Automatic mode) moves ignore them.
+	// Automatic (the default) moves to the nearest selectable in the direction; Explicit follows the links, which the scripts
+	// write and a scene switches on.
 	public struct Navigation
 	{
+		public enum Mode { Automatic, Explicit }
+		public Mode mode { get; set; }
 		public Selectable selectOnUp { get; set; }
 		public Selectable selectOnDown { get; set; }
 		public Selectable selectOnLeft { get; set; }
@@ -79,7 +83,8 @@ namespace UnityEngine.UI
 		public virtual void OnMove(AxisEventData eventData)
 		{
 			var d = eventData.moveDir;
-			var s = FindSelectable(d == MoveDirection.Left ? -1f : d == MoveDirection.Right ? 1f : 0f, d == MoveDirection.Down ? -1f : d == MoveDirection.Up ? 1f : 0f);
+			var n = m_Navigation;
+			var s = n.mode == Navigation.Mode.Explicit ? (d == MoveDirection.Up ? n.selectOnUp : d == MoveDirection.Down ? n.selectOnDown : d == MoveDirection.Left ? n.selectOnLeft : n.selectOnRight) : FindSelectable(d == MoveDirection.Left ? -1f : d == MoveDirection.Right ? 1f : 0f, d == MoveDirection.Down ? -1f : d == MoveDirection.Up ? 1f : 0f);
 			if (s != null && s.IsActive()) eventData.selectedObject = s.gameObject;
 		}
 

@@ -81,19 +81,26 @@ public class ScenarioPlayTests : HostTest
 	}
 
 	[Fact]
-	public void BacklogListsShownLinesNewestLast()
+	public void BacklogListsShownLinesNewestLastAndScrollsToTheSelectedRow()
 	{
 		NewGame();
 		Next();
 		Next();
+		for (int i = 4; i <= 10; i++) gameDatas.Instance.avgDataUser.scenarioLog.Add(new AvgSystem.avgDataControlUser.SCENARIOLOG("Ken", "line " + i, ""));
 		Exec("click AvgUiControl/CanvasUIHandler/SystemButton/LogButton", "wait 1");
-		var rows = GameObject.Find("avgPrefab/CanvasLogControl/LogLines").transform;
-		var texts = rows.Cast<Transform>().Where(r => r.gameObject.activeSelf)
-			.Select(r => r.Find("NameText").GetComponent<Text>().text + ": " + r.Find("Text").GetComponent<Text>().text);
-		Assert.Equal(new[] { First, "Mia: This line plays a sound.", "Mia: This text was changed by a hook." }, texts);
+		var block = GameObject.Find("avgPrefab/CanvasLogControl/LogLines/ListPanel").GetComponent<RectTransform>();
+		var rows = block.transform.Cast<Transform>().Where(r => r.gameObject.activeSelf).ToArray();
+		Assert.Equal(new[] { First, "Mia: This line plays a sound.", "Mia: This text was changed by a hook.", "Ken: line 4" },
+			rows.Take(4).Select(r => r.Find("NameText").GetComponent<Text>().text + ": " + r.Find("Text").GetComponent<Text>().text));
+		Assert.Equal(Enumerable.Range(0, 10).Select(i => -60f * i), rows.Select(r => r.GetComponent<RectTransform>().anchoredPosition.y));
 		// only the voiced line offers its voice again
-		Assert.Equal(new[] { true, false, false }, rows.Cast<Transform>().Select(r => r.Find("VoiceImage").gameObject.activeSelf));
+		Assert.Equal(new[] { true, false, false }, rows.Take(3).Select(r => r.Find("VoiceImage").gameObject.activeSelf));
+		Assert.Equal(rows[9].gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);	// the newest, scrolled into the five-row area
+		Assert.Equal(300f, block.anchoredPosition.y);
+		for (int i = 0; i < 5; i++) Exec("key Up");
+		Assert.Equal(rows[4].gameObject, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
+		Assert.Equal(240f, block.anchoredPosition.y);
 		Exec("click avgPrefab/CanvasLogControl/CloseButton", "wait 1");
-		Assert.Empty(rows.Cast<Transform>());
+		Assert.Empty(block.transform.Cast<Transform>());
 	}
 }
