@@ -30,7 +30,7 @@ public class ExtraMainControl : MonoBehaviour
 
     public void GoNodes( int n )
     {
-
+        RootManagers.RootManager.startRootNode( n, string.Empty );
     }
     public void OnReturnTitle()
     {
