@@ -102,8 +102,14 @@ namespace UnityEngine.EventSystems
 		public bool Point(GameObject go)
 		{
 			if (!IsPointerTarget(go)) return false;
-			Hover(go, new PointerEventData(this) { position = go.transform.position, pointerCurrentRaycast = new RaycastResult { gameObject = go } });
+			Hover(go, PointerAt(go));
 			return true;
+		}
+
+		// the left pointer's data over go
+		PointerEventData PointerAt(GameObject go)
+		{
+			return new PointerEventData(this) { button = PointerEventData.InputButton.Left, position = go.transform.position, pointerCurrentRaycast = new RaycastResult { gameObject = go } };
 		}
 
 		/// <summary>Stand-in only: press and release the left pointer button over go, as the input module does (enter, down,
@@ -111,7 +117,7 @@ namespace UnityEngine.EventSystems
 		public bool Click(GameObject go)
 		{
 			if (!IsPointerTarget(go)) return false;
-			var d = new PointerEventData(this) { button = PointerEventData.InputButton.Left, position = go.transform.position, pointerCurrentRaycast = new RaycastResult { gameObject = go } };
+			var d = PointerAt(go);
 			Hover(go, d);
 			if (ExecuteEvents.GetEventHandler<ISelectHandler>(go) != m_CurrentSelected) SetSelectedGameObject(null, d);
 			var press = ExecuteEvents.ExecuteHierarchy(go, d, ExecuteEvents.pointerDownHandler) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
