@@ -57,11 +57,13 @@ public class HelpControl : ComponentsBase {
 		isShow = true;
 		DataDraw ();
 		gameObject.SetActive (true);
+		OnShow.Invoke ();
 	}
 
 	public void Hide () {
 		gameObject.SetActive (false);
 		isShow = false;
+		OnHide.Invoke ();
 	}
 	
 	/// <summary>

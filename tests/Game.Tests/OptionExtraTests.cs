@@ -121,9 +121,10 @@ public class OptionExtraTests : HostTest
 		Exec("click ExtraControl/Help/PageObject2/Next", "click ExtraControl/Help/PageObject2/Next", "wait 0.5");
 		Assert.Equal("2/2", Text("ExtraControl/Help/PageObject2/Image/Page/Text"));
 		Assert.Equal("help02", Image());								// the page's image
-		Exec("click ExtraControl/Help/HideButton");
+		Exec("key Mouse1", "wait 0.5");									// a right click closes help only
 		Assert.False(GameObject.Find("ExtraControl/Help"));
-		Assert.True(Host.Ready());										// still in the gallery
+		Assert.True(Host.Ready());
+		Assert.Equal("ExtraControl", CoreModalControl.Instance.modalStack[0].name);	// still in the gallery
 	}
 
 	static string Image() { return GameObject.Find("ExtraControl/Help/RawImage").GetComponent<RawImage>().texture.name; }
