@@ -111,10 +111,9 @@ public static class SceneExtra
 		}
 		Build.Set(sc, "m_Pages", new[] { scPage });
 
-		// help overlay and the button that opens it
-		// while help shows, the gallery's input is locked; help has its own canvas so its buttons still take clicks
-		Build.Obj("ExtraControl/Help", typeof(UnityEngine.Canvas), typeof(GraphicRaycaster));
-		var help = Build.Add<HelpControl>("ExtraControl/Help");
+		// help overlay and the button that opens it; while help shows, the gallery's input is locked, and help's own canvas
+		// still takes clicks
+		var help = Canvas("ExtraControl/Help", typeof(HelpControl)).GetComponent<HelpControl>();
 		help.OnShow.AddPersistentListener(() => CoreModalControl.Instance.setLock(false));
 		help.OnHide.AddPersistentListener(() => CoreModalControl.Instance.setLock(true));
 		Img("ExtraControl/Help");
