@@ -9,15 +9,8 @@ using Xunit;
 public class ScenarioPlayTests : HostTest
 {
 	const string W = "AvgUiControl/WindowHandler/windowImage/";
-	const string First = "Mia: Welcome to the sample story.";
 
-	static string Line() { return Text(W + "NameSize/NameImage/Name") + ": " + Text(W + "Text"); }
 	static Color Colour() { return GameObject.Find(W + "Text").GetComponent<Text>().color; }
-	static new void NewGame()
-	{
-		Exec("click Title/Title_Panel/Panel/Start");
-		Assert.True(Host.Until(() => Line() == First && Host.Ready()));
-	}
 
 	[Fact]
 	public void LinesFollowClicksChoiceAndCallThenTheEndGoesToTitle()

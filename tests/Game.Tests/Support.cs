@@ -59,11 +59,21 @@ public abstract class HostTest : EngineTest
 		return t && t.isActiveAndEnabled ? t.text : "";
 	}
 
-	/// <summary>Starts a new game from the title and waits for its first line.</summary>
+	/// <summary>The sample story's first line, as Line shows it.</summary>
+	protected const string First = "Mia: Welcome to the sample story.";
+
+	/// <summary>The shown line as "name: text".</summary>
+	protected static string Line()
+	{
+		const string w = "AvgUiControl/WindowHandler/windowImage/";
+		return Text(w + "NameSize/NameImage/Name") + ": " + Text(w + "Text");
+	}
+
+	/// <summary>Starts a new game from the title and waits for its whole first line.</summary>
 	protected static void NewGame()
 	{
 		Exec("click Title/Title_Panel/Panel/Start");
-		Assert.True(Host.Until(() => Text("AvgUiControl/WindowHandler/windowImage/Text") != "" && Host.Ready()));
+		Assert.True(Host.Until(() => Line() == First && Host.Ready()));
 	}
 
 	/// <summary>Clicks the story on to its next line.</summary>
