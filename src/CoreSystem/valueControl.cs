@@ -147,8 +147,8 @@ namespace CoreSystem
 		public void Set2(float v1, float m1, float v2, float m2) { Set2((double)v1, (double)m1, (double)v2, (double)m2); }
 
 		// 数値設定（Min・Max）
-		public void SetMin() { m_value1 = m_max1; drawValue(); }
-		public void SetMax() { m_value1 = m_min1; drawValue(); }
+		public void SetMin() { m_value1 = m_min1; drawValue(); }
+		public void SetMax() { m_value1 = m_max1; drawValue(); }
 
 		// 表示切替
 		public void SetActive(bool fl) { this.gameObject.SetActive(fl); }
@@ -202,9 +202,9 @@ namespace CoreSystem
 				StopCoroutine(countupCoroutine);
 			}
 
-			// When the target equals the current value, any earlier run is stopped above but its
-			// aniCount is left as it was.
-			if( m_value1 == num ){ return; }
+			// When the target equals the current value, an earlier run stopped above jumps to its
+			// end, as StopAnimeted does.
+			if( m_value1 == num ){ StopAnimeted(); return; }
 
 			Debug.Log(	"--------------------------------------------------------------------"
 						+ "" + m_value1

@@ -38,15 +38,14 @@ namespace CoreSystem
 			string str2 = "+";
 			if( value2 < 0 ){ str2 = "-"; }
 			// The sign is taken before this, so m_fix gets each sign and magnitude as separate
-			// arguments: sign1, value1, sign2, |value2|.
+			// arguments: sign1, |value1|, sign2, |value2|.
+			value1 = Mathf.Abs((int)value1);
 			value2 = Mathf.Abs((int)value2);
 			
 
 			if (m_TextTarget != null)
 			{
 				string str = string.Empty;
-				// value1 keeps its own minus sign, so a negative value1 shows its sign twice if
-				// m_fix uses both arguments.
 				str = string.Format(m_fix,str1,(int)value1,str2,(int)value2);
 
 

@@ -23,6 +23,10 @@ public class ValueSelectorTests : EngineTest
 		var v = Make<valueSetControl>("{0}/{1}");
 		v.Set(150, 100);
 		Assert.Equal("100/100", v.TextTarget.text);		// clamped to max
+		v.SetMin();
+		Assert.Equal("0/100", v.TextTarget.text);
+		v.SetMax();
+		Assert.Equal("100/100", v.TextTarget.text);
 		v.Set(-3.5);
 		Assert.Equal("0/100", v.TextTarget.text);		// clamped to min
 		v.plusOne = true;
@@ -42,6 +46,12 @@ public class ValueSelectorTests : EngineTest
 		int mid = int.Parse(v.TextTarget.text.Split('/')[0]);
 		Assert.InRange(mid, 55, 85);
 		Engine.Run(0.4f);
+		Assert.Equal("100/100", v.TextTarget.text);
+		v.Set(40);
+		v.SetAnimeted(100, 0.5f);
+		Engine.Run(0.25f);
+		v.SetAnimeted(100, 0.5f);						// the same target again mid-count: it ends there, not short of it
+		Engine.Run(0.1f);
 		Assert.Equal("100/100", v.TextTarget.text);
 	}
 
