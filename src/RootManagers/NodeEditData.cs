@@ -177,6 +177,7 @@ namespace RootManagers
                 foreach (var nx in nodes)
                 {
                     nx.delTargets(n);
+                    nx.TargetNodesUpdate();
                 }
                 nodes.Remove(n);
 				createTemp();
@@ -193,6 +194,7 @@ namespace RootManagers
 				foreach (var nx in nodes)
 				{
 					nx.delTargets(ts);
+					nx.TargetNodesUpdate();
 				}
 				nodes.Remove(ts);
 				createTemp();

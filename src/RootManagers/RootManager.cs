@@ -236,6 +236,7 @@ namespace RootManagers
 								onEndNode(nd, false);
 								startRootNode();
 								yield return null;
+								break;
 							}
 						}
 						Debug.Log("eventSkip1= " + eventSkip);
@@ -261,7 +262,7 @@ namespace RootManagers
 						if (m_rmsav.loadSceneName == string.Empty) eventSkip = true;
 						Debug.Log("eventSkip2= " + eventSkip);
 
-						if (!eventSkip)
+						if (!eventSkip && nd.sceneType < m_nodesystemdatas.sceneTypes.Count)
 						{
 							// Any result above 0 from the scene hook skips loading the scene.
 							int r2 = m_sceneEvent.callFunction(m_nodesystemdatas.sceneTypes[nd.sceneType].Events,

@@ -1,4 +1,5 @@
-// Job 2: RootManager walks the node graph: Pre hooks that skip (1) or end (2) a node, a sub-graph call (mode 7) and its return (mode 6).
+// Job 2: RootManager walks the node graph: Pre hooks that skip (1) or end (2) a node, a sub-graph call (mode 7) and its return (mode 6),
+// a node whose scene type is past the list but that names its own scene.
 using System.Collections.Generic;
 using System.Reflection;
 using RootManagers;
@@ -30,7 +31,7 @@ public class StoryGraphTests : HostTest
 		var call = Add(main, sys, "call", 0);
 		call.data.nodeModeType = 7;
 		call.data.subFile = "sub";
-		var end = Add(main, sys, "end", 0);
+		var end = Add(main, sys, "end", 9);									// a type past the list, with its own scene
 		end.data.sceneName = RootManager.titleSceneName;
 		title.ConnectTo(call, 0);
 		call.ConnectTo(end, 0);
