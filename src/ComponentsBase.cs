@@ -75,8 +75,8 @@ public abstract class ComponentsBase : MonoBehaviour
     /// <value>The stor position.</value>
     public Vector2 storPosition
     {
-        get ;
-        set ;
+        get { return m_storPosition; }
+        set { m_storPosition = value; }
     }
 
 

@@ -365,7 +365,7 @@ public class CoreModalControl : MonoBehaviour {
                 callRightClick();
             } else if (Input.GetButtonDown("Cancel") && !Input.GetMouseButton(0) && !Input.GetMouseButton(1) && !Input.GetMouseButton(2)) {
                 callRightClick();
-            } else if ((Input.GetMouseButtonDown(0) || Input.touchCount > 0) && !Input.GetMouseButton(1) && !Input.GetMouseButton(2)) {
+            } else if ((Input.GetMouseButtonDown(0) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began)) && !Input.GetMouseButton(1) && !Input.GetMouseButton(2)) {
                 callClick();
             } else {
                 callKeyUpdate();
@@ -577,6 +577,7 @@ public class CoreModalControl : MonoBehaviour {
     //  ダイアログスタックをすべて削除する
     public void resetModal() {
         m_modalStack.Clear();
+        m_modalButton.Clear();
         avtiveGameObject = null;
         Debug.Log("resetModal= " + m_modalStack.Count);
     }

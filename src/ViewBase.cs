@@ -132,11 +132,11 @@ public abstract class ViewBase : ComponentsBase {
     protected void ExecCueStopEnd() {
         Debug.Log("ViewBase."+this.gameObject.name+".ExecCueUpdate.End= " + callback);
         m_isCueExec = false;
+        ResetCue();
+        m_isState = ViewStatus.StandBy;
         if (null != callback) {
             callback();     //  呼び出して終了
         }
-        ResetCue();
-        m_isState = ViewStatus.StandBy;
     }
 
     public void ExecStop() {
@@ -237,8 +237,8 @@ public abstract class ViewBase : ComponentsBase {
 
         case "wait":    //  waitコマンド　指定秒数待つ　タグ：wait
             if (tag[1] != null && tag[1] != string.Empty) {
-                // float.Parse uses the current culture and throws on text that is not a number.
-                m_waitCounter = float.Parse(tag[1]);     //  次の処理までの待ち時間
+                // float.Parse throws on text that is not a number.
+                m_waitCounter = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);     //  次の処理までの待ち時間
             }
             m_isState = ViewStatus.Wait;
             Debug.Log("ViewBase.waitTime= " + m_callCounter + " time= " + m_waitCounter);
@@ -249,7 +249,7 @@ public abstract class ViewBase : ComponentsBase {
                 if (tag[1] == "pause") {
                     m_waitCounter = -1;      //  アンロックされるまで待つ
                 } else {
-                    m_waitCounter = float.Parse(tag[1]);     //  次の処理までの待ち時間
+                    m_waitCounter = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);     //  次の処理までの待ち時間
                 }
             }
             m_isWait = true;
@@ -259,7 +259,7 @@ public abstract class ViewBase : ComponentsBase {
 
         case "waitTime":    //  waitコマンド　指定秒数待つ　タグ：waitTime
             // There is no empty check here, so a missing argument throws.
-            var t = float.Parse(tag[1]);
+            var t = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);
             m_waitCounter = t;     //  次の処理までの待ち時間
             m_isState = ViewStatus.Wait;
             Debug.Log("ViewBase.waitTime= " + m_callCounter + " time= " + m_waitCounter);

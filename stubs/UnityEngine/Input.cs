@@ -31,12 +31,13 @@ namespace UnityEngine
 			foreach (var s in new[] { held, nextDown, nextUp, nextTap, down, up, tap }) s.Clear();
 		}
 
-		// The host moves no mouse (its clicks go to objects) and has no touch screen.
+		// The host moves no mouse (its clicks go to objects); "Touch" held is one finger on the screen, Began on its first frame.
 		public static Vector3 mousePosition { get; }
 		public static bool mousePresent => true;
 		public static bool touchSupported => false;
 		public static bool multiTouchEnabled { get; }
-		public static int touchCount { get; }
+		public static int touchCount => GetButton("Touch") ? 1 : 0;
+		public static Touch GetTouch(int index) => new Touch { phase = GetButtonDown("Touch") ? TouchPhase.Began : TouchPhase.Stationary };
 
 		public static bool GetButton(string name) => held.Contains(name) || tap.Contains(name);
 		public static bool GetButtonDown(string name) => down.Contains(name);
@@ -56,6 +57,9 @@ namespace UnityEngine
 		}
 		static float Pair(string a, string b) => GetButton(a) || GetButton(b) ? 1f : 0f;
 	}
+
+	public struct Touch { public TouchPhase phase; }
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public enum KeyCode
 	{

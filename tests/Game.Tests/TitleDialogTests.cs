@@ -1,5 +1,6 @@
-// Job 1 (title) and job 7 (dialogs), through the host's title scene and shared panels.
+// Job 1 (title) and job 7 (dialogs), through the host's title scene and shared panels; the title view's cues and the modal control's input.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -50,6 +51,46 @@ public class TitleDialogTests : HostTest
 		Assert.False(Engine.Quitting);
 		Exec("click " + Panel + "Quit", "wait 1", "click Dialog/Panel/ButtonPanel/YesButton", "wait 1");
 		Assert.True(Engine.Quitting);
+	}
+
+	[Fact]
+	public void ViewCuesChainFromTheirCallbackAndWaitInAnyLocale()
+	{
+		var view = Object.FindObjectsOfType<TitleView>()[0];
+		var done = new List<string>();
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");		// a comma is its decimal mark
+		try
+		{
+			view.AddCue("wait 0.5");
+			view.ExecCue(() =>
+			{
+				done.Add("first");
+				view.AddCue("wait 0.1");								// the next sequence, queued and started by the callback
+				view.ExecCue(() => done.Add("second"));
+			});
+			Engine.Run(1.5f);
+		}
+		finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
+		Assert.Equal(new[] { "first", "second" }, done);
+	}
+
+	class Tapped : ControlBase
+	{
+		public int clicks;
+		public override void OnOpen() { OnUnlockInput(); EndModelEvent(); }
+		public override void OnClose() { }
+		public override void OnKeyUpdate() { }
+		public override void OnClick() { clicks++; }
+	}
+
+	[Fact]
+	public void AHeldTouchClicksTheActivePanelOnce()
+	{
+		var go = new GameObject("Tapped", typeof(Canvas), typeof(CanvasGroup), typeof(UnityEngine.UI.GraphicRaycaster), typeof(Tapped));
+		CoreModalControl.Instance.addModal(go);
+		CoreModalControl.Instance.activeModal(go);
+		Exec("wait 0.5", "hold Touch", "wait 1", "release Touch");
+		Assert.Equal(1, go.GetComponent<Tapped>().clicks);
 	}
 
 	[Fact]
