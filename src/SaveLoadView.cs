@@ -260,13 +260,14 @@ public class SaveLoadView : ViewBase {
 		Texture2D	snap	=	new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false);
 		snap.ReadPixels(new Rect(0,0,Screen.width,Screen.height),0,0,false);
 		Color[] cols = snap.GetPixels();
+		Destroy(snap);
 		Color[] cold = new Color[320*180];
 		int	n = 0;
 		for(int h =0;h<180;h++) {
 			for(int w =0;w<320;w++) {
-				// Reads every fourth pixel on every fourth row, using a 1280-pixel row stride. For
-				// example, h=1, w=2 reads index 1*5120+8 = 5128.
-				cold[n] = cols[h*1280*4+w*4];
+				// Samples the screen evenly at 320x180, using the screen's own row stride. For
+				// example, at 1280x720, h=1, w=2 reads index 4*1280+8 = 5128.
+				cold[n] = cols[h*Screen.height/180*Screen.width+w*Screen.width/320];
 				n++;
 			}
 		}

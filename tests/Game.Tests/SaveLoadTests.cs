@@ -56,4 +56,15 @@ public class SaveLoadTests : HostTest
 		Exec("click " + Sys + "QLoadButton", "wait 1", "click " + Yes);
 		Assert.True(Host.Until(() => Text(W) == Sound && Host.Ready()));
 	}
+
+	[Fact]
+	public void ThumbnailIsTakenOnASmallerScreen()
+	{
+		var view = GameObject.Find("SaveLoad").GetComponent<SaveLoadView>();
+		var snap = view.snapScreen();
+		snap.MoveNext();												// the wait for the end of the frame
+		Screen.SetResolution(1024, 576, false);
+		try { snap.MoveNext(); } finally { Screen.SetResolution(1280, 720, false); }
+		Assert.Equal(Color.black, view.shot.GetPixels()[0]);
+	}
 }
