@@ -43,8 +43,8 @@ public class InformationLogControl : ComponentsBase {
 	}
 
 	/// <summary>
-	/// Stops a leaving line's scroll and puts the container back, destroys every line and resets
-	/// moveLogs, since destroyed lines never decrement it.
+	/// Stops a leaving line's scroll and puts the container back and destroys every line; a line
+	/// still sliding in gives back its count in moveLogs as it is destroyed.
 	/// </summary>
 	public void ClearLog(){
 		if (coroutine != null) StopCoroutine(coroutine);
@@ -57,7 +57,6 @@ public class InformationLogControl : ComponentsBase {
 			UnityEngine.GameObject.Destroy(Logs[i]);
 		}
 		Logs.Clear ();
-		moveLogs = 0;
 	}
 
 	/// <summary>

@@ -14,6 +14,7 @@ public class InformationLogHandler : ComponentsBase {
 	public bool isTimeOut;
 	public bool isRight;
 	public float TimeOut =5.0f;
+	bool isMove;
 	
 	public override void ResetControlComponents() {
 		SetControlComponents();
@@ -30,6 +31,11 @@ public class InformationLogHandler : ComponentsBase {
 	
 	
 	void Update () {
+	}
+	
+	// A line destroyed while it slides in gives back its count in moveLogs.
+	void OnDestroy () {
+		if (isMove) InformationLogControl.moveLogs --;
 	}
 	
 	
@@ -56,6 +62,7 @@ public class InformationLogHandler : ComponentsBase {
 	
 	System.Collections.IEnumerator ShowExec(int c) {
 		InformationLogControl.moveLogs ++;
+		isMove = true;
 		m_Text.text = Data.text;
 		// Waits a frame so the text's size reflects the new string before the width is read.
 		yield return new WaitForEndOfFrame();
@@ -76,6 +83,7 @@ public class InformationLogHandler : ComponentsBase {
 		// Slightly longer than the 0.3 second slide so moveLogs drops only after motion ends.
 		yield return new WaitForSeconds(0.4f);
 		InformationLogControl.moveLogs --;
+		isMove = false;
 		yield return new WaitForSeconds (TimeOut);
 		isTimeOut = true;
 	}

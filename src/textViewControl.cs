@@ -4,6 +4,7 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 /// <summary>
@@ -208,18 +209,20 @@ public class textViewControl : ComponentsBase, IPointerClickHandler
 	}
 
 	/// <summary>
-	/// The callback is cleared after it runs, so a second close does not call it again.
+	/// The callback is cleared and the box hidden before it runs, so a second close does not call
+	/// it again and the callback may show a follow-up box.
 	/// </summary>
 	public void hideTextData()
     {
-		if( callback != null ){
-			callback();
-		}
+		var ac			= callback;
 		callback		= null;
 
 		isViewDrawTexts = false;
 
 		gameObject.SetActive(false);
+		if( ac != null ){
+			ac();
+		}
 	}
 
 #endregion
@@ -324,13 +327,13 @@ public class textViewCsvDecoder
 	
 	/// <summary>
 	/// Placement format is "posX x posY x scaleX x scaleY x rot", for example "140x0x1x1x0" gives
-	/// position (140,0), scale (1,1) and rotation 0. Parsing uses the current culture.
+	/// position (140,0), scale (1,1) and rotation 0. Parsing uses the invariant culture.
 	/// </summary>
 	private void splitPositions( textViewControlData.textViewControlDataImage p, string s ){
 		var st = s.Split( 'x' );
-		p.pos       = new Vector3( float.Parse(st[0]), float.Parse(st[1]), 0 );
-		p.scale     = new Vector3( float.Parse(st[2]), float.Parse(st[3]), 0 );
-		p.rot       = float.Parse(st[4]);
+		p.pos       = new Vector3( float.Parse(st[0], CultureInfo.InvariantCulture), float.Parse(st[1], CultureInfo.InvariantCulture), 0 );
+		p.scale     = new Vector3( float.Parse(st[2], CultureInfo.InvariantCulture), float.Parse(st[3], CultureInfo.InvariantCulture), 0 );
+		p.rot       = float.Parse(st[4], CultureInfo.InvariantCulture);
 		p.posover   = true;
 	}
 }

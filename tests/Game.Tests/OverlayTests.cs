@@ -1,4 +1,4 @@
-// Job 10: the info log (lines appear in order and time out in order, also after a clear during an exit) and the text-view box paging through a CSV block.
+// Job 10: the info log (lines appear in order and time out in order, also after a clear during an exit), the text-view box paging through a CSV block, and an image that lets its sprite go while hidden.
 using System;
 using System.IO;
 using System.Linq;
@@ -39,21 +39,35 @@ public class OverlayTests : EngineTest
 		Assert.Empty(Shown(lines));
 	}
 
+	[Fact]
+	public void InfoLogClearedWhileAnotherLogsLineSlidesInStillTimesOut()
+	{
+		(InformationLogControl, GameObject) a = default, b = default;
+		Scene(() => { a = AddInfoLog("LogA"); b = AddInfoLog("LogB"); });
+		b.Item1.QueueDialog("b");
+		Engine.Run(0.1f);								// "b" is sliding in
+		a.Item1.ClearLog();
+		Engine.Run(2f);
+		Assert.Empty(Shown(b.Item2));
+	}
+
 	static (InformationLogControl, GameObject) InfoLog()
 	{
-		InformationLogControl log = null;
-		GameObject lines = null;
-		Scene(() =>
-		{
-			log = Build.Add<InformationLogControl>("InfoLog");
-			var line = Build.Obj("InfoLog/LogLine", typeof(CanvasGroup), typeof(InformationLogHandler));
-			Build.Obj("InfoLog/LogLine/Text", typeof(Text));
-			line.GetComponent<InformationLogHandler>().ResetControlComponents();
-			lines = Build.Obj("InfoLog/LogLines");
-			Build.Set(log, "m_LogLine", line);
-			Build.Set(log, "m_LogLines", lines);
-			log.TimeOut = 1f;
-		});
+		(InformationLogControl, GameObject) r = default;
+		Scene(() => r = AddInfoLog("InfoLog"));
+		return r;
+	}
+
+	static (InformationLogControl, GameObject) AddInfoLog(string name)
+	{
+		var log = Build.Add<InformationLogControl>(name);
+		var line = Build.Obj(name + "/LogLine", typeof(CanvasGroup), typeof(InformationLogHandler));
+		Build.Obj(name + "/LogLine/Text", typeof(Text));
+		line.GetComponent<InformationLogHandler>().ResetControlComponents();
+		var lines = Build.Obj(name + "/LogLines");
+		Build.Set(log, "m_LogLine", line);
+		Build.Set(log, "m_LogLines", lines);
+		log.TimeOut = 1f;
 		return (log, lines);
 	}
 
@@ -68,12 +82,33 @@ public class OverlayTests : EngineTest
 	}
 
 	[Fact]
+	public void LoadImageReleasesItsSpriteWhileInactive()
+	{
+		Directory.CreateDirectory(Dir + "/Resources");
+		File.WriteAllBytes(Dir + "/Resources/face.png", SampleData.Png());
+		Image img = null;
+		Scene(() =>
+		{
+			var h = Build.Add<OnLoadImageHandler>("Picture");
+			img = Build.Add<Image>("Picture/Image");
+			Build.Set(h, "m_Image", img);
+			Build.Set(h, "m_ImageFile", "face");
+		});
+		var picture = GameObject.Find("Picture");
+		picture.SetActive(false);
+		Engine.Run(0.1f);
+		Assert.Null(img.sprite);
+		picture.SetActive(true);						// shown again with its image
+		Assert.NotNull(img.sprite);
+	}
+
+	[Fact]
 	public void TextViewPagesThroughCsvBlock()
 	{
 		Directory.CreateDirectory(Dir + "/Resources/text");
 		File.WriteAllBytes(Dir + "/Resources/face.png", SampleData.Png());
 		File.WriteAllText(Dir + "/Resources/text/talk.csv",
-			"// id,img,pos,img,pos,img,pos,sound,name,text\r\nskip,,,,,,,,A,not this\r\nintro,face,140x0x1x1x0,,,,,,Mia,Hello;world\r\n,,,,,,,,Mia,Second\r\noutro,,,,,,,,Ken,Other\r\n");
+			"// id,img,pos,img,pos,img,pos,sound,name,text\r\nskip,,,,,,,,A,not this\r\nintro,face,140.5x0x1x1x0,,,,,,Mia,Hello;world\r\n,,,,,,,,Mia,Second\r\noutro,,,,,,,,Ken,Other\r\n");
 		textViewControl tv = null;
 		Scene(() =>
 		{
@@ -86,19 +121,24 @@ public class OverlayTests : EngineTest
 		var face = tv.transform.Find("textView_Image1").GetComponent<Image>();
 		Assert.False(tv.gameObject.activeSelf);
 		int closed = 0;
-		tv.setViewDataFile("text/talk", "intro");
-		tv.showTextData(() => closed++);
+		var culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");	// a comma decimal separator
+		try { tv.setViewDataFile("text/talk", "intro"); tv.showTextData(() => { tv.setViewDataFile("text/talk", "outro"); tv.showTextData(() => closed++); }); }	// a follow-up box on close
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
 		Assert.True(tv.gameObject.activeSelf);
 		Assert.Equal("Hello\nworld\n", text.text);
 		Assert.True(face.enabled);
-		Assert.Equal(new Vector2(140, 0), face.GetComponent<RectTransform>().anchoredPosition);
+		Assert.Equal(new Vector2(140.5f, 0), face.GetComponent<RectTransform>().anchoredPosition);
 		Input.Down("Return");
 		Engine.Run(0.1f);
 		Assert.Equal("Second\n", text.text);
 		Assert.False(face.enabled);						// a row without an image hides the last one
 		Input.Down("Space");
 		Engine.Run(0.1f);
-		Assert.False(tv.gameObject.activeSelf);			// the block ends before the next id
+		Assert.Equal("Other\n", text.text);			// the block ends before the next id; the follow-up shows
+		Input.Down("Space");
+		Engine.Run(0.1f);
+		Assert.False(tv.gameObject.activeSelf);
 		Assert.Equal(1, closed);
 		tv.hideTextData();
 		Assert.Equal(1, closed);						// the callback runs once
