@@ -44,10 +44,11 @@ public class ImageViewerControl : ComponentsBase, IPointerClickHandler {
 	}
 	
 	/// <summary>
-	/// Finishing any running fade first stops a late tween from touching the next image.
+	/// Killing any running fade first stops a late tween from touching the next image (completing
+	/// it would run the hide fade's HideEnd a second time).
 	/// </summary>
 	protected void HideEnd() {
-		m_Image.DOComplete (true);
+		m_Image.DOKill ();
 		count++;
 		// After the last image the gallery scene is reloaded instead of wrapping.
 		if (count >= Images.Length) {

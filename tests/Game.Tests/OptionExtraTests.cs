@@ -59,6 +59,11 @@ public class OptionExtraTests : HostTest
 		Assert.False(GameObject.Find("ImageViewer"));					// locked
 		Exec("click " + M + "Cg/Page1/ev01", "wait 1");
 		Assert.True(GameObject.Find("ImageViewer").activeInHierarchy);
+		var viewer = GameObject.Find("ImageViewer").GetComponent<ImageViewerControl>();
+		ImageViewerControl.Images = new[] { "ev01", "ev01", "ev01" };
+		viewer.Hide();
+		Exec("click ImageViewer");										// a click during the hide fade goes on to the next image only
+		Assert.Equal(1, viewer.count);
 	}
 
 	[Fact]
