@@ -30,7 +30,7 @@ public class avgViewAudioData
             this.next  = false;
         }
 
-        public bool isEmpty() { return this.file != string.Empty; }
+        public bool isEmpty() { return this.file == string.Empty; }
         public bool CheckStop(){ return this.file == "Stop" || this.file == "stop"; }
     }
 
@@ -46,7 +46,7 @@ public class avgViewAudioData
     public avgViewAudioData( avgViewAudioData d )
     {
         this.sound = new List<ValueData>();
-        this.sound.AddRange( d.sound );
+        this.sound.AddRange( d.sound.ConvertAll( s => new ValueData( s ) ) );
         this.voice = new ValueData( d.voice );
         this.bgm   = new ValueData( d.bgm ); 
         this.atoms = new ValueData( d.atoms ); 

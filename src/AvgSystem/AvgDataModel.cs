@@ -278,7 +278,7 @@ namespace AvgSystem
                     {
                         SoundManager5.Instance.StopVoice();
                     }
-                    else if (!stage.audio.voice.isEmpty())
+                    else if (stage.audio.voice.isEmpty())
                     {
                         if (options.VoiceCutEnable)
                         {
@@ -564,9 +564,7 @@ namespace AvgSystem
 
             for (int i = 0; i < stage.audio.sound.Count; i++)
             {
-                // Sounds are played only when isEmpty() returns true, so isEmpty reads as "has an
-                // entry" here. The atoms and bgm checks below follow the same convention.
-                if (stage.audio.sound[i].isEmpty())
+                if (!stage.audio.sound[i].isEmpty())
                 {
                     if (stage.audio.sound[i].CheckStop())
                     {
@@ -592,7 +590,7 @@ namespace AvgSystem
                 }
             }
 
-            if (stage.audio.atoms.isEmpty())
+            if (!stage.audio.atoms.isEmpty())
             {
                 if (stage.audio.atoms.CheckStop())
                 {
@@ -1070,7 +1068,7 @@ namespace AvgSystem
             {
                 SoundManager5.Instance.StopPlayBgm(stage.audio.bgm.file);
             }
-            if (stage.audio.bgm.isEmpty())
+            if (!stage.audio.bgm.isEmpty())
             {
                 systemData.SetBgmLog(stage.audio.bgm.file);
             }
