@@ -102,6 +102,8 @@ public class ExtraCgControl : ComponentsBase, IExtraHandler
     //すべてのカウントを集めるよ
     public void allcount()
     {
+        nowCount = 0;
+        maxCount = 0;
         foreach ( GameObject Controller in m_Pages )
         {
             foreach ( Transform panel in Controller.transform )

@@ -95,7 +95,11 @@ public class SaveloadButtonHandler : ComponentsBase {
 			TextTitle.text = String.Format("{0}",md.datas.name);
 			NewImage.enabled = nw;
 			// A missing or zero-length image leaves a black placeholder instead of a sprite. A new
-			// texture is decoded on every draw.
+			// texture is decoded on every draw, and the previous one destroyed.
+			if(SnapImage.sprite != null) {
+				Destroy(SnapImage.sprite.texture);
+				Destroy(SnapImage.sprite);
+			}
 			if(md.image != null && md.image.Length>0) {
 				Texture2D	tex = new Texture2D(320,180);
 				tex.LoadImage(md.image);

@@ -69,6 +69,10 @@ public class SaveloadInfoHandler : ComponentsBase {
 			Text1.text = string.Empty;
 			// The thumbnail is decoded from the stored bytes at 320x180. When no bytes are stored,
 			// the image stays black.
+			if(SnapImage.sprite != null) {
+				Destroy(SnapImage.sprite.texture);
+				Destroy(SnapImage.sprite);
+			}
 			if(md.image != null && md.image.Length>0) {
 				Texture2D	tex = new Texture2D(320,180);
 				tex.LoadImage(md.image);
