@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using UnityEngine.UI;
@@ -9,6 +11,30 @@ using UnityEngine.UI;
 /// </summary>
 public static class binaryLoad
 {
+	/// <summary>
+	/// Admits only the types the data files hold: the game's own classes, strings, primitives, arrays of them, and
+	/// Lists and Dictionaries (with their comparer and pairs) of them. Any other type stops the load.
+	/// </summary>
+	public class DataBinder : SerializationBinder
+	{
+		static readonly System.Type[] collections = { typeof(List<>), typeof(Dictionary<,>), typeof(KeyValuePair<,>), typeof(string).Assembly.GetType("System.Collections.Generic.GenericEqualityComparer`1") };
+
+		public override System.Type BindToType(string assemblyName, string typeName)
+		{
+			// looked up in the game's assembly and the core library (which the files name mscorlib) only, loading no other
+			System.Type t = System.Type.GetType(typeName + ", " + assemblyName, a => a.Name == typeof(binaryLoad).Assembly.GetName().Name ? typeof(binaryLoad).Assembly : a.Name == "mscorlib" ? typeof(string).Assembly : null, null, false);
+			if(t == null || !Admits(t)) throw new SerializationException("not a data file type: " + typeName);
+			return t;
+		}
+
+		static bool Admits(System.Type t)
+		{
+			if(t.IsArray) return Admits(t.GetElementType());
+			if(t.IsGenericType) return System.Array.IndexOf(collections, t.GetGenericTypeDefinition()) >= 0 && System.Array.TrueForAll(t.GetGenericArguments(), Admits);
+			return t.IsPrimitive || t == typeof(string) || t.Assembly == typeof(binaryLoad).Assembly;
+		}
+	}
+
 	public enum LoadType
 	{
 		Auto,
@@ -57,6 +83,7 @@ public static class binaryLoad
 		using(GZipStream zip = new GZipStream(file, CompressionMode.Decompress))
 		{
 			BinaryFormatter bin = new BinaryFormatter();
+			bin.Binder = new DataBinder();
 			return bin.Deserialize(zip) as T;
 		}
 	}
@@ -83,6 +110,7 @@ public static class binaryLoad
 		using(MemoryStream input = new MemoryStream(att.bytes))
 		{
 			BinaryFormatter bin = new BinaryFormatter();
+			bin.Binder = new DataBinder();
 			return bin.Deserialize(input) as T;
 		}
 	}

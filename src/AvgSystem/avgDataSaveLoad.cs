@@ -8,19 +8,21 @@ namespace AvgSystem
     {
         public object LoadFromBinaryFile( string path )
         {
-            FileStream file = new FileStream( path, FileMode.Open, FileAccess.Read );
-            BinaryFormatter bin = new BinaryFormatter();
-            object obj = bin.Deserialize( file );
-            file.Close();
-            return obj;
+            using( FileStream file = new FileStream( path, FileMode.Open, FileAccess.Read ) )
+            {
+                BinaryFormatter bin = new BinaryFormatter();
+                bin.Binder = new binaryLoad.DataBinder();
+                return bin.Deserialize( file );
+            }
         }
 
         public void SaveToBinaryFile( object obj, string path )
         {
-            FileStream file = new FileStream( path, FileMode.Create, FileAccess.Write );
-            BinaryFormatter bin = new BinaryFormatter();
-            bin.Serialize( file, obj );
-            file.Close();
+            using( FileStream file = new FileStream( path, FileMode.Create, FileAccess.Write ) )
+            {
+                BinaryFormatter bin = new BinaryFormatter();
+                bin.Serialize( file, obj );
+            }
         }
 
         public object LoadFromBinaryResources( string path )
@@ -28,6 +30,7 @@ namespace AvgSystem
             TextAsset att = Resources.Load( path ) as TextAsset;
             MemoryStream input = new MemoryStream( att.bytes );
             BinaryFormatter binary = new BinaryFormatter();
+            binary.Binder = new binaryLoad.DataBinder();
             object obj = binary.Deserialize( input );
             input.Close();
             return obj;

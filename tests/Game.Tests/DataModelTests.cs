@@ -40,6 +40,11 @@ public class DataModelTests
 			Assert.Equal(("a", 10f, 20f, 2), (a2.data.Name, a2.position.x, a2.position.y, a2.group));
 			Assert.Equal(new[] { -1, 2 }, a2.data.outNode.Select(o => o.id));
 			Assert.Equal("d", back.findNodes(3).data.Name);
+			// a file holding a type that no data file holds does not load
+			binaryLoad.SaveToBinaryFileZip(new HashSet<string> { "a" }, file);
+			Assert.Throws<System.Runtime.Serialization.SerializationException>(() => binaryLoad.LoadFromBinaryFileZip<object>(file));
+			new AvgSystem.avgDataSaveLoad().SaveToBinaryFile(new HashSet<string> { "a" }, file);
+			Assert.Throws<System.Runtime.Serialization.SerializationException>(() => new AvgSystem.avgDataSaveLoad().LoadFromBinaryFile(file));
 		}
 		finally { File.Delete(file); }
 	}
