@@ -34,7 +34,7 @@ namespace MsgPack
 
         /// <summary>
         /// Only null, primitives, dictionaries and arrays are written; any other type, such as a
-        /// string, writes nothing and leaves no placeholder.
+        /// string, throws NotSupportedException.
         /// </summary>
         private void Pack( MsgPackWriter writer, object o )
         {
@@ -110,6 +110,8 @@ namespace MsgPack
                 }
                 return;
             }
+
+            throw new NotSupportedException();
         }
 
         #endregion -- Serialization --

@@ -69,6 +69,7 @@ public class DataModelTests
 	{
 		var p = new BoxingPacker();
 		Assert.Throws<NotSupportedException>(() => p.Pack('c'));
+		Assert.Throws<NotSupportedException>(() => p.Pack(new object[] { 1, "text" }));	// not left out of a counted array
 		Assert.Throws<FormatException>(() => p.Unpack(new byte[] { 0x92, 0x01 }));
 	}
 }
