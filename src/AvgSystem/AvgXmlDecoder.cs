@@ -343,7 +343,7 @@ public class AvgXmlDecoder
 	public bool valueSetter(bool s , string tg , XmlNode n){
 		if(n.Attributes[tg]!=null && n.Attributes[tg].Value != string.Empty){
 			// bool.Parse throws on anything other than true/false, ignoring case. Inside
-			// execParsing that aborts the whole file with null.
+			// execParsing that fails the whole file with a FormatException naming the cut's line.
 			return bool.Parse(n.Attributes[tg].Value);
 		}
 		return s;
@@ -524,9 +524,9 @@ public class AvgXmlDecoder
 			}
 			return stage_data;
 		}
-		catch(Exception)
+		catch(Exception e)
 		{
-			return null;
+			throw new FormatException(string.Format("{0}({1}): {2}",fn,cc,e.Message),e);
 		}
 	}
 	public void parseStandard(avgViewControlDataLoad stage, XmlNode nd , ref bool isname , ref bool istext){

@@ -103,12 +103,11 @@ public class ScenarioCompileTests : IDisposable
 	}
 
 	[Fact]
-	public void BrokenScriptStopsAtTheBrokenCut()
+	public void BrokenScriptFailsAtTheBrokenCut()
 	{
-		var r = Compile("<Scenario>\n<Cut type=\"new\">\n<Text>never closed</Text>\n</Scenario>");
-		Assert.Empty(r.cuts);
-		// a bad value aborts the file at that cut
-		r = Compile("<Scenario>\n<Cut type=\"new\">\n<Text>a</Text>\n</Cut>\n<Cut type=\"new\">\n<FollowCamera enable=\"yes\"/>\n</Cut>\n</Scenario>");
-		Assert.Equal("a", Assert.Single(r.cuts).window.text);
+		Assert.Throws<FormatException>(() => Compile("<Scenario>\n<Cut type=\"new\">\n<Text>never closed</Text>\n</Scenario>"));
+		// a bad value fails the file, naming the line of its cut
+		var e = Assert.Throws<FormatException>(() => Compile("<Scenario>\n<Cut type=\"new\">\n<Text>a</Text>\n</Cut>\n<Cut type=\"new\">\n<FollowCamera enable=\"yes\"/>\n</Cut>\n</Scenario>"));
+		Assert.StartsWith(dir + "/main.txt(5): ", e.Message);
 	}
 }
