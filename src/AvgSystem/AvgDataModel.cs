@@ -166,6 +166,7 @@ namespace AvgSystem
         {
             if (shot != null)
             {
+                Destroy(shot);
                 shot = null;
             }
         }
@@ -682,10 +683,10 @@ namespace AvgSystem
                     shot = null;
                 }
 
-                // The capture is fixed at 1280x720 from the lower-left corner, whatever the screen
-                // size. The previous shot is destroyed first so that textures do not pile up.
-                shot = new Texture2D(1280, 720, TextureFormat.RGB24, false);
-                shot.ReadPixels(new Rect(0, 0, 1280, 720), 0, 0);
+                // The capture takes the whole screen at its current size. The previous shot is
+                // destroyed first so that textures do not pile up.
+                shot = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
+                shot.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
                 shot.Apply(true, true);
                 fixe.texture = shot;
             }
@@ -1304,16 +1305,19 @@ namespace AvgSystem
             //シーン終了イベント
             if (controlData.jumplabel == "scene")
             {
+                controlData.jumplabel = string.Empty;
                 UnityEngine.SceneManagement.SceneManager.LoadScene(controlData.filename);
                 yield break;
             }
 
             //シーンファイルの読み込み
             cutdata = onLoadBytes(controlData.filename, scenariomode);
-            // A null load is only logged. The next line then throws.
+            // A file that does not load is logged and ends the scenario, going on to the next node.
             if (cutdata == null) 
             {
                 Debug.LogError(controlData.filename + "が読み込めなかったか他の原因");
+                RootManagers.RootManager.goRootNode(string.Empty);
+                yield break;
             }
 
             Debug.Log("スタートインデックス= " + controlData.indexNum);
@@ -1390,7 +1394,9 @@ namespace AvgSystem
             }
 
             //ラベルジャンプ
-            if (controlData.jumplabel != string.Empty)
+            // With a jump file the label is kept for the next file: cutsStart reads "scene" and its
+            // cutsNext finds the label there.
+            if (controlData.jumplabel != string.Empty && controlData.jumpfile == string.Empty)
             {
                 // An unknown label goes to index 0.
                 controlData.indexNum = seekLabelIndex(controlData.jumplabel);
@@ -1462,7 +1468,7 @@ namespace AvgSystem
                 string filepath = "scenario/" + fn;
 
                 avgViewControlRoot b = binaryLoad.LoadFromBinaryResources<avgViewControlRoot>(filepath);
-                Debug.Log("onLoadResBytes(" + b.cuts.Count + ")=" + filepath);
+                Debug.Log("onLoadResBytes(" + (b != null ? b.cuts.Count : -1) + ")=" + filepath);
 
                 return b;
             }

@@ -47,6 +47,28 @@ public class ScenarioPlayTests : HostTest
 	}
 
 	[Fact]
+	public void AJumpToALabelInAnotherFileOrToASceneGoesThereAndAMissingFileEndsTheStory()
+	{
+		string src = Dir + "/scenario/", bytes = Application.streamingAssetsPath + "/" + new AvgOptionDataSet().loadDataDir + "/";
+		System.IO.File.WriteAllText(src + "main.txt", "<Scenario>\n<Cut type=\"new\"><Name>Mia</Name><Text>Here.</Text></Cut>\n<?GOTO L2 other?>\n</Scenario>");
+		System.IO.File.WriteAllText(src + "other.txt", "<Scenario>\n<Cut type=\"new\"><Name>Ken</Name><Text>Top.</Text></Cut>\n<?LABEL L2?>\n"
+			+ "<Cut type=\"new\"><Name>Ken</Name><Text>At L2.</Text></Cut>\n<?GOTO scene " + SceneExtra.Name + "?>\n</Scenario>");
+		SampleData.WriteScenario(src + "main.txt");
+		binaryLoad.SaveToBinaryFileZip(new AvgSystem.AvgXmlDecoder().getDecodeExec(src + "other.txt"), bytes + "other.bytes");
+		Exec("click Title/Title_Panel/Panel/Start");
+		Assert.True(Host.Until(() => Line() == "Mia: Here." && Host.Ready()));
+		Next();
+		Assert.True(Host.Until(() => Line() == "Ken: At L2."));
+		Next();
+		Assert.True(Host.Until(() => Text("ExtraControl/Panel/Main/ButtonRet/Text") != "" && Host.Ready()));
+		Exec("click ExtraControl/Panel/Main/ButtonRet");
+		Assert.True(Host.Until(AtTitle));
+		System.IO.File.Delete(bytes + SampleData.Scenario + ".bytes");
+		Exec("click Title/Title_Panel/Panel/Start", "wait 3");
+		Assert.True(Host.Until(AtTitle));
+	}
+
+	[Fact]
 	public void AutoAndSkipAdvanceAndReadLinesAreColoured()
 	{
 		NewGame();
