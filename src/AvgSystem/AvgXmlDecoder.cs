@@ -358,9 +358,8 @@ public class AvgXmlDecoder
 	// floatデータ　setter
 	public float valueSetter(float s , string tg , XmlNode n){
 		if(n.Attributes[tg]!=null && n.Attributes[tg].Value != string.Empty){
-			// float.Parse follows the current culture, so a decimal point may be rejected on
-			// systems that use a comma.
-			return float.Parse(n.Attributes[tg].Value);
+			// Parsed in the invariant culture, so the decimal mark is a point on every system.
+			return float.Parse(n.Attributes[tg].Value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 		return s;
 	}
@@ -1039,7 +1038,7 @@ public class AvgXmlDecoder
 			var v = new float[ss.Length];
 			for(int i=0 ; i < ss.Length ; i++)
 			{
-				v[i] = float.Parse(ss[i]);
+				v[i] = float.Parse(ss[i], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			return  v;
 		}

@@ -22,13 +22,14 @@ public class ScenarioCompileTests : IDisposable
 	[Fact]
 	public void ScriptCompilesToExpectedCuts()
 	{
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");	// a comma is its decimal mark
 		var r = Compile(@"<Scenario event=""onFile"">
 <?FILETAG tagA?>
 <?SUBTITLE Chapter 1?>
 <Cut type=""new"">
 <Name>Mia</Name>
 <Text>Hello;, </Text>
-<Sprite_0 file=""ch"" pos=""0x0x0""/>
+<Sprite_0 file=""ch"" pos=""0.5x0x0""/>
 </Cut>
 <Cut type=""exp"">
 <Sound_0 file=""se""/>
@@ -55,6 +56,7 @@ public class ScenarioCompileTests : IDisposable
 </Scenario>", @"<Cut type=""new"">
 <Text>Imported</Text>
 </Cut>");
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		var c = r.cuts;
 		Assert.Equal(15, c.Count);
 		Assert.Equal(15, r.count);
@@ -62,7 +64,7 @@ public class ScenarioCompileTests : IDisposable
 		// display cut: trimmed text, tags of the file; the exp cut extends it instead of adding one
 		Assert.Equal(("Mia", "Hello", "tagA", "Chapter 1"), (c[0].window.name, c[0].window.text, c[0].fileTag, c[0].subTitle));
 		Assert.Equal("se", Assert.Single(c[0].audio.sound).file);
-		Assert.Equal((0.5f, 0f, 989.092f), (c[0].mainimage[0].pivot.x, c[0].mainimage[0].pivot.y, c[0].mainimage[0].transform.position.z));
+		Assert.Equal((0.5f, 0f, 0.5f, 989.092f), (c[0].mainimage[0].pivot.x, c[0].mainimage[0].pivot.y, c[0].mainimage[0].transform.position.x, c[0].mainimage[0].transform.position.z));
 		// LABEL: a control cut whose index the label maps to
 		Assert.True(c[1].controlCut);
 		Assert.Equal(1, r.labels["TOP"]);
