@@ -68,6 +68,11 @@ public class SaveloadButtonHandler : ComponentsBase {
 	public void DataDraw(int n,gameDatas.SaveLoadAttach md,bool nw,SaveLoadControl.ModeType t){
 		bool	bu = false;
 		m_number = n;
+		// The previous thumbnail's texture and sprite are destroyed before the slot is drawn again.
+		if(SnapImage.sprite != null) {
+			Destroy(SnapImage.sprite.texture);
+			Destroy(SnapImage.sprite);
+		}
 		if(md == null) {
 			DataDrawInit(m_number);
 			
@@ -95,11 +100,7 @@ public class SaveloadButtonHandler : ComponentsBase {
 			TextTitle.text = String.Format("{0}",md.datas.name);
 			NewImage.enabled = nw;
 			// A missing or zero-length image leaves a black placeholder instead of a sprite. A new
-			// texture is decoded on every draw, and the previous one destroyed.
-			if(SnapImage.sprite != null) {
-				Destroy(SnapImage.sprite.texture);
-				Destroy(SnapImage.sprite);
-			}
+			// texture is decoded on every draw.
 			if(md.image != null && md.image.Length>0) {
 				Texture2D	tex = new Texture2D(320,180);
 				tex.LoadImage(md.image);

@@ -47,6 +47,11 @@ public class SaveloadInfoHandler : ComponentsBase {
 		}else {
 			TextIndex.text = String.Format("No. {0}",m_number);
 		}
+		// The previous thumbnail's texture and sprite are destroyed before the slot is drawn again.
+		if(SnapImage.sprite != null) {
+			Destroy(SnapImage.sprite.texture);
+			Destroy(SnapImage.sprite);
+		}
 		if(md == null) {
 			// An empty slot shows dash placeholders in the same layout as filled values, so the
 			// panel keeps its shape.
@@ -69,10 +74,6 @@ public class SaveloadInfoHandler : ComponentsBase {
 			Text1.text = string.Empty;
 			// The thumbnail is decoded from the stored bytes at 320x180. When no bytes are stored,
 			// the image stays black.
-			if(SnapImage.sprite != null) {
-				Destroy(SnapImage.sprite.texture);
-				Destroy(SnapImage.sprite);
-			}
 			if(md.image != null && md.image.Length>0) {
 				Texture2D	tex = new Texture2D(320,180);
 				tex.LoadImage(md.image);
