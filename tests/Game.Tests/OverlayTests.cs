@@ -121,10 +121,7 @@ public class OverlayTests : EngineTest
 		var face = tv.transform.Find("textView_Image1").GetComponent<Image>();
 		Assert.False(tv.gameObject.activeSelf);
 		int closed = 0;
-		var culture = System.Globalization.CultureInfo.CurrentCulture;
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");	// a comma decimal separator
-		try { tv.setViewDataFile("text/talk", "intro"); tv.showTextData(() => { tv.setViewDataFile("text/talk", "outro"); tv.showTextData(() => closed++); }); }	// a follow-up box on close
-		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+		CommaDecimal.Run(() => { tv.setViewDataFile("text/talk", "intro"); tv.showTextData(() => { tv.setViewDataFile("text/talk", "outro"); tv.showTextData(() => closed++); }); });	// a follow-up box on close
 		Assert.True(tv.gameObject.activeSelf);
 		Assert.Equal("Hello\nworld\n", text.text);
 		Assert.True(face.enabled);

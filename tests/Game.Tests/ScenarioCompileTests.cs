@@ -22,8 +22,8 @@ public class ScenarioCompileTests : IDisposable
 	[Fact]
 	public void ScriptCompilesToExpectedCuts()
 	{
-		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");	// a comma is its decimal mark
-		var r = Compile(@"<Scenario event=""onFile"">
+		avgViewControlRoot r = null;
+		CommaDecimal.Run(() => r = Compile(@"<Scenario event=""onFile"">
 <?FILETAG tagA?>
 <?SUBTITLE Chapter 1?>
 <Cut type=""new"">
@@ -55,8 +55,7 @@ public class ScenarioCompileTests : IDisposable
 <?IMPORT sub.txt?>
 </Scenario>", @"<Cut type=""new"">
 <Text>Imported</Text>
-</Cut>");
-		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+</Cut>"));
 		var c = r.cuts;
 		Assert.Equal(15, c.Count);
 		Assert.Equal(15, r.count);

@@ -1,8 +1,21 @@
 // Shared test set-up: the engine collection, a temporary data folder per test, and the reset of the code's static state.
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
+
+/// <summary>Runs a under a culture whose decimal mark is a comma (de-DE), then puts the thread's culture back.</summary>
+public static class CommaDecimal
+{
+	public static void Run(Action a)
+	{
+		var culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try { a(); }
+		finally { CultureInfo.CurrentCulture = culture; }
+	}
+}
 
 [CollectionDefinition("engine", DisableParallelization = true)]
 public class EngineCollection { }

@@ -1,6 +1,5 @@
 // Job 1 (title) and job 7 (dialogs), through the host's title scene and shared panels; the title view's cues and the modal control's input.
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -58,8 +57,7 @@ public class TitleDialogTests : HostTest
 	{
 		var view = Object.FindObjectsOfType<TitleView>()[0];
 		var done = new List<string>();
-		CultureInfo.CurrentCulture = new CultureInfo("de-DE");		// a comma is its decimal mark
-		try
+		CommaDecimal.Run(() =>
 		{
 			view.AddCue("wait 0.5");
 			view.ExecCue(() =>
@@ -69,8 +67,7 @@ public class TitleDialogTests : HostTest
 				view.ExecCue(() => done.Add("second"));
 			});
 			Engine.Run(1.5f);
-		}
-		finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
+		});
 		Assert.Equal(new[] { "first", "second" }, done);
 	}
 
