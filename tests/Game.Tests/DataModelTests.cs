@@ -1,4 +1,4 @@
-// Job 11 (node-graph model) and job 12 (BoxingPacker).
+// The node-graph model and BoxingPacker.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,4 @@
-// Job 8 (options), job 9 (extras) and the help overlay of job 10, through the host's title, panels and gallery.
+// Options, extras and the help overlay, through the host's title, panels and gallery.
 using CoreSystem;
 using UnityEngine;
 using UnityEngine.UI;

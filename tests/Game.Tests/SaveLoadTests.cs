@@ -1,4 +1,4 @@
-// Job 6: save/load through the save screen, a restart, delete, and quick save/load.
+// Save/load through the save screen, a restart, delete, and quick save/load.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// Job 3: AvgXmlDecoder compiles a script into cuts.
+// AvgXmlDecoder compiles a script into cuts.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Job 4 (scenario play) and job 5 (backlog), through the host's sample game.
+// Scenario play and the backlog, through the host's sample game.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

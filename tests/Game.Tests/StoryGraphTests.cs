@@ -1,4 +1,4 @@
-// Job 2: RootManager walks the node graph: Pre hooks that skip (1) or end (2) a node, a sub-graph call (mode 7) and its return (mode 6),
+// RootManager walks the node graph: Pre hooks that skip (1) or end (2) a node, a sub-graph call (mode 7) and its return (mode 6),
 // a node whose scene type is past the list but that names its own scene.
 using System.Collections.Generic;
 using System.Reflection;

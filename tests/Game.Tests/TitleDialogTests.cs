@@ -1,4 +1,4 @@
-// Job 1 (title) and job 7 (dialogs), through the host's title scene and shared panels; the title view's cues and the modal control's input.
+// The title and dialogs, through the host's title scene and shared panels; the title view's cues and the modal control's input.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

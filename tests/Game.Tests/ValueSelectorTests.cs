@@ -1,4 +1,4 @@
-// Job 13: value displays (clamping, placeholders, count-up) and the option selectors (wrap-around, change events).
+// Value displays (clamping, placeholders, count-up) and the option selectors (wrap-around, change events).
 using System.Collections.Generic;
 using CoreSystem;
 using UnityEngine;
