@@ -76,8 +76,7 @@ public static class SampleData
 
 	public static void Write(string dir)
 	{
-		var opt = new AvgOptionDataSet();
-		string cgdir = opt.savedImageDir;
+		string cgdir = new AvgOptionDataSet().savedImageDir;
 		// placeholder assets named by the data
 		foreach (var n in new[] { cgdir + "/" + Cg, "chara/ch01", "helpimage/help01", "helpimage/help02" })
 			Save(dir + "/Resources/" + n + ".png", Png());

@@ -1,5 +1,4 @@
 // The scenario scene (the sample graph's scene type): the player "avgPrefab", the AvgUiControl panel, the stage and the camera.
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
@@ -22,7 +21,7 @@ public static class SceneAvg
 		Modal(ScenePanels.Name);
 
 		// the player: data control, model, backlog and choices
-		var prefab = Build.Obj("avgPrefab", typeof(AvgDataControl));
+		Build.Obj("avgPrefab", typeof(AvgDataControl));
 		var model = Build.Add<AvgDataModel>("avgPrefab/avgPlayer");
 		model.imagemode = binaryLoad.LoadType.Auto;
 		model.scenariomode = binaryLoad.LoadType.Auto;
@@ -45,7 +44,7 @@ public static class SceneAvg
 		Img(lp + "/VoiceImage");
 		Btn("avgPrefab/CanvasLogControl/CloseButton", () => CoreModalControl.Instance.restorModal(log));
 		Txt("avgPrefab/CanvasLogControl/CloseButton/Text", "閉じる");
-		var sel = Canvas("avgPrefab/SelectHandler", typeof(AvgCanvasSelectHandler));
+		Canvas("avgPrefab/SelectHandler", typeof(AvgCanvasSelectHandler));
 		for (int i = 0; i < 8; i++)
 		{
 			Btn("avgPrefab/SelectHandler/Select" + i, null);
@@ -99,10 +98,7 @@ public static class SceneAvg
 		Build.Obj("BackStage/bg3d");
 		for (int i = 0; i < 8; i++) Build.Obj("BackStage/bg_Sprite" + i, typeof(AvgSpriteHandler));
 		foreach (var l in new[] { "Pointlight", "SpotlightL", "SpotlightR", "DirectLight" })
-		{
-			var lt = Build.Obj("BackStage/" + l, typeof(AvgLightHandler)).GetComponent<Light>();
-			lt.enabled = false;
-		}
+			Build.Obj("BackStage/" + l, typeof(AvgLightHandler)).GetComponent<Light>().enabled = false;
 		Build.Obj("CharsStage", typeof(AvgCharsStageHandler));
 		for (int i = 0; i < 10; i++)
 		{

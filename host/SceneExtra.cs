@@ -145,7 +145,7 @@ public static class SceneExtra
 	static void Pages(string p, Action<int> setPage)
 	{
 		var g = Build.Add<ToggleGroup>(p + "/Pages");
-		TogExp(p + "/Pages/Toggle1", g, setPage == null ? null : (UnityAction<coreButtonEventData>)(ev => setPage(0)));
+		TogExp(p + "/Pages/Toggle1", g, setPage == null ? null : ev => setPage(0));
 		var v = Build.Add<valueSetControl>(p + "/ParText");
 		v.TextTarget = Txt(p + "/ParText/Text");
 		v.fix = "{0}%";

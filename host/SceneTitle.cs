@@ -1,6 +1,5 @@
 // The boot scene, "TitleScene", the RootManager step scenes and the empty "DebugScene".
 using UnityEngine;
-using UnityEngine.UI;
 using UnityStandardAssets.ImageEffects;
 using RootManagers;
 using CoreSystem;

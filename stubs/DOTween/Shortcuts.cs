@@ -29,8 +29,8 @@ namespace DG.Tweening
 		}
 		static float Turn(float a, float b, float p) { float d = ((b - a) % 360f + 540f) % 360f - 180f; return a + d * p; }
 
-		internal static float F(float a, float b, float p, bool snapping) { float v = a + (b - a) * p; return snapping ? (float)Math.Round(v) : v; }
-		static Vector3 V3(Vector3 a, Vector3 b, float p, bool s) { return new Vector3(F(a.x, b.x, p, s), F(a.y, b.y, p, s), F(a.z, b.z, p, s)); }
+		internal static float Lerp(float a, float b, float p, bool snapping) { float v = a + (b - a) * p; return snapping ? (float)Math.Round(v) : v; }
+		static Vector3 V3(Vector3 a, Vector3 b, float p, bool s) { return new Vector3(Lerp(a.x, b.x, p, s), Lerp(a.y, b.y, p, s), Lerp(a.z, b.z, p, s)); }
 	}
 
 	// DOTween 1.1's Unity 4.3 sprite shortcuts.
@@ -58,12 +58,12 @@ namespace DG.Tweening
 		public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
 		{
 			return DOTween.Add(target, () => target.anchoredPosition, x => target.anchoredPosition = x, endValue, duration,
-				(a, b, p) => new Vector2(ShortcutExtensions.F(a.x, b.x, p, snapping), ShortcutExtensions.F(a.y, b.y, p, snapping)));
+				(a, b, p) => new Vector2(ShortcutExtensions.Lerp(a.x, b.x, p, snapping), ShortcutExtensions.Lerp(a.y, b.y, p, snapping)));
 		}
 		public static Tweener DOAnchorPosX(this RectTransform target, float endValue, float duration, bool snapping = false)
 		{
 			return DOTween.Add(target, () => target.anchoredPosition.x, x => { Vector2 v = target.anchoredPosition; v.x = x; target.anchoredPosition = v; },
-				endValue, duration, (a, b, p) => ShortcutExtensions.F(a, b, p, snapping));
+				endValue, duration, (a, b, p) => ShortcutExtensions.Lerp(a, b, p, snapping));
 		}
 
 		// Types endValue out over the duration; with richTextEnabled, tags are copied whole and only visible characters count.

@@ -113,7 +113,7 @@ namespace UnityEngine.EventSystems
 		}
 
 		/// <summary>Stand-in only: press and release the left pointer button over go, as the input module does (enter, down,
-		/// select, up, click). False when go is not a pointer target or no click handler took the click.</summary>
+		/// select, click). False when go is not a pointer target or no click handler took the click.</summary>
 		public bool Click(GameObject go)
 		{
 			if (!IsPointerTarget(go)) return false;
@@ -121,7 +121,6 @@ namespace UnityEngine.EventSystems
 			Hover(go, d);
 			if (ExecuteEvents.GetEventHandler<ISelectHandler>(go) != m_CurrentSelected) SetSelectedGameObject(null, d);
 			var press = ExecuteEvents.ExecuteHierarchy(go, d, ExecuteEvents.pointerDownHandler) ?? ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
-			ExecuteEvents.Execute(press, d, ExecuteEvents.pointerUpHandler);
 			return press == ExecuteEvents.GetEventHandler<IPointerClickHandler>(go) && ExecuteEvents.Execute(press, d, ExecuteEvents.pointerClickHandler);
 		}
 	}

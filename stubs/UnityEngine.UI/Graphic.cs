@@ -40,6 +40,5 @@ namespace UnityEngine.UI
 	{
 		[SerializeField] Texture m_Texture;
 		public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
-		public override void SetNativeSize() { if (m_Texture != null) SetSize(m_Texture.width, m_Texture.height); }
 	}
 }

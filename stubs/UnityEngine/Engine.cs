@@ -55,7 +55,7 @@ namespace UnityEngine
 			loading = 0;
 			foreach (var g in all.ToArray()) if (!g.destroyed && g.tr.parentField == null) DestroyNow(g);
 			all.Clear(); pending.Clear(); doomed.Clear();
-			Coroutine.Clear(); SceneManager.ResetScenes(); Time.ResetTime(); Input.ResetInput(); Resources.Prefabs.Clear();
+			Coroutine.Clear(); SceneManager.ResetScenes(); Time.ResetTime(); Input.ResetInput();
 			Application.ResetQuit(); Quitting = false;
 			OnReset?.Invoke();
 		}
@@ -196,12 +196,6 @@ namespace UnityEngine
 			if ((object)g == null) return;
 			if (g.tr.parentField != null) { Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects."); return; }
 			g.sceneHandle = SceneManager.DontDestroyHandle;
-		}
-		internal static void MakeAsset(GameObject g)
-		{
-			if ((object)g == null) return;
-			if (g.activeInHierarchy) Deactivate(g);
-			g.asset = true;
 		}
 	}
 

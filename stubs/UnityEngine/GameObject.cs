@@ -1,14 +1,13 @@
 // Stand-in for UnityEngine.GameObject: a node of the hierarchy with a name, tag, active state and components.
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool activeSelfField = true, asset;
+		internal bool activeSelfField = true;
 		internal int sceneHandle;
 		internal Transform tr;
 
@@ -26,11 +25,9 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public string tag { get; set; } = "Untagged";
 		public bool CompareTag(string t) => tag == t;
-		public Scene scene => SceneManager.SceneOf(this);
 		public bool activeSelf => activeSelfField;
 		internal bool ActiveChain => activeSelfField && (tr.parentField == null || tr.parentField.go.ActiveChain);
-		internal GameObject Root { get { var t = tr; while (t.parentField != null) t = t.parentField; return t.go; } }
-		public bool activeInHierarchy => !destroyed && ActiveChain && !Root.asset;
+		public bool activeInHierarchy => !destroyed && ActiveChain;
 
 		public void SetActive(bool value)
 		{

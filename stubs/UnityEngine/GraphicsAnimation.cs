@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Animation (legacy), AnimationState and AnimationClip: Play(name) plays the component's clip of that
 // name (its inspector list) for the clip's length as frames pass (advanced on Engine.OnFrame); nothing is animated.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 

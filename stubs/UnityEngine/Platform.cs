@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine.Debug, Application, Screen, QualitySettings (full screen and quality kept in a file under persistentDataPath)
-// and Resources (files under Resources.Root, prefabs the host registers).
+// and Resources (files under Resources.Root).
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
@@ -66,25 +65,16 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Resources.Prefabs: the host's prefab registry; an object put here leaves the scenes (an asset: no messages, not found).</summary>
-	public class PrefabTable : Dictionary<string, GameObject>
-	{
-		public new GameObject this[string key] { get => base[key]; set { Engine.MakeAsset(value); base[key] = value; } }
-		public new void Add(string key, GameObject value) { Engine.MakeAsset(value); base.Add(key, value); }
-	}
-
 	public static class Resources
 	{
 		static string root;
 		/// <summary>Folder searched by Load (default Application.dataPath + "/Resources").</summary>
 		public static string Root { get => root ?? Application.dataPath + "/Resources"; set => root = value; }
-		public static readonly PrefabTable Prefabs = new PrefabTable();
 
 		public static Object Load(string path) => Load(path, typeof(Object));
 		public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
 		public static Object Load(string path, Type type)
 		{
-			if (type.IsAssignableFrom(typeof(GameObject)) && Prefabs.TryGetValue(path, out var g)) return g;
 			var full = Path.Combine(Root, path);
 			var dir = Path.GetDirectoryName(full);
 			if (!Directory.Exists(dir)) return null;
@@ -106,7 +96,7 @@ namespace UnityEngine
 				case ".png":
 					var tex = new Texture2D(2, 2);
 					if (!tex.LoadImage(File.ReadAllBytes(file))) return null;
-					return type == typeof(Sprite) ? Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(.5f, .5f)) : (Object)tex;
+					return type == typeof(Sprite) ? Sprite.Create(tex, new Rect(0, 0, tex.width, tex.height), new Vector2(.5f, .5f)) : tex;
 				case ".wav": case ".ogg": case ".mp3":
 					return AudioClip.FromFile(file);
 			}

@@ -69,7 +69,7 @@ namespace UnityEngine.SceneManagement
 			if (mode == LoadSceneMode.Single)
 			{
 				foreach (var g in Engine.Objects())
-					if (!g.destroyed && g.tr.parentField == null && !g.asset && g.sceneHandle != DontDestroyHandle) Engine.DestroyNow(g);
+					if (!g.destroyed && g.tr.parentField == null && g.sceneHandle != DontDestroyHandle) Engine.DestroyNow(g);
 				scenes.Clear();
 			}
 			int h = next++;
@@ -80,7 +80,6 @@ namespace UnityEngine.SceneManagement
 		}
 
 		internal static int CreationHandle => creating != 0 ? creating : active;
-		internal static Scene SceneOf(GameObject g) => new Scene(g.Root.sceneHandle);
 		internal static string NameOf(int handle)
 		{
 			if (handle == DontDestroyHandle) return "DontDestroyOnLoad";

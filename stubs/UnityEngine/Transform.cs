@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.Transform and RectTransform: parent/children, local and world position, rotation and scale.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 

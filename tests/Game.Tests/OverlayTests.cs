@@ -1,5 +1,4 @@
 // The info log (lines appear in order and time out in order, also after a clear during an exit), the text-view box paging through a CSV block, and an image that lets its sprite go while hidden.
-using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
