@@ -215,9 +215,6 @@ public abstract class ComponentsBase : MonoBehaviour
 
         foreach(var f in fields)
         {
-            // This result is not read; the null test is repeated after the SetComponent pass so
-            // that a value just assigned there counts.
-            var val = NullCheckComponents(f);
             Attribute[] attributes = Attribute.GetCustomAttributes(f, typeof(SetComponentAttribute));
 
 
@@ -599,7 +596,6 @@ public abstract class ComponentsBase : MonoBehaviour
     /// </summary>
     public void SelectbleEventVerticalSetter(Selectable[] sel,Selectable up,Selectable down)
     {
-        var SelMax = sel.Length -1; 
         // A single item or an empty array is left untouched, so the up and down targets are never
         // applied to it.
         if(sel.Length > 1)
@@ -656,7 +652,6 @@ public abstract class ComponentsBase : MonoBehaviour
     
     public void SelectbleEventHorizontalSetter(Selectable[] sel,Selectable up,Selectable down)
     {
-        var SelMax = sel.Length -1; 
         if(sel.Length > 1)
         {
             for(int i = 0; i < sel.Length ; i++)

@@ -416,11 +416,11 @@ public class CoreModalControl : MonoBehaviour {
     }
 
     public void activeModal(GameObject obj) {
-    	activeModal(obj, (GameObject)null);
+    	activeModal(obj, null);
     }
 
     public void activeModal(string s) {
-        activeModal(GetModal(s), (GameObject)null);
+        activeModal(GetModal(s), null);
     }
 
     public void activeModal(string s, GameObject o) {
@@ -551,7 +551,7 @@ public class CoreModalControl : MonoBehaviour {
     //	オブジェクト指定
     public void switchModal(string s) {
         var go = GameObject.Find(s);
-        switchModal(go, (GameObject)null);
+        switchModal(go, null);
     }
 
     /// <summary>
@@ -584,11 +584,10 @@ public class CoreModalControl : MonoBehaviour {
     
 	//	プレハブを外部から追加削除する
 	public void addModal(GameObject obj) {
-		var isExec = false;
         if (!m_controlList.Contains(obj)) {
 			m_controlList.Add (obj);
 			var raycaster = obj.GetComponent<UnityEngine.UI.GraphicRaycaster> ();
-			raycaster.enabled = isExec;
+			raycaster.enabled = false;
 			var ctl = obj.GetComponent<ControlBase>();
 			ctl.OnAddModal ();
 			m_sceneLoadWait = 0;

@@ -141,7 +141,7 @@ public class OptionControl : ControlBase {
 		m_BackPanel.gameObject.SetActive(true);
 		// Pixel snapping is off during the slide and turned back on once it stops.
 		GetComponent<Canvas>().pixelPerfect = false;
-		var rectTransform = m_BackPanel.GetComponent<RectTransform>() as RectTransform;
+		var rectTransform = m_BackPanel.GetComponent<RectTransform>();
 	 	rectTransform.anchoredPosition = new Vector2(-100,0);
         rectTransform.localScale = Vector3.one;
         canvasGroup.alpha = 0;
@@ -162,7 +162,7 @@ public class OptionControl : ControlBase {
     IEnumerator HideMotion()
     {
         gameDatas.Instance.saveSystemDatas();
-        var rectTransform = m_BackPanel.GetComponent<RectTransform>() as RectTransform;
+        var rectTransform = m_BackPanel.GetComponent<RectTransform>();
 		rectTransform.anchoredPosition = new Vector2(0,0);
      rectTransform.localScale = Vector3.one;
 	rectTransform.DOAnchorPosX(100, 0.2f).SetEase(Ease.InCubic);

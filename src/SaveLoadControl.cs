@@ -243,7 +243,7 @@ public class SaveLoadControl : ControlBase {
 		OnQuickLoadCall();
 	}
 	public void OnQuickLoadCall()	{
-		OnQuickLoadCall((GameObject)null);
+		OnQuickLoadCall(null);
 	}
 	public void OnQuickLoadCall(GameObject obj)	{
 		if(dataList[0] == null) {

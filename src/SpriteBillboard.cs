@@ -15,8 +15,7 @@ public class SpriteBillboard : MonoBehaviour {
 	void Update () {
         if (this.targetCamera != null && this.enabled)
         {
-            Vector3 v = this.targetCamera.transform.position;
-            transform.LookAt(v);
+            transform.LookAt(this.targetCamera.transform.position);
         }
 	}
 }

@@ -250,22 +250,20 @@ public class TitleControl : ControlBase
 
 
 		AvgSystem.AvgDataControl.sceneRecollectionMode = false;
-		GameObject obj01 = CoreModalControl.Instance.GetModal("OptionScene");
+		GameObject modal = CoreModalControl.Instance.GetModal("OptionScene");
 		// Either modal may not exist yet, so each lookup is null-checked before its home button is
 		// turned off.
-		if (obj01 != null)
+		if (modal != null)
 		{
 
-			OptionControl _parent = obj01.GetComponent<OptionControl>();
-			_parent.SetHomeButton(false);
+			modal.GetComponent<OptionControl>().SetHomeButton(false);
 
 		}
-		obj01 = CoreModalControl.Instance.GetModal("SaveLoad");
-		if (obj01 != null)
+		modal = CoreModalControl.Instance.GetModal("SaveLoad");
+		if (modal != null)
 		{
 
-			SaveLoadControl _parent = obj01.GetComponent<SaveLoadControl>();
-			_parent.SetHomeButton(false);
+			modal.GetComponent<SaveLoadControl>().SetHomeButton(false);
 		}
 
 
@@ -279,15 +277,14 @@ public class TitleControl : ControlBase
 
 	public void OnLoadShow(CoreSystem.coreButtonEventData ev) 
 	{
-		GameObject obj01 = CoreModalControl.Instance.GetModal("SaveLoad");
+		GameObject modal = CoreModalControl.Instance.GetModal("SaveLoad");
 		// Nothing happens if the save/load modal is not registered. The mode is set before
 		// activation so it opens as Load.
-		if (obj01 != null)
+		if (modal != null)
 		{
 
-			SaveLoadControl _parent = obj01.GetComponent<SaveLoadControl>();
-			_parent.setMode(SaveLoadControl.ModeType.Load);
-			CoreModalControl.Instance.activeModal(obj01);
+			modal.GetComponent<SaveLoadControl>().setMode(SaveLoadControl.ModeType.Load);
+			CoreModalControl.Instance.activeModal(modal);
 		}
 	}
 

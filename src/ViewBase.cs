@@ -259,8 +259,7 @@ public abstract class ViewBase : ComponentsBase {
 
         case "waitTime":    //  waitコマンド　指定秒数待つ　タグ：waitTime
             // There is no empty check here, so a missing argument throws.
-            var t = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);
-            m_waitCounter = t;     //  次の処理までの待ち時間
+            m_waitCounter = float.Parse(tag[1], System.Globalization.CultureInfo.InvariantCulture);     //  次の処理までの待ち時間
             m_isState = ViewStatus.Wait;
             Debug.Log("ViewBase.waitTime= " + m_callCounter + " time= " + m_waitCounter);
             return true;

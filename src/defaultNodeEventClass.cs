@@ -18,9 +18,7 @@ public class defaultNodeEventClass : RootManagerEvent
 		case EventType.Pre:{
 			//-------------------------------------
 			if( gameDatas.debugLevel < m_option.Length ){
-				string ss = m_option[gameDatas.debugLevel];
-
-				m_savenode.nextNode.id = m_node.GetNodeId( ss );
+				m_savenode.nextNode.id = m_node.GetNodeId( m_option[gameDatas.debugLevel] );
 				return 1;
 			}
 			break;
@@ -106,9 +104,8 @@ public class defaultNodeEventClass : RootManagerEvent
 		switch( m_type ){
 		case EventType.Pre:{
 			//-------------------------------------
-			var ss = m_option[0];
 		        // Only the exact string "true" switches recollection mode on.
-		        AvgSystem.AvgDataControl.sceneRecollectionMode = ( ss == "true") ? true : false;
+		        AvgSystem.AvgDataControl.sceneRecollectionMode = ( m_option[0] == "true") ? true : false;
 			break;
 		}
 		case EventType.Post:{

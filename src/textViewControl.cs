@@ -114,9 +114,8 @@ public class textViewControl : ComponentsBase, IPointerClickHandler
 
 	public void setViewDataFile( string fn, string id )
 	{
-		textViewCsvDecoder d2 = new textViewCsvDecoder();
 		// Appends to the current queue, so loading several ids in a row chains their lines.
-		d2.setDecode( aData, fn, id );
+		new textViewCsvDecoder().setDecode( aData, fn, id );
 	}
 
 	public void showTextData( UnityAction ac )

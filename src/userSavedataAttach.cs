@@ -30,7 +30,7 @@ public class userSavedataAttach
         if( pt ){
             playTime = 0;
         }else{
-            playTime = (long)(t.Ticks - gd.startPlayTimes.Ticks + gd.gamePlayTimes);
+            playTime = t.Ticks - gd.startPlayTimes.Ticks + gd.gamePlayTimes;
         }
         name     = gd.rootManagerSave.SaveName+" "+gd.rootManagerSave.SaveSubName;
     }

@@ -1217,7 +1217,7 @@ namespace AvgSystem
                         sel = ev.testMode;
                     }
 
-                    b = (int)m_avgEventUser.callFunction(ev.func, new object[] { cutdata, stage, sel, ev.option, tp }, null);
+                    b = m_avgEventUser.callFunction(ev.func, new object[] { cutdata, stage, sel, ev.option, tp }, null);
                 }
             }
             return b;

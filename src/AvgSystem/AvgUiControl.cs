@@ -276,7 +276,6 @@ namespace AvgSystem{
 		}
 
 		public override void OnKeyUpdate(){
-			PointerEventData pd = CoreModalControl.GetPointerEventData();
 			// skipSwap is forced on every key poll.
 			avgDataModel.options.skipSwap = true;
 			// Shortcut keys are handled only while waiting for a click with neither skip nor auto

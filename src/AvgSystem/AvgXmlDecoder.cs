@@ -48,8 +48,7 @@ public class AvgXmlDecoder
 	public avgViewControlRoot getDecodeExec(string inFile)
 	{
 		avgViewControlRoot outdata = new avgViewControlRoot();
-		string bfn = Path.GetFileNameWithoutExtension (inFile);
-		outdata.fileName = bfn;
+		outdata.fileName = Path.GetFileNameWithoutExtension (inFile);
 
 		setDecodeParsTxt (inFile, outdata);
 
@@ -63,9 +62,8 @@ public class AvgXmlDecoder
 	/// </summary>
 	public void setDecodeParsTxt(string fn , avgViewControlRoot outobj)
 	{
-		List<string> list = setPreDecodeTxt(fn);
 		string output = string.Empty;
-		foreach (string s in list) {
+		foreach (string s in setPreDecodeTxt(fn)) {
 			output += s; 
 		}
 
@@ -79,7 +77,6 @@ public class AvgXmlDecoder
 	public List<string> setPreDecodeTxt(string fn)
 	{
 		List<string> outline = new List<string>();
-		List<string> pline = new List<string>();
 
 		Dictionary<string,string[]> comps = new Dictionary<string, string[]>();
 		m_importCount = 0;
@@ -402,7 +399,6 @@ public class AvgXmlDecoder
 			bool nameset = false;
 			bool textset = false;
 			avgViewControlDataLoad cdl = null;
-			char[] splitchar = {',',';'};
 			outobj.fileName = System.IO.Path.GetFileName(fn);
 			// xmlデータコントロール
 			XmlDocument doc = new XmlDocument();
@@ -417,9 +413,6 @@ public class AvgXmlDecoder
 				cc = stage_cnt;
 				//各ノードの取り出し
 				XmlNode stageNode = stageList[stage_cnt];
-				// Progress fraction of the cut, e.g. cut 3 of 4 gives 0.75.
-				float id = (stage_cnt+1.0f) / stageList.Count;
-
 				bool ytemp = false;
 				string data_mode = stageNode.Attributes["type"].Value;
 				stage_include = -1;
@@ -480,8 +473,7 @@ public class AvgXmlDecoder
 					textset = false;
 				}
 				//個々の要素の取り出し
-				XmlNodeList nodelist = stageNode.ChildNodes;
-				foreach (XmlNode n in nodelist)
+				foreach (XmlNode n in stageNode.ChildNodes)
 				{
 					parseStandard(stage_data , n , ref nameset , ref textset);
 				}

@@ -101,11 +101,8 @@ public class coreExpanderEventBase : UIBehaviour {
     {
 
         // get components in self and children
-        T[] trs;
-
         // Includes go itself and matches by object name; null when none matches.
-        trs = go.GetComponentsInChildren<T>();
-        return trs.FirstOrDefault<T>(a => a.name == nm);
+        return go.GetComponentsInChildren<T>().FirstOrDefault<T>(a => a.name == nm);
 
     }
 

@@ -45,8 +45,7 @@ namespace CoreSystem
 
 			if (m_TextTarget != null)
 			{
-				string str = string.Empty;
-				str = string.Format(m_fix,str1,(int)value1,str2,(int)value2);
+				string str = string.Format(m_fix,str1,(int)value1,str2,(int)value2);
 
 
 				string strUpd = string.Empty;

@@ -172,7 +172,6 @@ namespace RootManagers
 			float a = xy.x / pf;
 			float b = xy.y / pf;
 
-			Rect rt = new Rect(a, b , w , h);
 			Rect rtn = getWindowRectValusTarget(data.outNode.Count , 1.0f);
 			if(data.nodeModeType == 8) rtn = getHeadRectGrp(1.0f);
 
@@ -234,9 +233,7 @@ namespace RootManagers
                 throw new System.ArgumentException("別の型とは比較できません。", "obj");
             }
 
-			var rf = data.id - ((Node)obj).data.id;
-
-            return rf;
+            return data.id - ((Node)obj).data.id;
         }
     }
 }
