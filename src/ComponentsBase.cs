@@ -631,9 +631,9 @@ public abstract class ComponentsBase : MonoBehaviour
     /// Selectableイベントに左右制御を結び付ける
     /// </summary>
     /// <param name="sel">Sel.</param>
-    /// <param name="up">Up.</param>
-    /// <param name="down">Down.</param>
-    public void SelectbleEventHorizontalSetter(GameObject[] sel,GameObject up,GameObject down)
+    /// <param name="left">Left.</param>
+    /// <param name="right">Right.</param>
+    public void SelectbleEventHorizontalSetter(GameObject[] sel,GameObject left,GameObject right)
     {
         Selectable[] s = new Selectable[sel.Length];
         
@@ -643,14 +643,13 @@ public abstract class ComponentsBase : MonoBehaviour
             
         }
         
-        // The parameters are named up and down but become left and right. With no targets given,
-        // the row wraps from its first item to its last and back.
-        var t = up != null ? up.GetComponent<Selectable>() : s[sel.Length -1];
-        var d = down != null ? down.GetComponent<Selectable>() : s[0];
+        // With no targets given, the row wraps from its first item to its last and back.
+        var t = left != null ? left.GetComponent<Selectable>() : s[sel.Length -1];
+        var d = right != null ? right.GetComponent<Selectable>() : s[0];
         SelectbleEventHorizontalSetter(s,t,d);
     }
     
-    public void SelectbleEventHorizontalSetter(Selectable[] sel,Selectable up,Selectable down)
+    public void SelectbleEventHorizontalSetter(Selectable[] sel,Selectable left,Selectable right)
     {
         if(sel.Length > 1)
         {
@@ -659,7 +658,7 @@ public abstract class ComponentsBase : MonoBehaviour
                 var nav = sel[i].navigation;
                 if(i == 0)
                 {
-                    nav.selectOnLeft = up;
+                    nav.selectOnLeft = left;
                     nav.selectOnRight = sel[i+1];
                 }
                 else
@@ -667,7 +666,7 @@ public abstract class ComponentsBase : MonoBehaviour
                 {
                     
                     nav.selectOnLeft = sel[i - 1];
-                    nav.selectOnRight = down;
+                    nav.selectOnRight = right;
                 }
                 else
                 {
@@ -684,21 +683,21 @@ public abstract class ComponentsBase : MonoBehaviour
     /// 上下、左右= 4 方向セレクトの設定
     /// </summary>
     /// <param name="sel">Sel.</param>
-    /// <param name="xx">Column count.</param>
-    public void SelectbleEventSetter(GameObject[] sel,int xx)
+    /// <param name="columns">Column count.</param>
+    public void SelectbleEventSetter(GameObject[] sel,int columns)
     {
         var tempSelects = new List<Selectable>();
-        // The rows are the whole-number part of Length / xx, so trailing items that do not fill a
+        // The rows are the whole-number part of Length / columns, so trailing items that do not fill a
         // full row are ignored. For 7 items at 3 columns there are 2 rows and item 6 is left
-        // unlinked. An xx of 0 throws DivideByZeroException.
-        int max_y = sel.Length / xx;
+        // unlinked. A column count of 0 throws DivideByZeroException.
+        int max_y = sel.Length / columns;
         for(int y = 0; y < max_y;y++)
         {
             tempSelects.Clear();
-            for(int x = 0 ; x < xx ; x++)
+            for(int x = 0 ; x < columns ; x++)
             {
 
-                var index = ( y ) * xx + ( x );
+                var index = ( y ) * columns + ( x );
                 // Null slots are skipped, so the neighbours on either side of a gap link directly
                 // to each other.
                 if(sel[index] != null)
@@ -711,12 +710,12 @@ public abstract class ComponentsBase : MonoBehaviour
             SelectbleEventHorizontalSetter(tempSelects.ToArray(),null,null);
         }
         
-        for(int x= 0 ; x < xx ; x++)
+        for(int x= 0 ; x < columns ; x++)
         {
             tempSelects.Clear();
             for(int y = 0; y < max_y;y++)
             {
-                var index = ( y ) * xx + ( x );
+                var index = ( y ) * columns + ( x );
                 if(sel[index] != null)
                     tempSelects.Add(sel[index].GetComponent<Selectable>());
                 

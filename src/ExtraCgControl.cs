@@ -70,9 +70,9 @@ public class ExtraCgControl : ComponentsBase, IExtraHandler
 
     public void checkScene()
     {
-        foreach( GameObject Controller in m_Pages )
+        foreach( GameObject page in m_Pages )
         {
-            foreach( Transform panel in Controller.transform )
+            foreach( Transform panel in page.transform )
             {
                 if ( this.testAllTrack )
                 {
@@ -80,13 +80,13 @@ public class ExtraCgControl : ComponentsBase, IExtraHandler
                 } else if ( panel.name == "enable" ) {
                     panel.GetComponent<Button>().interactable = true;
                 }else {
-                    bool test = gameDatas.Instance.systemData.avgDataControl.CheckImageLog2( panel.name );
-                    panel.GetComponent<Button>().interactable = test;
+                    bool unlocked = gameDatas.Instance.systemData.avgDataControl.CheckImageLog2( panel.name );
+                    panel.GetComponent<Button>().interactable = unlocked;
 
                     if ( panel.gameObject.activeSelf )
                     {
                         var list = gameDatas.Instance.systemData.avgDataControl.GetImageLog2( panel.name );
-                        if ( test )
+                        if ( unlocked )
                         {
                             panel.GetComponent<valueSetControl>().TextTarget.enabled = true;
                             panel.GetComponent<valueSetControl>().Set( list.Count );
@@ -104,9 +104,9 @@ public class ExtraCgControl : ComponentsBase, IExtraHandler
     {
         nowCount = 0;
         maxCount = 0;
-        foreach ( GameObject Controller in m_Pages )
+        foreach ( GameObject page in m_Pages )
         {
-            foreach ( Transform panel in Controller.transform )
+            foreach ( Transform panel in page.transform )
             {
                 if(panel.gameObject.activeSelf && panel.GetComponent<valueSetControl>() != null) 
                 {

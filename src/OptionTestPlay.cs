@@ -32,7 +32,7 @@ public class OptionTestPlay : ComponentsBase {
 	public void testSoundPlay(){
 		SoundManager5.Instance.StopTest();
 		string sName = string.Empty;
-		int pName = -1;
+		int voiceIndex = -1;
 		// The object name picks the channel: names containing "Volume" are general channels;
 		// otherwise "VoiceN" maps to subVoiceVolume index N-1, so "Voice3" gives 2. Other names
 		// make int.Parse throw.
@@ -41,7 +41,7 @@ public class OptionTestPlay : ComponentsBase {
 			sName = gName;
 		}else {
 			sName = "Voices";
-			pName = int.Parse(gName.Replace("Voice","")) - 1;
+			voiceIndex = int.Parse(gName.Replace("Voice","")) - 1;
 		}
 	    switch(sName){
 		case "SystemVolume":
@@ -58,8 +58,8 @@ public class OptionTestPlay : ComponentsBase {
 			break;
 		case "Voices":
 		    m_AudioMaster.SetFloat("Test", par2db(audioData.VoiceVolume));
-			m_AudioMaster.SetFloat("TestChild", par2db(audioData.subVoiceVolume[pName]));
-			Debug.Log( sName + "/" + pName + "/" + audioData.subVoiceVolume[pName]);
+			m_AudioMaster.SetFloat("TestChild", par2db(audioData.subVoiceVolume[voiceIndex]));
+			Debug.Log( sName + "/" + voiceIndex + "/" + audioData.subVoiceVolume[voiceIndex]);
 			break;
 		}
 		if(m_AudioClip != null){

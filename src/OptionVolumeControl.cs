@@ -21,7 +21,7 @@ public class OptionVolumeControl : ControlBase, IOptionHandler {
 	/// <summary>
 	/// Slider i is looked up as "Panel/Voice01".."Panel/Voice19" and shows subVoiceVolume[i].
 	/// </summary>
-	[SerializeField] SliderSelector[] m_SubVoiceSlider = new SliderSelector[19];
+	[SerializeField] SliderSelector[] m_SubVoiceSlider = new SliderSelector[m_maxSlider];
 
 	/// <summary>
 	/// Bounds the mixer loops; it must match the slider count and the v01..v19 exposed parameters.

@@ -8,8 +8,8 @@ public class bg3dPrefabs : MonoBehaviour {
     void Awake() 
     {
         GameObject prefabs = Resources.Load("shops") as GameObject;
-        GameObject time = (GameObject)Instantiate(prefabs, transform.position, Quaternion.identity);
-        time.transform.parent = transform;
+        GameObject shops = (GameObject)Instantiate(prefabs, transform.position, Quaternion.identity);
+        shops.transform.parent = transform;
     }
 
 	void Start () {

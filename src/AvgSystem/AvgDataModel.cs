@@ -70,7 +70,7 @@ namespace AvgSystem
 
         private IEnumerator coroutineMethod;
 
-        private bool m_logSetter;
+        private bool m_isReadLine;
 
         [SerializeField]
         private Color tagdColor;
@@ -235,10 +235,10 @@ namespace AvgSystem
                 avgUiBase.CanvasWindow.SetName(stage.window.name);
 
                 // Whether this line was already read decides the tag colour. The same result is
-                // kept in m_logSetter for TestSkipMode.
-                m_logSetter = systemData.SetReadLog(controlData.filename, controlData.indexNum);
+                // kept in m_isReadLine for TestSkipMode.
+                m_isReadLine = systemData.SetReadLog(controlData.filename, controlData.indexNum);
 
-                if (m_logSetter)
+                if (m_isReadLine)
                 {
                     if (options.skipModeColor)
                     {
@@ -358,8 +358,8 @@ namespace AvgSystem
 
             avgUiBase.windowShow();
 
-            m_logSetter = systemData.SetReadLog(controlData.filename, controlData.indexNum);
-            if (m_logSetter)
+            m_isReadLine = systemData.SetReadLog(controlData.filename, controlData.indexNum);
+            if (m_isReadLine)
             {
                 if (options.skipModeColor)
                 {
@@ -1105,7 +1105,7 @@ namespace AvgSystem
         {
             // True means that skip should stop here: the line is unread and skip type is limited
             // to read text.
-            return (!options.skipModeType && !m_logSetter ? true : false);
+            return (!options.skipModeType && !m_isReadLine ? true : false);
         }
         /// <summary>
         /// スキップモードの動作
@@ -1477,21 +1477,21 @@ namespace AvgSystem
         {
             if (fn != string.Empty)
             {
-                string svfl;
+                string filePath;
                 string downFile = fn + ".bytes";
                 string fileName = options.loadDataDir + "/" + downFile;
 
                 avgViewControlRoot avgdata = null;
 
                 Debug.Log("onLoadBytes.シナリオロード開始= " + downFile);
-                svfl = Application.streamingAssetsPath + "/" + fileName;
+                filePath = Application.streamingAssetsPath + "/" + fileName;
                 // The scenario is read from a zip-compressed .bytes file under StreamingAssets, in
                 // the loadDataDir folder from the options. The md parameter is not used.
-                avgdata = binaryLoad.LoadFromBinaryFileZip<avgViewControlRoot>(svfl);
+                avgdata = binaryLoad.LoadFromBinaryFileZip<avgViewControlRoot>(filePath);
 
                 if (avgdata != null)
                 {
-                    Debug.Log("StreamingAssets.ロード= " + svfl + "->" + avgdata.cuts.Count);
+                    Debug.Log("StreamingAssets.ロード= " + filePath + "->" + avgdata.cuts.Count);
                 }
                 else
                 {

@@ -59,10 +59,10 @@ namespace AvgSystem
 		}
 		
 		// カメラefx
-		public void	SetCameraEfx( avgViewEffectsData gimage){
+		public void	SetCameraEfx( avgViewEffectsData effects){
 
 			// Null switches every effect off, including sun shafts and vignette.
-			if( gimage == null){
+			if( effects == null){
 				fxBlur.enabled = false;
 				fxGrayscale.enabled = false;
 				fxSepiaTone.enabled = false;
@@ -73,10 +73,10 @@ namespace AvgSystem
 			}
 			// Only these four flags come from the data. Sun shafts and vignette keep whatever
 			// state they already had.
-			fxBlur.enabled = gimage.cam_efx_blur;
-			fxGrayscale.enabled = gimage.cam_efx_gray;
-			fxSepiaTone.enabled = gimage.cam_efx_sepia;
-			fxBloom.enabled = gimage.cam_efx_glow;
+			fxBlur.enabled = effects.cam_efx_blur;
+			fxGrayscale.enabled = effects.cam_efx_gray;
+			fxSepiaTone.enabled = effects.cam_efx_sepia;
+			fxBloom.enabled = effects.cam_efx_glow;
 
 		}
 

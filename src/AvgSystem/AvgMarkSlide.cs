@@ -7,14 +7,14 @@ namespace AvgSystem {
 		Vector3 pos;
 		float par;
 		float times;
-		Image parent;
+		Image image;
 		public bool fead; 
 		public float posx;
 		public float time;
 
 		void Start () {
 
-			parent = this.GetComponent<Image>();
+			image = this.GetComponent<Image>();
 			pos = transform.localPosition;
 			times = 0;
 			par = 0;
@@ -31,9 +31,9 @@ namespace AvgSystem {
 			par = times/time;
 			transform.localPosition = new Vector3( pos.x + posx * par,pos.y,pos.z);
 			if( fead){
-				Color c = parent.color;
+				Color c = image.color;
 				c.a = 1 - par;
-				parent.color = c;
+				image.color = c;
 			}
 		}
 	}

@@ -33,15 +33,15 @@ namespace AvgSystem{
 			setTween(cam.moveData[0],true);
 		}
 		//即座に配置
-		public void setData2Transform(avgViewImageData cam){
+		public void setData2Transform(avgViewImageData data){
 			stopTweenNext();
-			SetTransform(cam.transform);
+			SetTransform(data.transform);
 		}
 		//next のモーションが続いている間は配置しない
-		public void updateCam2Transform(avgViewImageData cam){
+		public void updateCam2Transform(avgViewImageData data){
 			stopTween();
 			if(m_move == null){
-				SetTransform(cam.transform);
+				SetTransform(data.transform);
 			}
 		}
 		//next 指定のモーションは次のカットに持ち越す

@@ -413,7 +413,7 @@ public class AvgXmlDecoder
 				cc = stage_cnt;
 				//各ノードの取り出し
 				XmlNode stageNode = stageList[stage_cnt];
-				bool ytemp = false;
+				bool isExp = false;
 				string data_mode = stageNode.Attributes["type"].Value;
 				stage_include = -1;
 
@@ -421,7 +421,7 @@ public class AvgXmlDecoder
 				// stage_data, which was already added to the list, and nothing more is appended.
 				if(data_mode == "exp")
 				{
-					ytemp = true;
+					isExp = true;
 				}
 				else
 				{
@@ -478,7 +478,7 @@ public class AvgXmlDecoder
 					parseStandard(stage_data , n , ref nameset , ref textset);
 				}
 
-				if( ytemp == true )continue;
+				if( isExp == true )continue;
 
 				// On normal cuts, a name or text not given in this cut is blanked rather than
 				// inherited. Select cuts keep the inherited window so the question stays on
@@ -919,16 +919,16 @@ public class AvgXmlDecoder
 		}
 
 		/// <summary>
-		/// Needs at least three "x"-separated numbers. x is added to z, so sprites given "0x0x0"
+		/// Needs at least three "x"-separated numbers. zOffset is added to z, so sprites given "0x0x0"
 		/// get z = 989.092.
 		/// </summary>
-		public void valueSetterVec(Vector3Serializer d , string tg , XmlNode n , float x)
+		public void valueSetterVec(Vector3Serializer d , string tg , XmlNode n , float zOffset)
 		{
 			if(n.Attributes[tg]!=null && n.Attributes[tg].Value != string.Empty){
 				float[] a = getXparse(n.Attributes[tg].Value);
 				d.x = a[0];
 				d.y = a[1];
-				d.z = a[2] + x;
+				d.z = a[2] + zOffset;
 			}
 		}
 		/// <summary>

@@ -220,11 +220,11 @@ namespace CoreSystem
 			m_value1 = num;
 
 			// カウントダウンを開始する
-			countupCoroutine = execTransScene();
+			countupCoroutine = execCountUp();
 			StartCoroutine(countupCoroutine);
 		}
 
-		protected IEnumerator execTransScene()
+		protected IEnumerator execCountUp()
 		{
 
 			// 時間計測

@@ -426,7 +426,7 @@ namespace RootManagers
 		/// <summary>
 		/// Returns an index into nodes, not a node id, and returns -1 when no node has that name.
 		/// </summary>
-		public int findNodes(string s)
+		public int findNodeIndex(string s)
 		{
 			return nodes.FindIndex(new Predicate<NodeSave>((NodeSave a) => a.data.Name == s));
 		}

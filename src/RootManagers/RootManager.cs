@@ -425,7 +425,7 @@ namespace RootManagers
 
         public static int GetNodeNo(string s)
         {
-            int i = m_nodedatas.findNodes(s);
+            int i = m_nodedatas.findNodeIndex(s);
             return i == -1 ? -1 : m_nodedatas.nodes[i].data.id;
 
         }
