@@ -44,8 +44,7 @@ public class ImageViewerControl : ComponentsBase, IPointerClickHandler {
 	}
 	
 	/// <summary>
-	/// Killing any running fade first stops a late tween from touching the next image (completing
-	/// it would run the hide fade's HideEnd a second time).
+	/// Killing any running fade first stops a late tween from touching the next image.
 	/// </summary>
 	protected void HideEnd() {
 		m_Image.DOKill ();

@@ -97,7 +97,7 @@ public class InformationLogControl : ComponentsBase {
 	/// </summary>
 	public void LogTimeOut () {
 		if (coroutine == null && Logs[0].GetComponent<InformationLogHandler>().isTimeOut ) {
-			// The stored enumerator is the one started, so ClearLog can stop the running motion.
+			// ClearLog stops the running motion through this stored enumerator.
 			coroutine = LogTimeOutMotion ();
 			StartCoroutine ( coroutine );
 		}

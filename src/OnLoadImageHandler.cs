@@ -18,7 +18,7 @@ public class OnLoadImageHandler : MonoBehaviour {
 		if (m_Image.sprite == null) binaryLoad.updatePng2Image(m_Image, m_ImageFile, 0.5f, 0.5f, binaryLoad.LoadType.Auto);
 	}
 
-	// OnDisable is called when the object is deactivated (Update never runs on an inactive object)
+	// OnDisable is called when the object is deactivated
 	void OnDisable () {
 		if(gameObject.activeInHierarchy) {
 		} else {

@@ -256,7 +256,7 @@ public class SaveLoadView : ViewBase {
 		// ReadPixels must run after rendering completes, which is why the capture waits for the
 		// end of the frame.
 		yield return	new WaitForEndOfFrame();
-		// 1280×800で320*180を取ってくる
+		// 画面から320*180を取ってくる
 		Texture2D	snap	=	new Texture2D(Screen.width,Screen.height,TextureFormat.RGB24,false);
 		snap.ReadPixels(new Rect(0,0,Screen.width,Screen.height),0,0,false);
 		Color[] cols = snap.GetPixels();
