@@ -9,7 +9,7 @@ using RootManagers;
 
 public class ExtraControl : ControlBase, IControlBase
 {
-    public enum EM_CG { CG }
+    public static class EM_CG { public const int CG = 0; }
     public static int modes;
     public static int pages;
 

@@ -100,7 +100,7 @@ public class TitleControl : ControlBase
 		m_titleView.ExecCue(delegate{
 			Debug.Log("start.root");
 			// The gallery reads these statics when it loads, so they must be set before LoadScene.
-			ExtraControl.modes = (int)ExtraControl.EM_CG.CG;
+			ExtraControl.modes = ExtraControl.EM_CG.CG;
 			ExtraControl.pages = 0;
 			AvgSystem.AvgDataControl.sceneRecollectionMode = true;
 			SceneManager.LoadScene("ExtraScene");
