@@ -122,15 +122,15 @@ public class OptionExtraTests : HostTest
 		Gallery();
 		Exec("click " + M + "HelpButton", "wait 0.5");
 		Assert.Equal("1/2", Text("ExtraControl/Help/PageObject2/Image/Page/Text"));
-		Assert.Equal("help01", Image());
+		Assert.Equal("help01", HelpImageName());
 		Exec("click ExtraControl/Help/PageObject2/Next", "click ExtraControl/Help/PageObject2/Next", "wait 0.5");
 		Assert.Equal("2/2", Text("ExtraControl/Help/PageObject2/Image/Page/Text"));
-		Assert.Equal("help02", Image());								// the page's image
+		Assert.Equal("help02", HelpImageName());								// the page's image
 		Exec("key Mouse1", "wait 0.5");									// a right click closes help only
 		Assert.False(GameObject.Find("ExtraControl/Help"));
 		Assert.True(Host.Ready());
 		Assert.Equal("ExtraControl", CoreModalControl.Instance.modalStack[0].name);	// still in the gallery
 	}
 
-	static string Image() { return GameObject.Find("ExtraControl/Help/RawImage").GetComponent<RawImage>().texture.name; }
+	static string HelpImageName() { return GameObject.Find("ExtraControl/Help/RawImage").GetComponent<RawImage>().texture.name; }
 }

@@ -41,13 +41,13 @@ public class OverlayTests : EngineTest
 	[Fact]
 	public void InfoLogClearedWhileAnotherLogsLineSlidesInStillTimesOut()
 	{
-		(InformationLogControl, GameObject) a = default, b = default;
+		(InformationLogControl log, GameObject lines) a = default, b = default;
 		Scene(() => { a = AddInfoLog("LogA"); b = AddInfoLog("LogB"); });
-		b.Item1.QueueDialog("b");
+		b.log.QueueDialog("b");
 		Engine.Run(0.1f);								// "b" is sliding in
-		a.Item1.ClearLog();
+		a.log.ClearLog();
 		Engine.Run(2f);
-		Assert.Empty(Shown(b.Item2));
+		Assert.Empty(Shown(b.lines));
 	}
 
 	static (InformationLogControl, GameObject) InfoLog()
