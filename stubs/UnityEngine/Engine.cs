@@ -21,7 +21,7 @@ namespace UnityEngine
 		internal static int loading;
 		static readonly List<GameObject> all = new List<GameObject>();
 		static readonly List<Component> pending = new List<Component>();
-		static readonly List<(Object obj, double at)> doomed = new List<(Object, double)>();
+		static readonly List<Object> doomed = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		/// <summary>Runs one frame of the player loop.</summary>
@@ -36,9 +36,9 @@ namespace UnityEngine
 			Coroutine.Resume(false);
 			OnFrame?.Invoke();
 			Coroutine.Resume(true);
-			var due = doomed.FindAll(d => d.at <= Time.timeD + 1e-6);
-			doomed.RemoveAll(due.Contains);
-			foreach (var d in due) DestroyNow(d.obj);
+			var due = doomed.ToArray();
+			doomed.Clear();
+			foreach (var o in due) DestroyNow(o);
 			Input.EndFrame();
 		}
 
@@ -145,7 +145,7 @@ namespace UnityEngine
 			foreach (var g in all.ToArray()) if (g.tr.parentField == null) Activate(g);
 		}
 
-		internal static void QueueDestroy(Object o, float t) { if ((object)o != null) doomed.Add((o, Time.timeD + t)); }
+		internal static void QueueDestroy(Object o) { if ((object)o != null) doomed.Add(o); }
 		internal static void DestroyNow(Object o)
 		{
 			if ((object)o == null || o.destroyed) return;

@@ -23,7 +23,7 @@ namespace UnityEngine
 		public override int GetHashCode() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 
-		public static void Destroy(Object obj) => Engine.QueueDestroy(obj, 0f);
+		public static void Destroy(Object obj) => Engine.QueueDestroy(obj);
 		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => Engine.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object target) => Engine.DontDestroy(target);
 
